@@ -1,0 +1,875 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using System.Windows.Forms;
+using PassportEditControl;
+
+namespace Программатор_DALDARA
+{
+    public partial class Form1 : Form
+    {
+        /// <summary>
+        /// Fills the shared DefaultConfig header in place. The massiv parameter is never read or
+        /// written here, so callers must take the frame from DefaultConfig.
+        /// </summary>
+        private void SetDefaultReset(ref byte[] massiv)
+        {
+            try
+            {
+                DefaultConfig[0] = 170;
+                // Bytes 1 and 2 are written only for a default config or an info request. In every
+                // other case they keep their previous contents.
+                if (bDefaultConfig)
+                {
+                    DefaultConfig[1] = 0;
+                    DefaultConfig[2] = 50;
+                }
+                else if (bGetInfoSystem)
+                {
+                    DefaultConfig[1] = 0;
+                    DefaultConfig[2] = 50;
+                }
+                // The sequence byte is derived from byte 3 of the last acknowledgement frame, so
+                // the next command follows the counter the device last answered with.
+                DefaultConfig[3] = (byte)Data.IncCounter(Port.ArrayOk[3]);
+                DefaultConfig[4] = 1;
+                // Byte 5 selects the command. The flags are tested in this order, so a
+                // default-config request wins over a save or info request when both are set. If
+                // none is set, byte 5 keeps whatever the previous call left in it.
+                if (bDefaultConfig || bDefaultConfigSMS)
+                {
+                    DefaultConfig[5] = 146;
+                }
+                else if (bSaveConfig || bSaveKeyTM || bResstDevice)
+                {
+                    DefaultConfig[5] = 160;
+                }
+                else if (bGetInfoSystem)
+                {
+                    DefaultConfig[5] = 159;
+                }
+                DefaultConfig[6] = 0;
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show(ex.ToString());
+            }
+        }
+
+        private void dataGridView6_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+        {
+            if (m_RowIndex == -1 || m_ColumnIndex == -1)
+                return;
+
+            if (m_ColumnIndex == 1)
+            {
+                ComboBox cmbSms = (ComboBox)e.Control;
+                // A new handler is attached every time the editor opens. The grid may reuse the
+                // same ComboBox, so the handler can run several times for one close.
+                cmbSms.DropDownClosed += new EventHandler(cmbSms_DropDownClosed);
+            }
+        }
+
+        private void cmbSms_DropDownClosed(object sender, EventArgs e)
+        {
+            try
+            {
+                ComboBox cmbSms = (ComboBox)sender;
+                if (m_RowIndex == -1 || m_ColumnIndex == -1)
+                    return;
+
+                int freeNumber = 0;
+                dataGridView6.Rows[m_RowIndex].Cells[m_ColumnIndex].Value = cmbSms.Text;
+
+                bool bFound = false;
+                // Finds the lowest number from 1 to 8 that no row of this column holds yet. If all
+                // eight are in use, freeNumber stays 0.
+                for (int number = 1; number < 9; number++)
+                {
+                    bFound = false;
+                    for (int row = 1; row < 9; row++)
+                    {
+                        // Value.ToString() throws when a cell in rows 0 to 7 is empty. The catch
+                        // below then logs and shows the exception, and no swap happens.
+                        if (dataGridView6.Rows[row - 1].Cells[m_ColumnIndex].Value.ToString() == Convert.ToString(number))
+                            bFound = true;
+                    }
+                    if (!bFound)
+                    {
+                        freeNumber = number;
+                        break;
+                    }
+                }
+
+                // Numbers in this column must stay unique. The first other row that holds the
+                // value just chosen takes the free number instead. For example, picking 3 in row 0
+                // while row 5 holds 3 and 7 is unused sets row 5 to 7.
+                for (int row = 0; row < 8; row++)
+                {
+                    if (m_RowIndex != row && dataGridView6.Rows[row].Cells[m_ColumnIndex].Value.ToString() == cmbSms.Text)
+                    {
+                        dataGridView6.Rows[row].Cells[m_ColumnIndex].Value = Convert.ToString(freeNumber);
+                        break;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show(ex.ToString());
+            }
+        }
+
+        private void dataGridView6_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            m_RowIndex = e.RowIndex;
+            m_ColumnIndex = e.ColumnIndex;
+        }
+
+        private void информацияОСистемеToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            DialogInfo form = new DialogInfo();
+            DeviceInfo = CountShDevise.GetAllSHDevice();
+
+            // Only device types 0 and 6 get a name. Any other type leaves the label text
+            // unchanged.
+            if (DeviceInfo.nTypyDevice == 0)
+                form.label7.Text = "M-Daldara";
+            else if (DeviceInfo.nTypyDevice == 6)
+                form.label7.Text = "SMS-Daldara";
+
+            form.label8.Text = DeviceInfo.nCounterSh.ToString();
+            form.label9.Text = DeviceInfo.nNumberRevisionProgramSoft.ToString();
+            form.label10.Text = DeviceInfo.nNumberProgramSoft.ToString();
+            form.label11.Text = DeviceInfo.nNumberRevisionDevice.ToString();
+            form.label12.Text = DeviceInfo.nNumberRevisionHardware.ToString();
+            form.Show();
+        }
+
+        private void dataGridView8_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+        {
+            // Both handlers are added on each editor show, and the editor control may be reused.
+            // Keystrokes can therefore be filtered more than once, which is harmless for these
+            // idempotent checks.
+            TextBox tbre = (TextBox)e.Control;
+            tbre.KeyPress += new KeyPressEventHandler(tbre_KeyPress);
+            TextBox tbreup = (TextBox)e.Control;
+            tbreup.KeyUp += new KeyEventHandler(tbreup_KeyUp);
+        }
+
+        private void tbreup_KeyUp(object sender, KeyEventArgs e)
+        {
+            TextBox tbreup = (TextBox)sender;
+            if (m_ColumnIndex == -1)
+                return;
+
+            if (tbreup.Text == "")
+                return;
+
+            // The typed value is capped at 25000. Only digits and backspace get through
+            // tbre_KeyPress, so Convert.ToInt32 sees digits only. A pasted over-long number can
+            // still overflow.
+            if (Convert.ToInt32(tbreup.Text) > 25000)
+                tbreup.Text = "25000";
+        }
+
+        private void tbre_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (!char.IsDigit(e.KeyChar) && e.KeyChar != '\b')
+                e.Handled = true;
+        }
+
+        private void dataGridView8_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            m_RowIndex = e.RowIndex;
+            m_ColumnIndex = e.ColumnIndex;
+        }
+
+        private void dataGridView7_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+        {
+            PassportEdit passportEdit = (PassportEdit)e.Control;
+        }
+
+        private void dataGridView7_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            m_RowIndex = e.RowIndex;
+            m_ColumnIndex = e.ColumnIndex;
+        }
+
+        private void удалитьКлючToolStripMenuItem_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (m_RowIndex == -1 || m_ColumnIndex == -1)
+                return;
+
+            dataGridView7.Rows[m_RowIndex].Cells[m_ColumnIndex].Value = null;
+            dataGridView7.UpdateCellValue(m_ColumnIndex, m_RowIndex);
+        }
+
+        private void удалитьНомерТелефонаToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (m_RowIndex == -1 || m_ColumnIndex == -1)
+                return;
+
+            // Pending edits are committed first, so the cleared values are not overwritten by the
+            // open editor.
+            EndEditDataGride();
+            dataGridView6.Rows[m_RowIndex].Cells[m_ColumnIndex].Value = null;
+            dataGridView6.Rows[m_RowIndex].Cells[2].Value = false;
+            dataGridView6.Rows[m_RowIndex].Cells[3].Value = null;
+            for (int i = 0; i < 7; i++)
+                dataGridView6.Rows[m_RowIndex].Cells[4 + i].Value = false;
+            dataGridView6.UpdateCellValue(m_ColumnIndex, m_RowIndex);
+        }
+
+        private void toolStripButton6_Click(object sender, EventArgs e)
+        {
+            toolStripButton6.Enabled = false;
+            DialogEvidence form = new DialogEvidence(ref CodeDevise, this);
+            form.TopMost = true;
+
+            // One row is built per message name, and column 0 holds its index. Columns 0 and 1
+            // become read-only further on, so only column 2 is editable.
+            for (int i = 0; i < Data.GetCountNameMessage(); i++)
+            {
+                DataGridViewRow row = new DataGridViewRow();
+                for (int j = 0; j < 3; j++)
+                {
+                    DataGridViewTextBoxCell cell = new DataGridViewTextBoxCell();
+                    cell.MaxInputLength = 10;
+                    if (j == 0)
+                        cell.Value = i;
+                    row.Cells.Add(cell);
+                }
+                form.dataGridView1.Rows.Add(row);
+                form.dataGridView1.Rows[i].HeaderCell.Value = Data.GetNameMessage(i);
+            }
+
+            for (int i = 0; i < Data.GetCountNameMessage(); i++)
+            {
+                form.dataGridView1.Rows[i].Cells[0].ReadOnly = true;
+                form.dataGridView1.Rows[i].Cells[1].ReadOnly = true;
+            }
+
+            // This assumes CodeDevise.GetCount() never exceeds the number of message rows just
+            // created.
+            for (int i = 0; i < CodeDevise.GetCount(); i++)
+            {
+                form.dataGridView1.Rows[i].Cells[1].Value = CodeDevise.GetRgs(i);
+                form.dataGridView1.Rows[i].Cells[2].Value = CodeDevise.GetRgsU(i);
+                form.dataGridView1.Rows[i].Cells[3].Value = CodeDevise.GetRGSChek(i);
+            }
+
+            for (int i = 0; i < Data.GetCountNameMessage(); i++)
+            {
+                // These message indices are hidden from the user but kept as rows, so row index
+                // still equals message index.
+                if (i == 2 || i == 17 || (i >= 19 && i < 34) || i == 37 || i == 39 || i == 51)
+                    form.dataGridView1.Rows[i].Visible = false;
+            }
+
+            form.Show();
+        }
+
+        private void gggToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (gggToolStripMenuItem.Checked)
+                gggToolStripMenuItem.Checked = false;
+            else
+                gggToolStripMenuItem.Checked = true;
+
+            bAccessSaveTable = gggToolStripMenuItem.Checked;
+        }
+
+        private void сохранятьToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (сохранятьToolStripMenuItem.Checked)
+                сохранятьToolStripMenuItem.Checked = false;
+            else
+                сохранятьToolStripMenuItem.Checked = true;
+
+            bAccessSaveLimite = сохранятьToolStripMenuItem.Checked;
+        }
+
+        private void toolStripMenuItem1_Click(object sender, EventArgs e)
+        {
+            if (toolStripMenuItem1.Checked)
+                toolStripMenuItem1.Checked = false;
+            else
+                toolStripMenuItem1.Checked = true;
+
+            // Because the box is already toggled on, OK with the port open queues the SMS factory
+            // reset. In every path the item ends unchecked, so it acts as a one-shot trigger and
+            // not as a persistent setting.
+            if (toolStripMenuItem1.Checked &&
+                MessageBox.Show("Сбросить конфигурацию SMS модуля на заводские настройки.\r\n При выборе данной настройки произойдет автоматически \r\nпри установленном соединении",
+                    "", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.OK)
+            {
+                if (serialPort1.IsOpen)
+                {
+                    EndEditDataGride();
+                    Data.DefaultDevice(this);
+                    CodeDevise.ClearAll_RGSAndRGSU();
+                    bDefaultConfigSMS = toolStripMenuItem1.Checked;
+                    toolStripMenuItem1.Checked = false;
+                    return;
+                }
+                toolStripMenuItem1.Checked = false;
+            }
+        }
+
+        private void toolStripTextBox1_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (!char.IsDigit(e.KeyChar) && e.KeyChar != '\b')
+                e.Handled = true;
+        }
+
+        private void сохранятьНастройкиДляТелефоновToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (сохранятьНастройкиДляТелефоновToolStripMenuItem.Checked)
+                сохранятьНастройкиДляТелефоновToolStripMenuItem.Checked = false;
+            else
+                сохранятьНастройкиДляТелефоновToolStripMenuItem.Checked = true;
+
+            bSaveTelConfigSMS = сохранятьНастройкиДляТелефоновToolStripMenuItem.Checked;
+        }
+
+        private void dataGridView6_CellMouseUp(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            if (e.RowIndex == -1 || e.ColumnIndex == -1)
+                return;
+
+            // A row with no phone number in column 0 may not keep any flags. Clicking another cell
+            // in it clears the zero flag and the seven flags in columns 4 to 10.
+            if (e.ColumnIndex > 0 && dataGridView6.Rows[e.RowIndex].Cells[0].Value == null)
+            {
+                if (m_ColumnIndex != 1)
+                    EndEditDataGride();
+
+                if (m_ColumnIndex != 3 && m_ColumnIndex != 1)
+                    dataGridView6.Rows[e.RowIndex].Cells[m_ColumnIndex].Value = false;
+
+                dataGridView6.Rows[e.RowIndex].Cells[2].Value = false;
+                for (int i = 0; i < 7; i++)
+                    dataGridView6.Rows[e.RowIndex].Cells[4 + i].Value = false;
+                return;
+            }
+
+            // Column 3 can be used only when the zero flag in column 2 is set.
+            if (e.ColumnIndex == 3 && !(bool)dataGridView6.Rows[e.RowIndex].Cells[2].Value)
+            {
+                MessageBox.Show("Не установлен нулевой признак");
+                EndEditDataGride();
+                return;
+            }
+
+            // The context menu updates only for a release on the same cell that the press
+            // selected.
+            if (e.RowIndex != m_RowIndex)
+                return;
+
+            if (e.ColumnIndex != m_ColumnIndex)
+                return;
+
+            if (e.ColumnIndex == 0)
+            {
+                contextMenuStrip2.Items[0].Visible = true;
+                contextMenuStrip2.Items[1].Visible = false;
+            }
+            else if (e.ColumnIndex == 3)
+            {
+                contextMenuStrip2.Items[0].Visible = false;
+                contextMenuStrip2.Items[1].Visible = true;
+            }
+            else
+            {
+                contextMenuStrip2.Visible = false;
+            }
+
+            if (e.ColumnIndex == 2)
+                EndEditDataGride();
+
+            // Clearing the zero flag also clears the dependent value in column 3.
+            if (e.ColumnIndex == 2 && !(bool)dataGridView6.Rows[e.RowIndex].Cells[2].Value)
+                dataGridView6.Rows[e.RowIndex].Cells[3].Value = null;
+        }
+
+        private void toolStripMenuItem3_Click(object sender, EventArgs e)
+        {
+            if (m_RowIndex == -1 || m_ColumnIndex == -1)
+                return;
+
+            dataGridView6.Rows[m_RowIndex].Cells[m_ColumnIndex].Value = null;
+            dataGridView6.UpdateCellValue(m_ColumnIndex, m_RowIndex);
+        }
+
+        public void toolStripButton7_Click(object sender, EventArgs e)
+        {
+            // The progress maximum of 78 differs from the 85 used for a full configuration read.
+            // Flags raised here are acted on by code that polls them.
+            ReadConfig = new DialogMessage();
+            m_lShowRecord = 0;
+            ReadConfig.progressBar1.Maximum = 78;
+            ReadConfig.progressBar1.Step = 1;
+            ReadConfig.TopMost = true;
+            ReadConfig.Show();
+            // Local tables are reset to defaults before the SMS configuration is read, so values
+            // missing from the reply are not left stale.
+            Data.DefaultDevice(this);
+            CodeDevise.ClearAll_RGSAndRGSU();
+            m_sNumberSh = 0;
+            bLoadSMSConfig = true;
+        }
+
+        public void toolStripButton8_Click(object sender, EventArgs e)
+        {
+            ReadConfig = new DialogMessage();
+            m_lShowRecord = 0;
+            ReadConfig.progressBar1.Maximum = 85;
+            ReadConfig.progressBar1.Step = 1;
+            ReadConfig.TopMost = true;
+            ReadConfig.Show();
+            m_sNumberSh = 0;
+            bLoadConfig = true;
+        }
+
+        private void toolStripTextBox1_KeyUp(object sender, KeyEventArgs e)
+        {
+            ToolStripTextBox textBox = (ToolStripTextBox)sender;
+            if (textBox.Text == "")
+                return;
+
+            // The value is capped at 9990. Key filtering in toolStripTextBox1_KeyPress keeps the
+            // text numeric.
+            if (Convert.ToInt32(textBox.Text) > 9990)
+                textBox.Text = "9990";
+        }
+
+        private void toolStripButton9_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                for (int i = 0; i < 24; i++)
+                {
+                    dataGridView4.Rows[4 + i].HeaderCell.Value =
+                        "ШС" + Convert.ToString(i + 1) + " " + dataGridView1.Rows[0].Cells[i].Value;
+                }
+
+                for (int i = 0; i < 24; i++)
+                {
+                    dataGridView2.Rows[i].HeaderCell.Value =
+                        "ШС" + Convert.ToString(i + 1) + " " + dataGridView1.Rows[0].Cells[i].Value;
+                }
+
+                // When a zone's type in dataGridView1 row 0 differs from the stored type, its
+                // partition and relay flags are cleared, then the new type is recorded.
+                for (int i = 0; i < 24; i++)
+                {
+                    if (Data.GetTypeSH(i) != dataGridView1.Rows[0].Cells[i].Value.ToString())
+                    {
+                        for (int j = 0; j < 2; j++)
+                            dataGridView4.Rows[4 + i].Cells[j].Value = false;
+
+                        for (int j = 0; j < 4; j++)
+                            dataGridView2.Rows[i].Cells[j].Value = false;
+
+                        Data.SetTypeSH(i, dataGridView1.Rows[0].Cells[i].Value.ToString());
+
+                        // This applies only for program-soft version 1, where a relay column left
+                        // with no zones gets its default type text back.
+                        if (CountShDevise.GetProgrammSoft() != 0 && CountShDevise.GetProgrammSoft() < 2)
+                        {
+                            // GetChekCountTyp reads m_ColumnIndex, so the loop borrows it for each
+                            // relay column and restores the user's column afterwards.
+                            int columnIndex = m_ColumnIndex;
+                            for (int column = 0; column < 2; column++)
+                            {
+                                m_ColumnIndex = column;
+                                ConvertMassive = GetChekCountTyp();
+                                if (ConvertMassive[0] == 0 && ConvertMassive[1] == 0 && ConvertMassive[2] == 0 && ConvertMassive[3] == 0)
+                                {
+                                    if (m_ColumnIndex == 0)
+                                    {
+                                        dataGridView4.Rows[0].Cells[m_ColumnIndex].Value = "Пожар";
+                                        dataGridView4.Rows[3].Cells[m_ColumnIndex].Value = "";
+                                        dataGridView4.Rows[3].Cells[m_ColumnIndex].ReadOnly = true;
+                                    }
+                                    else
+                                    {
+                                        dataGridView4.Rows[0].Cells[m_ColumnIndex].Value = "Охрана с логикой Охрана";
+                                        dataGridView4.Rows[3].Cells[m_ColumnIndex].Value = "Охрана";
+                                        dataGridView4.Rows[3].Cells[m_ColumnIndex].ReadOnly = false;
+                                    }
+                                }
+                            }
+                            m_ColumnIndex = columnIndex;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+
+        private void toolStripButton10_Click(object sender, EventArgs e)
+        {
+            // The reset runs only when the user confirms, the port is open and the connected
+            // device reports type 6. Otherwise nothing changes.
+            if (MessageBox.Show("Сбросить конфигурацию SMS модуля на заводские настройки?", "",
+                    MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.OK &&
+                serialPort1.IsOpen && Data.GetInfoTypeDevise() == 6)
+            {
+                ReadConfig = new DialogMessage();
+                m_lShowRecord = 0;
+                ReadConfig.progressBar1.Maximum = 10;
+                ReadConfig.progressBar1.Step = 1;
+                ReadConfig.TopMost = true;
+                EndEditDataGride();
+                Data.DefaultDevice(this);
+                CodeDevise.ClearAll_RGSAndRGSU();
+                // Setting this flag makes the next exchange send command 146 through
+                // SetDefaultReset.
+                bDefaultConfigSMS = true;
+                ReadConfig.Text = "";
+                ReadConfig.Show();
+
+                // Only one progress thread runs at a time. A previous one still running is aborted
+                // before a new one starts.
+                if (Proces != null && Proces.IsAlive)
+                    Proces.Abort();
+
+                Proces = new Thread(new ParameterizedThreadStart(TikcProgress));
+                Proces.Start(this);
+
+                Data.UpdateText(ReadConfig.label1, m_lShowRecord.ToString(), TypWindows.eDefaultSetingSms);
+            }
+        }
+
+        private void toolStripMenuItem2_Click(object sender, EventArgs e)
+        {
+            // If the help window is already open, it is not launched a second time.
+            if (Descrip.FindDescription("HH Parent", null))
+                return;
+
+            Process help = new Process();
+            help.StartInfo.FileName = strPath_Direct + "Help\\hh.exe";
+            help.StartInfo.Arguments = strPath_Direct + "Help\\MDaldara.chm";
+            help.Start();
+        }
+
+        private void dataGridView1_CellStateChanged(object sender, DataGridViewCellStateChangedEventArgs e)
+        {
+            m_ColumnIndex = e.Cell.ColumnIndex;
+            m_RowIndex = e.Cell.RowIndex;
+        }
+
+        private void dataGridView4_CellStateChanged(object sender, DataGridViewCellStateChangedEventArgs e)
+        {
+            m_ColumnIndex = e.Cell.ColumnIndex;
+            m_RowIndex = e.Cell.RowIndex;
+        }
+
+        private void dataGridView6_CellStateChanged(object sender, DataGridViewCellStateChangedEventArgs e)
+        {
+            m_ColumnIndex = e.Cell.ColumnIndex;
+            m_RowIndex = e.Cell.RowIndex;
+        }
+
+        private void dataGridView7_CellStateChanged(object sender, DataGridViewCellStateChangedEventArgs e)
+        {
+            m_ColumnIndex = e.Cell.ColumnIndex;
+            m_RowIndex = e.Cell.RowIndex;
+        }
+
+        private void dataGridView8_CellStateChanged(object sender, DataGridViewCellStateChangedEventArgs e)
+        {
+            m_ColumnIndex = e.Cell.ColumnIndex;
+            m_RowIndex = e.Cell.RowIndex;
+        }
+
+        private void dataGridView1_CellMouseDown_1(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            m_ColumnIndex = e.ColumnIndex;
+            m_RowIndex = e.RowIndex;
+        }
+
+        private void toolStripButton12_Click(object sender, EventArgs e)
+        {
+            if (Descrip.FindDescription("HH Parent", null))
+                return;
+
+            Process help = new Process();
+            help.StartInfo.FileName = strPath_Direct + "Help\\hh.exe";
+            help.StartInfo.Arguments = strPath_Direct + "Help\\MDaldara.chm";
+            help.Start();
+        }
+
+        private void treeView1_KeyUp(object sender, KeyEventArgs e)
+        {
+            // SelectedNode is read outside the try block, so a null selection throws uncaught.
+            string strNode = treeView1.SelectedNode.Text;
+            try
+            {
+                if (strNode == "Параметры ШС")
+                {
+                    EndEditDataGride();
+                    dataGridView1.Visible = true;
+                    dataGridView2.Visible = false;
+                    dataGridView4.Visible = false;
+                    dataGridView5.Visible = false;
+                    dataGridView7.Visible = false;
+                    dataGridView8.Visible = false;
+                }
+                else if (strNode == "Разделы")
+                {
+                    EndEditDataGride();
+                    dataGridView1.Visible = false;
+                    dataGridView2.Visible = true;
+                    dataGridView4.Visible = false;
+                    dataGridView5.Visible = false;
+                    dataGridView7.Visible = false;
+                    dataGridView8.Visible = false;
+
+                    // Zone headers are rebuilt from the current type names before the grid is
+                    // shown, so the labels match dataGridView1 row 0.
+                    for (int i = 0; i < 24; i++)
+                    {
+                        dataGridView2.Rows[i].HeaderCell.Value =
+                            "ШС" + Convert.ToString(i + 1) + " " + dataGridView1.Rows[0].Cells[i].Value;
+                    }
+
+                    for (int i = 0; i < 24; i++)
+                    {
+                        if (Data.GetTypeSH(i) != dataGridView1.Rows[0].Cells[i].Value.ToString())
+                        {
+                            for (int j = 0; j < 4; j++)
+                                dataGridView2.Rows[i].Cells[j].Value = false;
+
+                            for (int j = 0; j < 2; j++)
+                                dataGridView4.Rows[4 + i].Cells[j].Value = false;
+
+                            Data.SetTypeSH(i, dataGridView1.Rows[0].Cells[i].Value.ToString());
+
+                            if (CountShDevise.GetProgrammSoft() != 0 && CountShDevise.GetProgrammSoft() < 2)
+                            {
+                                int columnIndex = m_ColumnIndex;
+                                for (int column = 0; column < 2; column++)
+                                {
+                                    m_ColumnIndex = column;
+                                    ConvertMassive = GetChekCountTyp();
+                                    if (ConvertMassive[0] == 0 && ConvertMassive[1] == 0 && ConvertMassive[2] == 0 && ConvertMassive[3] == 0)
+                                    {
+                                        if (m_ColumnIndex == 0)
+                                        {
+                                            dataGridView4.Rows[0].Cells[m_ColumnIndex].Value = "Пожар";
+                                            dataGridView4.Rows[3].Cells[m_ColumnIndex].Value = "";
+                                            dataGridView4.Rows[3].Cells[m_ColumnIndex].ReadOnly = true;
+                                        }
+                                        else
+                                        {
+                                            dataGridView4.Rows[0].Cells[m_ColumnIndex].Value = "Охрана с логикой Охрана";
+                                            dataGridView4.Rows[3].Cells[m_ColumnIndex].Value = "Охрана";
+                                            dataGridView4.Rows[3].Cells[m_ColumnIndex].ReadOnly = false;
+                                        }
+                                    }
+                                }
+                                m_ColumnIndex = columnIndex;
+                            }
+                        }
+                    }
+                }
+                else if (strNode == "Параметры реле ПЦН")
+                {
+                    EndEditDataGride();
+                    dataGridView1.Visible = false;
+                    dataGridView2.Visible = false;
+                    dataGridView4.Visible = true;
+                    dataGridView5.Visible = false;
+                    dataGridView7.Visible = false;
+                    dataGridView8.Visible = false;
+
+                    for (int i = 0; i < 24; i++)
+                    {
+                        dataGridView4.Rows[4 + i].HeaderCell.Value =
+                            "ШС" + Convert.ToString(i + 1) + " " + dataGridView1.Rows[0].Cells[i].Value;
+                    }
+
+                    for (int i = 0; i < 24; i++)
+                    {
+                        if (Data.GetTypeSH(i) != dataGridView1.Rows[0].Cells[i].Value.ToString())
+                        {
+                            for (int j = 0; j < 2; j++)
+                                dataGridView4.Rows[4 + i].Cells[j].Value = false;
+
+                            for (int j = 0; j < 4; j++)
+                                dataGridView2.Rows[i].Cells[j].Value = false;
+
+                            Data.SetTypeSH(i, dataGridView1.Rows[0].Cells[i].Value.ToString());
+
+                            if (CountShDevise.GetProgrammSoft() != 0 && CountShDevise.GetProgrammSoft() < 2)
+                            {
+                                int columnIndex = m_ColumnIndex;
+                                for (int column = 0; column < 2; column++)
+                                {
+                                    m_ColumnIndex = column;
+                                    ConvertMassive = GetChekCountTyp();
+                                    if (ConvertMassive[0] == 0 && ConvertMassive[1] == 0 && ConvertMassive[2] == 0 && ConvertMassive[3] == 0)
+                                    {
+                                        if (m_ColumnIndex == 0)
+                                        {
+                                            dataGridView4.Rows[0].Cells[m_ColumnIndex].Value = "Пожар";
+                                            dataGridView4.Rows[3].Cells[m_ColumnIndex].Value = "";
+                                            dataGridView4.Rows[3].Cells[m_ColumnIndex].ReadOnly = true;
+                                        }
+                                        else
+                                        {
+                                            dataGridView4.Rows[0].Cells[m_ColumnIndex].Value = "Охрана с логикой Охрана";
+                                            dataGridView4.Rows[3].Cells[m_ColumnIndex].Value = "Охрана";
+                                            dataGridView4.Rows[3].Cells[m_ColumnIndex].ReadOnly = false;
+                                        }
+                                    }
+                                }
+                                m_ColumnIndex = columnIndex;
+                            }
+                        }
+                    }
+                }
+                else if (strNode == "Параметры эл. ключей")
+                {
+                    EndEditDataGride();
+                    dataGridView1.Visible = false;
+                    dataGridView2.Visible = false;
+                    dataGridView4.Visible = false;
+                    dataGridView5.Visible = true;
+                    dataGridView7.Visible = false;
+                    dataGridView8.Visible = false;
+                }
+                else if (strNode == "Ключи Touch Memory")
+                {
+                    EndEditDataGride();
+                    dataGridView1.Visible = false;
+                    dataGridView2.Visible = false;
+                    dataGridView4.Visible = false;
+                    dataGridView5.Visible = false;
+                    dataGridView7.Visible = true;
+                    dataGridView8.Visible = false;
+                }
+                else if (strNode == "Уровни сработки техн. ШС")
+                {
+                    EndEditDataGride();
+                    dataGridView1.Visible = false;
+                    dataGridView2.Visible = false;
+                    dataGridView4.Visible = false;
+                    dataGridView5.Visible = false;
+                    dataGridView7.Visible = false;
+                    dataGridView8.Visible = true;
+                }
+                else
+                {
+                    EndEditDataGride();
+                    dataGridView1.Visible = false;
+                    dataGridView2.Visible = false;
+                    dataGridView4.Visible = false;
+                    dataGridView5.Visible = false;
+                    dataGridView7.Visible = false;
+                    dataGridView8.Visible = false;
+                }
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+
+        private void dataGridView1_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            if (e.RowIndex == -1 || e.ColumnIndex == -1)
+                return;
+
+            try
+            {
+                // Rows 0, 9, 10, 11 and the beep row are not boolean toggles, so a click flips
+                // only the other rows' checkbox values.
+                if (e.RowIndex != 0 && e.RowIndex != 9 && e.RowIndex != 10 && e.RowIndex != 11 && e.RowIndex != m_IndexHSOutBeep)
+                {
+                    DataGridViewCell cell = dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex];
+                    cell.Value = !(bool)dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
+                    dataGridView1.UpdateCellValue(e.ColumnIndex, e.RowIndex);
+                }
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+
+        private void dataGridView2_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Background loop with a 100 ms tick. After more than 10 ticks (about one second) without
+        /// m_bCounterSms being set, it resends the acknowledgement frame with a fresh CRC. When the
+        /// flag is set, the counter restarts and the flag is cleared.
+        /// </summary>
+        private static void Interrogation(object form)
+        {
+            while (true)
+            {
+                Form1 mainForm = (Form1)form;
+                // The CRC is recomputed on every tick, even when nothing is sent, so ArrayOk
+                // always carries a valid checksum for the next write.
+                mainForm.Data.CrcSMSOk(ref mainForm.Port.ArrayOk);
+                mainForm.m_nCounterSms++;
+
+                if (mainForm.m_nCounterSms > 10 && !mainForm.m_bCounterSms)
+                {
+                    if (mainForm.serialPort1.IsOpen)
+                        mainForm.serialPort1.Write(mainForm.Port.ArrayOk, 0, mainForm.Port.ArrayOk.Length);
+                    mainForm.m_nCounterSms = 0;
+                }
+                else
+                {
+                    if (mainForm.m_bCounterSms)
+                        mainForm.m_nCounterSms = 0;
+                    mainForm.m_bCounterSms = false;
+                }
+
+                // This caps the counter to keep it bounded.
+                if (mainForm.m_nCounterSms > 100)
+                    mainForm.m_nCounterSms = 0;
+
+                Thread.Sleep(100);
+            }
+        }
+
+        /// <summary>
+        /// Advances the progress bar one step every 100 ms until it passes Maximum. For example,
+        /// with Maximum 10 it stops after about 1.2 s. It then clears the label and shows the
+        /// dialog button.
+        /// </summary>
+        private static void TikcProgress(object form)
+        {
+            bool bRun = true;
+            Form1 mainForm = (Form1)form;
+
+            while (bRun)
+            {
+                if (mainForm.m_lShowRecord > mainForm.ReadConfig.progressBar1.Maximum)
+                    bRun = false;
+
+                mainForm.Data.UpdateProgressBar(mainForm.ReadConfig.progressBar1, mainForm.m_lShowRecord);
+                mainForm.m_lShowRecord++;
+                Thread.Sleep(100);
+            }
+
+            mainForm.Data.UpdateText(mainForm.ReadConfig.label1, "", TypWindows.eDefaultReset);
+            mainForm.DialogForm(mainForm.ReadConfig, StatusDialog.eShowButton, "", mainForm.ReadConfig.button1, null, null);
+        }
+    }
+}

@@ -1,0 +1,579 @@
+using PassportEditControl;using System;using System.Drawing;using System.Windows.Forms;
+namespace Программатор_DALDARA
+{
+    class ReadData
+    {
+        private CRC crc = new CRC();
+        private Data NewData = new Data();
+        ItemsLog CompareLog = new ItemsLog();
+
+        private delegate void
+        ProgressBarDelegate(ProgressBar dp, object value);
+
+        /// <summary>
+        /// Advances the bar by exactly one step per call and ignores value. It stops at Maximum, so
+        /// extra calls after the end leave the bar full and do not throw.
+        /// </summary>
+        public void
+        UpdateProgressBar(ProgressBar ProgressBarForChange, object value)
+        {
+            if (ProgressBarForChange.InvokeRequired)
+            {
+                // A call from a worker thread is marshalled onto the UI thread through Invoke. The
+                // method then runs again there and takes the else branch.
+                ProgressBarDelegate LogDelegate = UpdateProgressBar;
+                ProgressBarForChange.Invoke(LogDelegate, new object[] { ProgressBarForChange, value });
+            }
+            else
+            {
+                if (ProgressBarForChange.Maximum > ProgressBarForChange.Value)
+                    ProgressBarForChange.Value += 1;
+            }
+        }
+
+        private delegate void
+      TextSetDelegate(Label dp, string value,TypWindows Typ);
+
+        public void UpdateText(Label labelChange, string value, TypWindows Typ)
+        {
+            if (labelChange.InvokeRequired)
+            {
+                // Same re-entry pattern as the progress bar: off the UI thread the call is
+                // redirected through Invoke with the same arguments.
+                TextSetDelegate LogDelegate = UpdateText;
+                labelChange.Invoke(LogDelegate, new object[] { labelChange, value, Typ });
+            }
+            else
+            {
+                Control parent;
+                int parentWidth;     // ширина клиента родителя
+                int itemLabelWidth;  // ширина TextLabel'а
+                int itemLabelLeft;
+
+                // A new bold and underlined Font is built from the current one on every call.
+                labelChange.Font = new Font(labelChange.Font, FontStyle.Bold | FontStyle.Underline);
+
+                switch (Typ)
+                {
+                    case TypWindows.eLoadLog: labelChange.Text = "Прочитано " + value + " из 1023"; break;
+                    // The ranges are tested in order and the first match wins through its break. A
+                    // value already caught by an earlier range never reaches a later one.
+                    case TypWindows.eSetingSH:
+                        {
+                            if ((Convert.ToInt32(value, 10) >= 0) && (Convert.ToInt32(value, 10) < CountShDevise.GetCountSHDevice()))
+                            {
+                                labelChange.Text = "Чтение параметров ШС"; break;
+                            }
+                            if ((Convert.ToInt32(value, 10) >= 8) && (Convert.ToInt32(value, 10) < CountShDevise.GetCountSHDevice()+5))
+                            {
+                                labelChange.Text = "Чтение параметров разделов"; break;
+                            }
+                            if ((Convert.ToInt32(value, 10) >= 13) && (Convert.ToInt32(value, 10) < CountShDevise.GetCountSHDevice() + 4))
+                            {
+                                labelChange.Text = "Чтение параметров Ключей"; break;
+                            }
+                            if ((Convert.ToInt32(value, 10) >= 17) && (Convert.ToInt32(value, 10) < CountShDevise.GetCountSHDevice() + 2))
+                            {
+                                labelChange.Text = "Чтение параметров реле"; break;
+                            }
+                            break;
+                            }
+                    // For eLoadKeyTm the text changes only once value exceeds 19. Smaller values
+                    // keep whatever text the label already shows.
+                    case TypWindows.eLoadKeyTm: { if (Convert.ToInt32(value, 10) > 19) { labelChange.Text = "Чтение ключей ТМ"; } break; }
+                    case TypWindows.eLoadTel:
+                        {
+                            // Ranges for eLoadTel: 0 to 7, 8 to 76, and 77 or more. A negative
+                            // value leaves the text unchanged.
+                            if ((Convert.ToInt32(value, 10) >= 0) && (Convert.ToInt32(value, 10) < 8))
+                            {
+                                labelChange.Text = "Чтение признаков для телефонов"; break;
+                            }
+                            if ((Convert.ToInt32(value, 10) >= 8) && (Convert.ToInt32(value, 10) < 77))
+                            {
+                                labelChange.Text = "Чтение таблиц состояний"; break;
+                            }
+                            if (Convert.ToInt32(value, 10) >= 77)
+                            {
+                                labelChange.Text = "Настройки прочитаны"; break;
+                            }
+                            break;
+                        }
+
+                    case TypWindows.eSaveConfigSms:
+                        {
+                            if ((Convert.ToInt32(value, 10) >= 0) && (Convert.ToInt32(value, 10) < 8))
+                            {
+                                labelChange.Text = "Сохранение настроек"; break;
+                            }
+                            if (Convert.ToInt32(value, 10) >= 77)
+                            {
+                                labelChange.Text = "Настройки сохранены"; break;
+                            }
+                            break;
+                        }
+                    case TypWindows.eSaveEnd: labelChange.Text = "Настройки сохранены"; break;
+                    case TypWindows.eLoadEnd: labelChange.Text = "Чтение конфигурации закончено"; break;
+                    case TypWindows.eDefaultSetingSms: { labelChange.Text = "Сброс настроек на заводские"; break; }
+                    case TypWindows.eDefaultReset: { labelChange.Text = "Настройки cброшены на заводские"; break; }
+                    case TypWindows.eDefaultSetingDevice: { labelChange.Text = "Сброс настроек на заводские"; break; }
+                }
+                parent = labelChange.Parent;
+                // Centres the label horizontally in its parent. For example, a parent 400 wide and
+                // a label 120 wide give Left = 200 - 60 = 140. A label without a parent keeps its
+                // position.
+                if (parent != null)
+                {
+                    parentWidth = parent.Width / 2;
+                    itemLabelWidth = labelChange.Width / 2;
+                    itemLabelLeft = parentWidth - itemLabelWidth;
+                    labelChange.Left = itemLabelLeft;
+                }
+            }
+        }
+
+        public bool GetData(byte[] byArray, Form1 form, ref Passport pas, ref CodeStateDevise CodeDevise)
+        {
+            crc.CRC_16(0, byArray, 0);
+            // The packet counts as valid only when the computed checksum equals its last byte.
+            // Only then is it handed on for parsing, and the caller gets true.
+            if ((crc.CRC_16(0, byArray, 0) == byArray[(byArray.Length - 1)]))
+            {
+                NewData.DATA(byArray, form,ref pas, ref CodeDevise);
+                return true;
+            }
+            return false;
+        }
+
+        public long GetCrc(byte[] byArray)
+        {
+            return crc.CRC_16(0, byArray, 0);
+        }
+
+        public void CrcOk(ref byte[] byArray)
+        {
+            // Writes the fixed reply header. Byte 3 is left as the caller set it, and byArray must
+            // hold at least 6 bytes.
+            byArray[0] = 0xAA;
+            byArray[1] = 0x00;
+            byArray[2] = 0x32;
+            byArray[4] = 0x00;
+            // The checksum slot is zeroed first, so the checksum is computed over the reply with a
+            // zero in byte 5. Only the low 8 bits of the result are stored.
+            byArray[5] = 0x00;
+            byArray[5] = ((byte)crc.CRC_16(0, byArray, 0));
+
+        }
+
+        public void CrcSMSOk(ref byte[] byArray)
+        {
+            // Same layout as CrcOk with different header bytes. Byte 5 is zeroed before the
+            // checksum is taken over the buffer.
+            byArray[0] = 0xAA;
+            byArray[1] = 0x33;
+            byArray[2] = 0x00;
+            byArray[4] = 0x00;
+            byArray[5] = 0x00;
+            byArray[5] = ((byte)crc.CRC_16(0, byArray, 0));
+
+        }
+
+        /// <summary>
+        /// Works on the binary text of number with leading zeros dropped, so the split into groups
+        /// depends on the bit length. The low group is the one incremented. Convert.ToInt32 with a
+        /// null string returns 0, so an empty group counts as 0.
+        /// </summary>
+        public long IncCounter(byte number)
+        {
+            String str = null;
+            String higt_byte = null;
+            String middle_byte = null;
+            String result = null;
+            String few_meanings = Convert.ToString(number, 2);
+            try
+            {
+                // Up to 4 bits: everything is the low group. For example, 5 is "101", which
+                // becomes 6, and the result is "0" + "0" + "110" = 6.
+                if (few_meanings.Length < 5)
+                {
+                    for (int i = 0; i < few_meanings.Length; i++)
+                    {
+                        if (i < 4) str += few_meanings[i].ToString();
+                        else
+                            if (i < 6) middle_byte += "0";
+                        else
+                            higt_byte += "0";
+                    }
+                }
+                else
+                    if (few_meanings.Length < 7)
+                {
+                    for (int i = 0; i < few_meanings.Length; i++)
+                    {
+                        if (i < 2) middle_byte += few_meanings[i].ToString();
+                        else
+                            if (i < 6) str += few_meanings[i].ToString();
+                        else
+                            higt_byte += "0";
+                    }
+                }
+                else
+                        if (few_meanings.Length < 9)
+                {
+                    // Eight bits: the top 2 go to the high group, the next 2 to the middle group,
+                    // and the last 4 to the low group. A byte never has more than 8 bits, so no
+                    // other length occurs.
+                    for (int i = 0; i < few_meanings.Length; i++)
+                    {
+                        if (i < 2) higt_byte += few_meanings[i].ToString();
+                        else
+                            if (i < 4) middle_byte += few_meanings[i].ToString();
+                        else
+                            str += few_meanings[i].ToString();
+                    }
+                }
+                Int32 low_byte = Convert.ToInt32(str, 2);
+                low_byte++;
+                Int32 middle_meaning = Convert.ToInt32(middle_byte, 2);
+                Int32 higt_meaning = Convert.ToInt32(higt_byte, 2);
+                str = Convert.ToString(low_byte, 2);
+                // The low group wraps within 4 bits with no carry into the middle group. For
+                // example, 15 becomes 16, "10000" is trimmed to "0000", and the result is 0.
+                if (str.Length > 4) str = str.Remove(0, 1);
+                middle_byte = Convert.ToString(middle_meaning, 2);
+                higt_byte = Convert.ToString(higt_meaning, 2);
+                result = higt_byte + middle_byte + str;
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            // If an exception is caught, result stays null and the method returns 0.
+            return Convert.ToInt32(result, 2);
+        }
+
+        /// <summary>
+        /// Splits number into its last 8 bits (low) and the rest (higt). For example, 300 is
+        /// "100101100", giving higt = 1 and low = 44. Every call returns the same CompareLog
+        /// instance, so a previously returned object changes too.
+        /// </summary>
+        public ItemsLog IncItemLog(int number)
+        {
+            String str = null;
+            String higt_byte = null;
+            String few_meanings = Convert.ToString(number, 2);
+            try
+            {
+                // A negative number gives a 32-character binary string, so higt takes the top 24
+                // bits.
+                if (few_meanings.Length > 8)
+                {
+                    for (int i = 0; i < few_meanings.Length; i++)
+                    {
+                        if (i < (few_meanings.Length - 8)) higt_byte += few_meanings[i].ToString();
+                        else
+                            str += few_meanings[i].ToString();
+                    }
+                }
+                else
+                {
+                    // 255 or less fits in the low part alone, and higt is 0.
+                    CompareLog.low = number;
+                    CompareLog.higt = 0;
+                    return CompareLog;
+                }
+                Int32 low_byte = Convert.ToInt32(str, 2);
+                Int32 higt_meaning = Convert.ToInt32(higt_byte, 2);
+
+                CompareLog.higt = higt_meaning;
+                CompareLog.low = low_byte;
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            return CompareLog;
+        }
+
+
+        public void DefaultDevice(Form1 form)
+        {
+            NewData.DefaultDevice(form);
+        }
+
+        public void Sort(DataGridView Grid)
+        {
+            NewData.Sort(Grid);
+        }
+
+        public void GetTime(StatusStrip DataForChange, byte[] byArray)
+        {
+            NewData.GetTime(DataForChange, byArray);
+        }
+
+        public void SetDateTime( ref byte[] byArray)
+        {
+            NewData.SetDateTime(ref byArray);
+        }
+
+
+        public string GetTypeSH(int index)
+        {
+            return NewData.GetTypeSH(index);
+        }
+
+        public void SetTypeSH(int index, string str)
+        {
+            NewData.SetTypeSH(index,str);
+        }
+        public int NameShToInt(string name)
+        {
+            return NewData.NameShToInt(name);
+        }
+        public int NameKeyToInt(string name)
+        {
+            return NewData.NameKeyToInt(name);
+        }
+
+        public int NameRelayToInt(string name, string name1)
+        {
+            return NewData.NameRelayToInt(name, name1);
+        }
+
+        public int NameBeepToInt(string name)
+        {
+            return NewData.NameBeepToInt(name);
+        }
+
+        public string Description(int nIndex)
+        {
+            return NewData.Description(nIndex);
+        }
+
+        public string DEfaultKey(int nIndex)
+        {
+            return NewData.DEfaultKey(nIndex);
+        }
+
+        public string NameLogicRelay(int nIndex)
+        {
+            return NewData.NameLogicRelay(nIndex);
+        }
+
+        public string NameReley(int nIndex)
+        {
+            return NewData.NameReley(nIndex);
+        }
+
+        public int GetCountNameReley()
+        {
+            return NewData.GetCountNameReley();
+        }
+        public string GetKeyTM(int i,int j)
+        {
+            return NewData.GetKeyTM(i,j);
+        }
+
+        public bool FindKeyTM(string str, int sNumberImemTM, int sNumberSh)
+        {
+           return NewData.FindKeyTM(str, sNumberImemTM, sNumberSh);
+        }
+
+        public void SetKeyTM(int i, int j, string str)
+        {
+            NewData.SetKeyTM(i, j, str);
+        }
+
+
+        /// <summary>
+        /// Expects six two-digit hex pairs, each followed by one separator, for example "01 A2 0F
+        /// 3C 4D 5E". byArray must hold at least 6 bytes.
+        /// </summary>
+        public bool KeyToInt(string str, ref byte[] byArray)
+        {
+            string str1 = null;
+            try
+            {
+                // Converted to upper case so that letters above 'F' can be rejected by a simple
+                // code comparison. 70 is 'F'.
+                str = str.ToUpper();
+               
+                for (int j = 0; j < 6; j++)
+                {
+                    str1 = str.Substring(0, 2);
+                    // A pair of two spaces marks an unfilled key, and the method returns false.
+                    if (str1 == "  ") { return false; }
+                    if ((Convert.ToChar(str1[0]) > 70) || (Convert.ToChar(str1[1]) > 70)) { return false; }
+                    // Drops the pair together with its separator, 3 characters in all. The last
+                    // pair has nothing after it, so no removal is done there.
+                    if (str.Length > 2)
+                        str = str.Remove(0, 3);
+                    Int32 value = int.Parse(str1, System.Globalization.NumberStyles.HexNumber);
+                    if (value > 255) {return false;}
+                    byArray[j] = (byte)value;
+                }
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            return true;
+        }
+
+        public string GetNameMessage(int index)
+        {
+            return NewData.GetNameMessage(index);
+        }
+
+        public int GetCountNameMessage()
+        {
+            return NewData.GetCountNameMessage();
+        }
+
+        public int GetInfoTypeDevise()
+        {
+            return NewData.GetInfoTypeDevise();
+
+        }
+
+        public void ClearFindKeyTm()
+        {
+            NewData.ClearFindKeyTm();
+        }
+
+    }
+
+    /// <summary>
+    /// Номер версии программы
+    /// </summary>
+    struct CVersionFileDaldara
+    {
+        string MainNumberVersionProgram;
+        string MoreNumberVersionProgram;
+        string NumberBuidProgram;
+        string EditionProgram;
+        string MainNumberVersion;
+        string MoreNumberVersion;
+        string NumberBuid;
+        string Edition;
+
+        /// <summary>
+        /// Parses a file version of the form "main.more.build.edition". Any failure, including null
+        /// or empty input, leaves all eight fields null. Convert.ToInt32 then turns a null field
+        /// into 0 in the getters.
+        /// </summary>
+        public CVersionFileDaldara (string str)
+        {
+            MainNumberVersionProgram = null;
+            MoreNumberVersionProgram = null;
+            NumberBuidProgram = null;
+            EditionProgram = null;
+            MainNumberVersion = null;
+            MoreNumberVersion = null;
+            NumberBuid = null;
+            Edition = null;
+
+            if (GetVersion(str) == false)
+            {
+                MainNumberVersionProgram = null;
+                MoreNumberVersionProgram = null;
+                NumberBuidProgram = null;
+                EditionProgram = null;
+                MainNumberVersion = null;
+                MoreNumberVersion = null;
+                NumberBuid = null;
+                Edition = null;
+            }
+        }
+        /// <summary>
+        /// анализ строки с версией программы
+        /// </summary>
+        public bool GetVersion(string str)
+        {
+            bool ReterunValue = false;
+
+            // Null or empty input sets the parts to "0" but still returns false. The constructor
+            // then overwrites them with null.
+            if (string.IsNullOrEmpty(str))
+            {
+                MainNumberVersion = "0"; 
+                MoreNumberVersion = "0";
+                NumberBuid = "0";
+                Edition = "0";
+            }
+            else
+            {
+                // Needs at least three dots. With fewer, IndexOf returns -1 and Substring throws
+                // ArgumentOutOfRangeException. An empty part, such as ".2.3.4", makes the method
+                // return false.
+                MainNumberVersion = str.Substring(0, (str.IndexOf(".")));
+                if (string.IsNullOrEmpty(MainNumberVersion) == false)
+                {
+                    str = str.Remove(0, str.IndexOf(".") + 1);
+                    MoreNumberVersion = str.Substring(0, (str.IndexOf(".")));
+                    if (string.IsNullOrEmpty(MoreNumberVersion) == false)
+                    {
+                        str = str.Remove(0, str.IndexOf(".") + 1);
+                        NumberBuid = str.Substring(0, (str.IndexOf(".")));
+                        if (string.IsNullOrEmpty(NumberBuid) == false)
+                        {
+                            str = str.Remove(0, str.IndexOf(".") + 1);
+                            Edition = str.Substring(0, (str.Length));
+                            if (string.IsNullOrEmpty(Edition) == false)
+                                ReterunValue = true;
+                        }
+                    }
+                }
+            }
+            return (ReterunValue);
+        }
+
+        /// <summary>
+        /// анализ строки с версией программы
+        /// </summary>
+        public void GetVersionProgram(string str)
+        {
+            // Same layout as GetVersion, but with no empty-string checks. Null input or fewer than
+            // three dots throws an exception here.
+            MainNumberVersionProgram = str.Substring(0, (str.IndexOf(".")));
+            str = str.Remove(0, str.IndexOf(".") + 1);
+            MoreNumberVersionProgram = str.Substring(0, (str.IndexOf(".")));
+            str = str.Remove(0, str.IndexOf(".") + 1);
+            NumberBuidProgram = str.Substring(0, (str.IndexOf(".")));
+            str = str.Remove(0, str.IndexOf(".") + 1);
+            EditionProgram = str.Substring(0, (str.Length));
+        }
+        /// <summary>
+        /// конвертация основного номера версии прошивки
+        /// </summary>
+        public int GetNumberBuidProgram()
+        {
+            // Throws FormatException if the stored part is not a decimal number.
+            return (Convert.ToInt32(NumberBuidProgram, 10));
+        }
+        /// <summary>
+        /// конвертация дополнителього номера версии прошивки
+        /// </summary>
+        public int GetEditionProgram()
+        {
+            return (Convert.ToInt32(EditionProgram, 10));
+        }
+        /// <summary>
+        /// конвертация основного номера версии загруженого файла
+        /// </summary>
+        public int GetNumberBuid()
+        {
+            return (Convert.ToInt32(NumberBuid, 10));
+        }
+        /// <summary>
+        /// конвертация дополнительного номера версии загруженого файла
+        /// </summary>
+        public int GetEdition()
+        {
+            return (Convert.ToInt32(Edition, 10));
+        }
+    }
+}

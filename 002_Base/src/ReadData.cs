@@ -1,0 +1,426 @@
+using System;
+using System.Windows.Forms;
+using System.Globalization;
+
+namespace Base
+{
+    public class ReadData
+    {
+        private CRC crc = new CRC();
+        private Data NewData = new Data();
+
+        private ItemsLog CompareLog = new ItemsLog();
+
+        private delegate void ProgressBarDelegate(ProgressBar dp, object value);
+        private delegate void ToolStripBarDelegate(Form df, ToolStripProgressBar dp);
+        public void UpdateStripProgressBar(Form FormChange, ToolStripProgressBar ProgressBarForChange)
+        {
+            if (FormChange.InvokeRequired)
+            {
+                ToolStripBarDelegate MyDelegate = new ToolStripBarDelegate(UpdateStripProgressBar);
+                FormChange.Invoke(MyDelegate, new object[] { FormChange, ProgressBarForChange });
+            }
+            else
+            {
+                // The progress bar stops at Maximum, so extra calls do not throw on Value
+                // overflowing.
+                if (ProgressBarForChange.Maximum > ProgressBarForChange.Value)
+                {
+                    ProgressBarForChange.Value += 1;
+                }
+            }
+        }
+        public void UpdateProgressBar(ProgressBar ProgressBarForChange, object value)
+        {
+            if (ProgressBarForChange.InvokeRequired)
+            {
+                ProgressBarDelegate MyDelegate = new ProgressBarDelegate(UpdateProgressBar);
+                ProgressBarForChange.Invoke(MyDelegate, new object[] { ProgressBarForChange, value });
+            }
+            else
+            {
+                if (ProgressBarForChange.Maximum > ProgressBarForChange.Value)
+                {
+                    ProgressBarForChange.Value += 1;
+                }
+
+            }
+        }
+        //////   Get  //////
+        public bool GetData(byte[] byArray)
+        {
+            Int64 CrcDevice;
+            // проверка контрольной суммы
+            // входящие данные < Data >
+            CrcDevice = crc.CRC_16(0, byArray, 0); // без последнего успешно определяем контрольную сумму
+
+            // The data is processed only when the final byte equals the computed checksum.
+            // Otherwise the caller gets false and nothing is parsed.
+            if ((Int64)byArray[byArray.Length - 1] == CrcDevice)//если контрольная сумма совпала обрабатываем данные
+            {
+                NewData.DATA(byArray);//формирование информации для вычленения
+                return true;
+            }
+
+            return false;
+        }
+        public Int64 GetCrc(byte[] byArray)
+        {
+            Int64 CrcDevice;
+            // проверка контрольной суммы
+            // входящие данные < Data >
+            CrcDevice = crc.CRC_16(0, byArray, 0); // без последнего успешно определяем контрольную сумму
+            return CrcDevice;
+        }
+
+        //////   Crc   //////
+        
+        //////// Собрать Crc
+        public void CrcOk(ref byte[] byArray)
+        {
+            byArray[0] = 0xAA; // Стартовый байт
+            byArray[1] = 0x00; // от клиента на сервер 
+            byArray[2] = 0x32; // код вопроса
+            byArray[4] = 0x00; // данных нет
+            byArray[5] = 0x00; // пустота вместо данных
+            Int64 CrcDevice = crc.CRC_16(0, byArray, 0);//контрольная сумма
+            byArray[5] = (byte)CrcDevice; ;//свернули контрольную сумму во 5 байт
+        }
+        public void CrcSMSOk(ref byte[] byArray)
+        {
+            byArray[0] = 0xAA; // Стартовый байт
+            byArray[1] = 0x33; // от клиента на сервер 
+            byArray[2] = 0x00; // код вопроса
+            byArray[4] = 0x00; // данных нет
+            byArray[5] = 0x00; // пустота вместо данных
+            Int64 CrcDevice = crc.CRC_16(0, byArray, 0);//контрольная сумма
+            byArray[5] = (byte)CrcDevice; ;//свернули контрольную сумму во 5 байт
+        }
+        public void CrcUpdateOk(ref byte[] byArray, ref byte byAddressDevice)
+        {
+            byArray[0] = 0xAA; // Стартовый байт
+            byArray[1] =  byAddressDevice; // от клиента на сервер 
+            byArray[2] = 0x32; // код вопроса
+            byArray[4] = 0x00; // данных нет
+            byArray[5] = 0x00; // пустота вместо данных
+            Int64 CrcDevice = crc.CRC_16(0, byArray, 0);//контрольная сумма
+            byArray[5] = (byte)CrcDevice; ;//свернули контрольную сумму во 5 байт
+        }
+        // если на последнем номере устройств нет, то обнуляем счетчик и 
+        // ждем подключения устройства, затем продолжаем поиск, 
+        // если устройство найдено то обнуляем счетчик
+        private int nNumberDevice = 253;
+        /// <summary>
+        /// Polls one address per call: first 253, then 50 + n for n = 1 to 32, that is 51 to 82.
+        /// After address 82 it returns false and restarts from 50, and 253 comes back only after
+        /// ResetIndexDevice.
+        /// </summary>
+        public bool CrcFindDeviceMaster(ref byte[] byArray, ref byte byAddressDevice) 
+        {
+            byArray[0] = 0xAA; // Стартовый байт
+            // The address is returned through byAddressDevice, so the caller can match the reply
+            // to the address it polled.
+            byArray[1] = byAddressDevice = nNumberDevice == 253 ? (byte)253 : (byte)(50 + nNumberDevice); // от клиента на сервер 
+            byArray[2] = 0x00; // код вопроса
+            byArray[4] = 0x00; // данных нет
+            byArray[5] = 0x00; // пустота вместо данных
+            Int64 CrcDevice = crc.CRC_16(0, byArray, 0);//контрольная сумма
+            byArray[5] = (byte)CrcDevice; ;//свернули контрольную сумму во 5 байт
+            nNumberDevice++;
+            // Wraps 253 to 0. The next call then sends 50, and the counter moves on to 1.
+            if (nNumberDevice > 253)
+            {
+                nNumberDevice = 0;
+            }
+
+            if (nNumberDevice > 32)
+            {
+                nNumberDevice = 0;
+                return false;
+            }
+            return true;
+        }
+        public bool RebootDevice(ref byte[] byArray, ref byte byAddressDevice) 
+        {
+            byArray[0] = 0xAA; // Стартовый байт
+            byArray[1] = byAddressDevice; // от клиента на сервер 
+            byArray[2] = 0x00; // код вопроса
+            byArray[4] = 0x00; // данных нет
+            byArray[5] = 0x00; // пустота вместо данных
+            Int64 CrcDevice = crc.CRC_16(0, byArray, 0);//контрольная сумма
+            byArray[5] = (byte)CrcDevice; ;//свернули контрольную сумму во 5 байт
+            return true;
+        }
+
+        //**************************************************
+        // Добавить операцию к счетчику текущей операции
+        
+
+        public Int64 IncCounter(byte number) // Увеличить счетчик операций (последовательно)
+        {
+            String strHex = null;
+            String strBinary = null;
+            String strByte = null;
+            String strConvert = null;
+            String strBin = Convert.ToString(number, 2);
+
+            try
+            {
+                if (strBin.Length < 5)
+                {
+                    for (int i = 0; i < strBin.Length; i++)
+                    {
+                        if (i < 4)
+                        {
+                            strHex += strBin[i].ToString();
+                        }
+                        else if (i < 6)
+                        {
+                            strBinary += "0";
+                        }
+                        else
+                        {
+                            strByte += "0";
+                        }
+                    }
+                }
+                else if (strBin.Length < 7)
+                {
+                    for (int i = 0; i < strBin.Length; i++)
+                    {
+                        if (i < 2)
+                        {
+                            strBinary += strBin[i].ToString();
+                        }
+                        else if (i < 6)
+                        {
+                            strHex += strBin[i].ToString();
+                        }
+                        else
+                        {
+                            strByte += "0";
+                        }
+                    }
+
+                }
+                else if (strBin.Length < 9)
+                {
+                    for (int i = 0; i < strBin.Length; i++)
+                    {
+                        if (i < 2)
+                        {
+                            strByte += strBin[i].ToString();
+                        }
+                        else if (i < 4)
+                        {
+                            strBinary += strBin[i].ToString();
+                        }
+                        else 
+                        {
+                            strHex += strBin[i].ToString();
+                        }
+                    }
+                }
+
+                int Hex = Convert.ToInt32(strHex, 2);
+
+                Hex++;
+                int Binary = Convert.ToInt32(strBinary, 2);
+                int Byte = Convert.ToInt32(strByte, 2);
+
+                strHex = Convert.ToString(Hex, 2);
+                // Drops the carry out of bit 3, so 15 + 1 becomes 0 and the upper bits are
+                // unchanged.
+                if (strHex.Length > 4)
+                {
+                    strHex = strHex.Remove(0, 1);
+                }
+                strBinary = Convert.ToString(Binary, 2);
+                strByte = Convert.ToString(Byte, 2);
+
+                strConvert = strByte + strBinary + strHex;
+            }
+
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            return Convert.ToInt32(strConvert, 2);
+        }
+        //**************************************************
+        //**************************************************
+        // Добавить операцию к счетчику текущей операции
+        public ItemsLog IncItemLog(int number) // Увеличить счетчик операций (последовательно)
+        {
+            String ToStringlow = null;
+            String ToStringhigt = null;
+
+            String strBin = Convert.ToString(number, 2);
+
+            try
+            {
+                if (strBin.Length > 8)
+                {
+                    for (int i = 0; i < strBin.Length; i++)
+                    {
+                        if (i < (strBin.Length - 8))
+                        {
+                            ToStringhigt += strBin[i].ToString();
+                        }
+                        else
+                        {
+                            ToStringlow += strBin[i].ToString();
+                        }
+                    }
+                }
+                else
+                {
+                    // CompareLog is one shared instance, so every caller gets back the same
+                    // object, and the next call overwrites it.
+                    CompareLog.low = number;
+                    CompareLog.higt = 0;
+                    return CompareLog;
+                }
+                int low = Convert.ToInt32(ToStringlow, 2);
+                int higt = Convert.ToInt32(ToStringhigt, 2);
+
+                CompareLog.higt = higt;
+                CompareLog.low = low;
+            }
+
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+
+            return CompareLog;
+        }
+        //**************************************************
+        //**************************************************
+        // Описание Сброса
+        
+
+        public void ResetIndexDevice()
+        {
+            nNumberDevice = 253;
+        }
+
+        /// <summary>
+        /// Byte 4 = 1 marks one data byte, and byte 5 is the command. 0x9F is the info request that
+        /// Data.DATA parses. An operation type not listed here leaves bytes 2 and 5 as they were.
+        /// </summary>
+        public void SetDefaultReset(ref byte[] DefaultConfig, TypeOperationGMUpdate GMUpdate)
+        {
+            try
+            {
+                DefaultConfig[0] = 0xAA;
+                DefaultConfig[4] = 0x01;
+                if (GMUpdate == TypeOperationGMUpdate.eResetDeviceAndNotReinitSoft)
+                {
+                    DefaultConfig[2] = 0x00;
+                    DefaultConfig[5] = 0x9F;
+                }
+                else if (GMUpdate == TypeOperationGMUpdate.eClearCrc)
+                {
+                    DefaultConfig[2] = 0x00;
+                    DefaultConfig[5] = 0xFA;
+                }
+                else if (GMUpdate == TypeOperationGMUpdate.eResetDevice)
+                {
+                    DefaultConfig[2] = 0x00;
+                    DefaultConfig[5] = 0xA0;
+                }
+                DefaultConfig[6] = 0x00;
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show(ex.ToString());
+            }
+        }
+        //**************************************************
+        // Key => INT
+        public Boolean KeyToInt(String str, ref byte[] byArray)
+        {
+            String strTmp = null;
+            try
+            {
+                str = str.ToUpper();
+                for (int i = 0; i < 6; i++)
+                {
+                    strTmp = str.Substring(0, 2);
+                    if (strTmp == "  ")
+                    {
+                        return false;
+                    }
+                    if (Convert.ToChar(strTmp[0]) > 'F' || Convert.ToChar(strTmp[1]) > 'F')
+                    {
+                        return false;
+                    }
+                    if (str.Length > 2)
+                    {
+                        // Skips the pair and its separator. On the last pair no separator is
+                        // needed, because the length is 2 or less by then.
+                        str = str.Remove(0, 3);
+                    }
+                    int x = Int32.Parse(strTmp, NumberStyles.HexNumber);
+
+                    if (x > 255)
+                    {
+                        return false;
+                    }
+                    byArray[i] = (byte)x; 
+                }
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+
+            // Parse errors are logged and shown, and the method still returns true. Bytes filled
+            // before the error keep their new values.
+            return true; 
+        }
+        // Hex => byByte
+        public Boolean HexToInt(String str, ref byte[] byArray)
+        {
+            String strTmp = null;
+            try
+            {
+                str = str.ToUpper();
+                for (int i = 0; i < byArray.Length; i++)
+                {
+                    strTmp = str.Substring(0, 2);
+                    if (strTmp == "  ")
+                    {
+                        return false;
+                    }
+
+                    if (Convert.ToChar(strTmp[0]) > 'F' || Convert.ToChar(strTmp[1]) > 'F')
+                    {
+                        return false;
+                    }
+                    if (str.Length >= 2)
+                    {
+                        str = str.Remove(0, 2);
+                    }
+                    int x = Int32.Parse(strTmp, NumberStyles.HexNumber);
+                    if (x > 255)
+                    {
+                        return false;
+                    }
+                    byArray[i] = (byte)x;
+                }
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            return true;
+        }
+    }
+}

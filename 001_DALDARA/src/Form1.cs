@@ -8,6 +8,301 @@ namespace Программатор_DALDARA
 {
     public partial class Form1 : Form
     {
+        #region Поля формы
+        /// <summary>
+        /// Frames, replies and tables of the device (ReadData's members are called through it).
+        /// </summary>
+        internal ReadData Data;
+        internal ConfigPort Port;
+        internal CodeStateDevise CodeDevise;
+        internal InfoDevice DeviceInfo;
+        internal PassportEditControl.Passport Passport;
+        /// <summary>
+        /// The one-byte command frame that SetDefaultReset fills: AA 00 32 counter 01 CMD 00 crc.
+        /// </summary>
+        internal byte[] DefaultConfig = new byte[8];
+        internal int[] ConvertMassive = new int[4];
+        internal DialogMessage ReadConfig;
+        internal Thread Proces;
+        internal CDescription Descrip = new CDescription();
+        internal CSaveConfig Config = new CSaveConfig();
+        /// <summary>
+        /// The program's folder, with the separator at its end.
+        /// </summary>
+        internal string strPath_Direct = AppDomain.CurrentDomain.BaseDirectory;
+
+        internal bool bAccessSaveLimite;
+        internal bool bAccessSaveTable;
+        internal bool bDefaultConfig;
+        internal bool bDefaultConfigSMS;
+        internal bool bGetInfoSystem;
+        internal bool bLoadConfig;
+        internal bool bLoadSMSConfig;
+        internal bool bResstDevice;
+        internal bool bSaveConfig;
+        internal bool bSaveConfigReg;
+        internal bool bSaveConfigSMS;
+        internal bool bSaveKeyTM;
+        internal bool bSaveTelConfigSMS;
+        internal bool bTransledLog;
+
+        internal int m_ColumnIndex = -1;
+        internal int m_RowIndex = -1;
+        /// <summary>
+        /// Rows of dataGridView1 (TypShDevice.NameSetingSH order).
+        /// </summary>
+        internal int m_IndexHSfixation = 13;
+        internal int m_IndexHSDryContact = 14;
+        internal int m_IndexHSOutBeep = 15;
+        internal long m_lShowRecord;
+        internal long m_lAdrressRecord;
+        internal int m_sNumberSh;
+        internal int m_sNumberImemTM = 1;
+        internal bool m_bReadLog;
+        internal bool m_bMessageError;
+        internal bool m_bOpenWindow;
+        internal bool m_bGetKeyFromDevice;
+        internal bool m_btMatches;
+        internal bool m_bSetTimeDevice;
+        internal bool m_bCounterSms;
+        internal int m_nCounterSms;
+        #endregion
+
+        public Form1()
+        {
+            InitializeComponent();
+
+            // Settings of the program, read before anything uses them.
+            Config.PathIniFile(strPath_Direct + "DALDARA.ini");
+            Config.ReadTypeProgram();
+
+            Data = new ReadData();
+            Port = new ConfigPort(CSettingProgramm.GetTypeProgram());
+            CodeDevise = new CodeStateDevise(Data.GetCountNameMessage());
+            DeviceInfo = new InfoDevice();
+
+            CreateGrids();
+
+            // Defaults of the panel pages, then of the SMS page (DefaultDevice resets the grids of
+            // the selected page).
+            Data.DefaultDevice(this);
+            tabControl1.SelectedIndex = 2;
+            Data.DefaultDevice(this);
+            tabControl1.SelectedIndex = 0;
+            for (int i = 0; i < 24; i++)
+                Data.SetTypeSH(i, dataGridView1.Rows[0].Cells[i].Value.ToString());
+
+            string[] strNode = { "Параметры ШС", "Разделы", "Параметры реле ПЦН", "Параметры эл. ключей", "Ключи Touch Memory", "Уровни сработки техн. ШС" };
+            for (int i = 0; i < strNode.Length; i++)
+                treeView1.Nodes.Add(strNode[i]);
+
+            tabControl1_MouseClick(null, null);
+        }
+
+        /// <summary>
+        /// Columns and rows of the grids, in the shapes Data and CSaveConfig address.
+        /// </summary>
+        private void CreateGrids()
+        {
+            TypShDevice Sh = new TypShDevice();
+            string[] strSetingSH = { "Тип ШС", "Задержка на выход", "Задержка на выход (открытая дверь)", "Задержка на вход",
+                                     "Автоперевзятие", "Повторное включение тревоги", "Тихая тревога", "Управление ключом ТМ",
+                                     "Дистанционный сброс", "Время на выход, с", "Время на вход, с", "Время автоперевзятия, с",
+                                     "Перезапрос пожарного ШС", "Фиксация ШС", "Сухой контакт", "Выход сирены" };
+
+            // Параметры ШС: 24 columns (loops) x 16 rows
+            for (int i = 0; i < 24; i++)
+                dataGridView1.Columns.Add(new DataGridViewTextBoxColumn() { HeaderText = "ШС" + (i + 1), Width = 110, SortMode = DataGridViewColumnSortMode.NotSortable });
+            for (int i = 0; i < 16; i++)
+            {
+                DataGridViewRow row = new DataGridViewRow();
+                for (int j = 0; j < 24; j++)
+                {
+                    if (i == 0)
+                        row.Cells.Add(CreateComboCell(Sh.Name));
+                    else if (i == m_IndexHSOutBeep)
+                        row.Cells.Add(CreateComboCell(TypShDevice.NameOutBeep));
+                    else if (i > 8 && i < 12)
+                        row.Cells.Add(new DataGridViewTextBoxCell());
+                    else
+                        row.Cells.Add(new DataGridViewCheckBoxCell() { ReadOnly = true });
+                }
+                row.HeaderCell.Value = strSetingSH[i];
+                dataGridView1.Rows.Add(row);
+            }
+
+            // Разделы: 24 rows (loops) x 4 columns (groups)
+            for (int i = 0; i < 4; i++)
+                dataGridView2.Columns.Add(new DataGridViewCheckBoxColumn() { HeaderText = "Раздел " + (i + 1), Width = 90 });
+            dataGridView2.Rows.Add(24);
+
+            // Журнал
+            string[] strLog = { "Дата", "Время", "Адрес", "Событие", "Тип события", "Округ" };
+            for (int i = 0; i < strLog.Length; i++)
+                dataGridView3.Columns.Add(new DataGridViewTextBoxColumn() { HeaderText = strLog[i], Width = i == 4 ? 330 : 110 });
+
+            // Реле: 2 columns x 28 rows
+            string[] strRelay = { "Тип реле", "Задержка включения, с", "Время работы, с", "Логика" };
+            for (int i = 0; i < 2; i++)
+                dataGridView4.Columns.Add(new DataGridViewTextBoxColumn() { HeaderText = "Реле " + (i + 1), Width = 200, SortMode = DataGridViewColumnSortMode.NotSortable });
+            for (int i = 0; i < 28; i++)
+            {
+                DataGridViewRow row = new DataGridViewRow();
+                for (int j = 0; j < 2; j++)
+                {
+                    if (i == 0)
+                        row.Cells.Add(CreateComboCell(Sh.NameReley));
+                    else if (i == 3)
+                        row.Cells.Add(CreateComboCell(new string[] { "", Sh.NameLogicRelay[0], Sh.NameLogicRelay[1] }));
+                    else if (i < 3)
+                        row.Cells.Add(new DataGridViewTextBoxCell());
+                    else
+                        row.Cells.Add(new DataGridViewCheckBoxCell());
+                }
+                if (i < 4)
+                    row.HeaderCell.Value = strRelay[i];
+                dataGridView4.Rows.Add(row);
+            }
+
+            // Ключи: 1 row x 4 columns
+            string[] strKey = { "Смена пароля на связь", "Взятие под охрану", "Снятие с охраны", "Заводской пароль" };
+            for (int i = 0; i < 4; i++)
+            {
+                DataGridViewComboBoxColumn column = new DataGridViewComboBoxColumn() { HeaderText = strKey[i], Width = 220 };
+                column.Items.AddRange(Sh.NameKey);
+                dataGridView5.Columns.Add(column);
+            }
+            dataGridView5.Rows.Add(1);
+
+            // Телефоны SMS модуля: 8 rows x 11 columns
+            dataGridView6.Columns.Add(new TelefonEditControl.DataGridViewTelefonColumn() { HeaderText = "Телефон", Width = 150 });
+            DataGridViewComboBoxColumn number = new DataGridViewComboBoxColumn() { HeaderText = "Номер", Width = 60 };
+            for (int i = 1; i < 9; i++)
+                number.Items.Add(i.ToString());
+            dataGridView6.Columns.Add(number);
+            string[] strSms = { "Прием SMS", "", "Взятие/снятие", "Тревога", "Пожар", "Внимание", "Сервис", "Питание", "Цифровой формат" };
+            for (int i = 2; i < 11; i++)
+            {
+                if (i == 3)
+                {
+                    dataGridView6.Columns.Add(new HSEditControl.DataGridViewHSColumn() { HeaderText = "Шлейфы", Width = 200 });
+                    continue;
+                }
+                DataGridViewCheckBoxColumn column = new DataGridViewCheckBoxColumn() { HeaderText = strSms[i - 2], Width = 80 };
+                column.ToolTipText = Sh.Description[i == 2 ? 0 : i - 3];
+                dataGridView6.Columns.Add(column);
+            }
+            dataGridView6.Rows.Add(8);
+
+            // Ключи Touch Memory: 8 rows (key positions) x 24 columns (loops)
+            for (int i = 0; i < 24; i++)
+                dataGridView7.Columns.Add(new PassportEditControl.DataGridViewPassportColumn() { HeaderText = "ШС" + (i + 1), Width = 140 });
+            dataGridView7.Rows.Add(8);
+            for (int i = 0; i < 8; i++)
+                dataGridView7.Rows[i].HeaderCell.Value = "ТМ" + (i + 1);
+
+            // Уровни сработки технологических ШС: 1 row x 2 columns
+            dataGridView8.Columns.Add(new DataGridViewTextBoxColumn() { HeaderText = "MIN", Width = 100 });
+            dataGridView8.Columns.Add(new DataGridViewTextBoxColumn() { HeaderText = "MAX", Width = 100 });
+            dataGridView8.Rows.Add(1);
+        }
+
+        private static DataGridViewComboBoxCell CreateComboCell(string[] strItems)
+        {
+            DataGridViewComboBoxCell cell = new DataGridViewComboBoxCell();
+            cell.Items.AddRange(strItems);
+            return cell;
+        }
+
+        /// <summary>
+        /// Shows the tool-strip buttons of the selected page: the panel's on pages 0 and 1, the SMS
+        /// module's on page 2. Data calls it with null arguments after it selects a page.
+        /// </summary>
+        internal void tabControl1_MouseClick(object sender, MouseEventArgs e)
+        {
+            bool bSms = tabControl1.SelectedIndex == 2;
+            toolStripButton8.Visible = !bSms;
+            toolStripSplitButton1.Visible = !bSms;
+            toolStripButton4.Visible = !bSms;
+            toolStripButton9.Visible = !bSms;
+            toolStripButton7.Visible = bSms;
+            toolStripButton10.Visible = bSms;
+            toolStripButton6.Visible = bSms;
+            toolStripLabel1.Visible = bSms;
+            toolStripTextBox1.Visible = bSms;
+        }
+
+        private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            treeView1_KeyUp(sender, null);
+        }
+
+        /// <summary>
+        /// Ends the edit of every grid, so the values typed in them are in their cells.
+        /// </summary>
+        internal void EndEditDataGride()
+        {
+            DataGridView[] grids = { dataGridView1, dataGridView2, dataGridView3, dataGridView4, dataGridView5, dataGridView6, dataGridView7, dataGridView8 };
+            foreach (DataGridView grid in grids)
+            {
+                if (grid.IsCurrentCellDirty)
+                    grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
+                grid.EndEdit();
+            }
+        }
+
+        /// <summary>
+        /// Counts the loops switched on for relay column m_ColumnIndex, by loop type: [0] guard,
+        /// [1] fire, [2] technological, [3] unused (TypShDevice.Name order).
+        /// </summary>
+        internal int[] GetChekCountTyp()
+        {
+            int[] nCount = new int[4];
+            TypShDevice Sh = new TypShDevice();
+            for (int i = 0; i < 24; i++)
+            {
+                object value = dataGridView4.Rows[4 + i].Cells[m_ColumnIndex].Value;
+                if (value == null || !(bool)value)
+                    continue;
+                int nType = Array.IndexOf(Sh.Name, Convert.ToString(dataGridView1.Rows[0].Cells[i].Value));
+                if (nType >= 0)
+                    nCount[nType]++;
+            }
+            return nCount;
+        }
+
+        private delegate void DialogFormDelegate(Form FormForChange, StatusDialog staty, string str, Button Button1, ProgressBar ProgressBar1, Label Text1);
+
+        /// <summary>
+        /// Changes a dialog from any thread (the pattern of BaseWinForm.Interface.DialogForm).
+        /// </summary>
+        internal void DialogForm(Form FormForChange, StatusDialog staty, string str, Button Button1, ProgressBar ProgressBar1, Label Text1)
+        {
+            if (FormForChange == null || FormForChange.IsDisposed)
+            {
+                return;
+            }
+            else if (FormForChange.InvokeRequired)
+            {
+                FormForChange.Invoke(new DialogFormDelegate(DialogForm), new object[] { FormForChange, staty, str, Button1, ProgressBar1, Text1 });
+            }
+            else
+            {
+                if (staty == StatusDialog.eOpen)
+                    FormForChange.Show();
+                else if (staty == StatusDialog.eClose)
+                    FormForChange.Close();
+                else if (staty == StatusDialog.eShowButton)
+                    Button1.Visible = true;
+                else if (staty == StatusDialog.eVisibleProgress_NOT)
+                    ProgressBar1.Visible = false;
+                else if (staty == StatusDialog.eVisibleButton_NOT)
+                    Button1.Visible = false;
+                else if (staty == StatusDialog.eSetText)
+                    Text1.Text = str;
+            }
+        }
+
         /// <summary>
         /// Fills the shared DefaultConfig header in place. The massiv parameter is never read or
         /// written here, so callers must take the frame from DefaultConfig.

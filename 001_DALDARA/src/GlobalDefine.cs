@@ -4,7 +4,7 @@ namespace Программатор_DALDARA {
     /// <summary>
     /// The access level decides which menus and logging are available.
     /// </summary>
-    public enum TypeProgramm { m_User, m_Reg, m_Developer }
+    public enum TypeProgramm { m_User, m_Reg, m_Developer, m_Programmator }
 
     struct CodeMessageWMp {
         public const int WM_DEVICECHANGE = 0x0219; //537
@@ -135,7 +135,7 @@ namespace Программатор_DALDARA {
         eLoadKeyTm, eLoadTel, eSaveConfigSms,
         eSaveEnd, eLoadEnd, eDefaultSetingDevice,
         eDefaultSetingSms, eDefaultReset,
-        eFindAdapter
+        eFindAdapter, eSetingSH
     }//TypWindows
 
     enum NumberDataGride {

@@ -1,4 +1,5 @@
 using System;
+using Программатор_DALDARA;
 using System.IO;
 using System.IO.Ports;
 using System.Windows.Forms;

@@ -1,4 +1,5 @@
 using System;
+using Программатор_DALDARA;
 using System.Windows.Forms;
 
 namespace Base

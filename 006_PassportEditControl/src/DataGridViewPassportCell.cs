@@ -1,0 +1,80 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace PassportEditControl {
+    /// <summary>
+    /// Cell that edits a Passport value in a PassportEdit control and restores the row height
+    /// after editing. An empty cell shows an empty string.
+    /// </summary>
+    public class DataGridViewPassportCell : DataGridViewTextBoxCell {
+        private const string DEFAULT_STRING = "";
+        private int _heightOfRowBeforeEditMode;
+
+        public DataGridViewPassportCell()
+            : base() {
+        }
+
+        public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle) {
+            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            PassportEdit passportEditingControl = DataGridView.EditingControl as PassportEdit;
+            // Save the row height before resizing so DetachEditingControl can put it back.
+            _heightOfRowBeforeEditMode = OwningRow.Height;
+            OwningRow.Height = passportEditingControl.Height;
+
+            // prefill with existing values
+            Passport passport = Value as Passport;
+            // A new or empty cell holds no Passport, so the editor gets a blank one to fill.
+            if (passport == null) passport = new Passport();
+
+            passportEditingControl.SetupControls(passport);
+        }
+
+        public override void DetachEditingControl() {
+            // Zero means no edit session has saved a height yet, so the row is left alone.
+            if (_heightOfRowBeforeEditMode > 0) OwningRow.Height = _heightOfRowBeforeEditMode;
+            base.DetachEditingControl();
+        }
+
+        public override Type EditType {
+            get {
+                // return the type of the editing control that this cell uses
+                return typeof(PassportEdit);
+            }
+        }
+
+        public override Type ValueType {
+            get {
+                // return the type of the value that this cell contains
+                return typeof(Passport);
+            }
+        }
+
+        public override Type FormattedValueType {
+            get {
+                // return the value of the formatted value
+                return typeof(Passport);
+            }
+        }
+
+        public override object DefaultNewRowValue {
+            get {
+                // New rows start with the empty text, not a Passport instance.
+                return DEFAULT_STRING;
+            }
+        }
+
+        // Return the value of the cell for formatting
+        protected override object GetFormattedValue(object value,
+                    int rowIndex, ref DataGridViewCellStyle cellStyle,
+                    TypeConverter valueTypeConverter,
+                    TypeConverter formattedValueTypeConverter,
+                    DataGridViewDataErrorContexts context) {
+            // An empty cell shows nothing; any other value goes through its TypeConverter, so a
+            // Passport is shown as its key text.
+            if (value == null) return DEFAULT_STRING;
+            else return TypeDescriptor.GetConverter(value).ConvertToString(value);
+        }
+
+    }
+}

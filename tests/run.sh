@@ -6,5 +6,5 @@ cd "$(dirname "$0")/.."
 dotnet build DALDARA.sln -nologo -v q || exit 1
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 export MONO_IOMAP=all
-xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" tests/DALDARA.Tests/bin/Debug/net48/DALDARA.Tests.dll \
+bash stubs/serial-on-pty.sh xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" tests/DALDARA.Tests/bin/Debug/net48/DALDARA.Tests.dll \
     -parallel none -noshadow -xml tests/TestResults.xml

@@ -29,7 +29,7 @@ namespace Программатор_DALDARA
         /// <summary>
         /// The program's folder, with the separator at its end.
         /// </summary>
-        internal string strPath_Direct = AppDomain.CurrentDomain.BaseDirectory;
+        internal string strPath_Direct = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\') + System.IO.Path.DirectorySeparatorChar;
 
         internal bool bAccessSaveLimite;
         internal bool bAccessSaveTable;
@@ -97,6 +97,7 @@ namespace Программатор_DALDARA
                 treeView1.Nodes.Add(strNode[i]);
 
             tabControl1_MouseClick(null, null);
+            FillPortList();
         }
 
         /// <summary>
@@ -1166,5 +1167,294 @@ namespace Программатор_DALDARA
             mainForm.Data.UpdateText(mainForm.ReadConfig.label1, "", TypWindows.eDefaultReset);
             mainForm.DialogForm(mainForm.ReadConfig, StatusDialog.eShowButton, "", mainForm.ReadConfig.button1, null, null);
         }
+
+        #region Обмен с прибором
+        /// <summary>
+        /// Frames follow the protocol fixed at the top of the device stand-in (stubs/DeviceStub):
+        /// [4] is the number of data bytes after the code byte [5], so a frame is 6 bytes without data
+        /// and 7 + [4] with data. The device speaks first; every good frame from it is answered with
+        /// the next pending command or with the acknowledgement.
+        /// </summary>
+        private Thread m_ReadThread;
+        private Thread m_Interrogation;
+        private bool m_bWaitReply;
+        private DateTime m_dtCommand;
+
+        internal void FillPortList()
+        {
+            toolStripComboBox1.Items.Clear();
+            Port.GetSystemNameCom();
+            for (int i = 0; i < Port.CountPort(); i++)
+            {
+                string strName = null;
+                if (Port.SearchNameComPort(i, ref strName))
+                    toolStripComboBox1.Items.Add(strName);
+            }
+            if (toolStripComboBox1.Items.Count > 0)
+                toolStripComboBox1.SelectedIndex = 0;
+        }
+
+        private void toolStripComboBox1_DropDown(object sender, EventArgs e)
+        {
+            if (serialPort1.IsOpen)
+                return;
+            Port.Clear();
+            FillPortList();
+        }
+
+        /// <summary>
+        /// Подключить / Отключить: opens the chosen port and asks the device for its info first.
+        /// </summary>
+        internal void toolStripButton1_Click(object sender, EventArgs e)
+        {
+            if (serialPort1.IsOpen)
+            {
+                ClosePort();
+                return;
+            }
+            if (toolStripComboBox1.SelectedIndex < 0)
+            {
+                MessageBox.Show("Не выбран порт", "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
+            }
+            try
+            {
+                serialPort1.PortName = Port.GetNameComPort(toolStripComboBox1.SelectedIndex);
+                serialPort1.Open();
+                serialPort1.DiscardInBuffer();
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show("Не удалось открыть порт " + serialPort1.PortName + "\r\n" + ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return;
+            }
+
+            // A device met before may have hidden loops that this one has.
+            for (int i = 0; i < 24; i++)
+            {
+                dataGridView1.Columns[i].Visible = true;
+                dataGridView7.Columns[i].Visible = true;
+                dataGridView2.Rows[i].Visible = true;
+                dataGridView4.Rows[4 + i].Visible = true;
+            }
+            for (int i = 13; i < 16; i++)
+                dataGridView1.Rows[i].Visible = true;
+
+            m_bOpenWindow = false;
+            m_bWaitReply = false;
+            Port.ArrayOk[3] = 0;
+            bGetInfoSystem = true;
+            toolStripButton1.Text = "Отключить";
+            toolStripComboBox1.Enabled = false;
+            statusStrip1.Items[0].Text = "Порт " + serialPort1.PortName + " открыт";
+            m_ReadThread = new Thread(new ParameterizedThreadStart(ReadPort));
+            m_ReadThread.IsBackground = true;
+            m_ReadThread.Start(this);
+        }
+
+        internal void ClosePort()
+        {
+            if (m_Interrogation != null && m_Interrogation.IsAlive)
+                m_Interrogation.Abort();
+            m_Interrogation = null;
+            try
+            {
+                serialPort1.Close();
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+            }
+            bGetInfoSystem = false;
+            toolStripButton1.Text = "Подключить";
+            toolStripComboBox1.Enabled = true;
+            statusStrip1.Items[0].Text = "Порт закрыт";
+            statusStrip1.Items[3].Text = "";
+            statusStrip1.Items[4].Visible = false;
+            statusStrip1.Items[5].Text = "";
+        }
+
+        /// <summary>
+        /// Reads the port on its own thread, cuts the bytes into frames and hands each frame to the
+        /// UI thread. A frame not finished within DelayTime of silence is dropped.
+        /// </summary>
+        private static void ReadPort(object form)
+        {
+            Form1 mainForm = (Form1)form;
+            System.Collections.Generic.List<byte> buffer = new System.Collections.Generic.List<byte>();
+            DateTime dtLast = DateTime.Now;
+            int nDelay = Convert.ToInt32(CSettingProgramm.strDelayTime);
+
+            while (mainForm.serialPort1.IsOpen)
+            {
+                int nCount = 0;
+                try
+                {
+                    nCount = mainForm.serialPort1.BytesToRead;
+                    if (nCount > 0)
+                    {
+                        byte[] byData = new byte[nCount];
+                        nCount = mainForm.serialPort1.Read(byData, 0, nCount);
+                        for (int i = 0; i < nCount; i++)
+                            buffer.Add(byData[i]);
+                        dtLast = DateTime.Now;
+                    }
+                }
+                catch (Exception)
+                {
+                    // The port was closed under the reader.
+                    break;
+                }
+
+                if (nCount == 0 && buffer.Count > 0 && (DateTime.Now - dtLast).TotalMilliseconds > nDelay)
+                    buffer.Clear();
+
+                while (true)
+                {
+                    while (buffer.Count > 0 && buffer[0] != (byte)STRUCTCADR.HEADER)
+                        buffer.RemoveAt(0);
+                    if (buffer.Count < 6)
+                        break;
+                    int nLength = buffer[4] == 0 ? 6 : 7 + buffer[4];
+                    if (buffer.Count < nLength)
+                        break;
+                    byte[] frame = buffer.GetRange(0, nLength).ToArray();
+                    buffer.RemoveRange(0, nLength);
+                    try
+                    {
+                        mainForm.BeginInvoke(new Action<byte[]>(mainForm.ProcessFrame), new object[] { frame });
+                    }
+                    catch (Exception)
+                    {
+                        return;
+                    }
+                }
+
+                if (nCount == 0)
+                    Thread.Sleep(5);
+            }
+        }
+
+        /// <summary>
+        /// One frame from the device, on the UI thread: decoded by Data, then answered.
+        /// </summary>
+        internal void ProcessFrame(byte[] frame)
+        {
+            if (!serialPort1.IsOpen)
+                return;
+            m_bCounterSms = true;
+            if (CSettingProgramm.GetTypeProgram() == TypeProgramm.m_Developer)
+                CError.WriteProtocolFile("<< " + BitConverter.ToString(frame));
+
+            // A frame with a wrong checksum is not answered.
+            if (!Data.GetData(frame, this, ref Passport, ref CodeDevise))
+                return;
+            Port.ArrayOk[3] = frame[3];
+
+            byte byCode = frame[4] != 0 ? frame[5] : (byte)0;
+            if (byCode == (byte)MSG.MSG_TIME_SET && frame.Length >= 11)
+                Data.GetTime(statusStrip1, frame);
+            if (byCode == (byte)MSG.MSG_INFO_GET)
+            {
+                if (CountShDevise.GetTypeDevice() == (int)TypeDevice.SMS && m_Interrogation == null)
+                {
+                    m_Interrogation = new Thread(new ParameterizedThreadStart(Interrogation));
+                    m_Interrogation.IsBackground = true;
+                    m_Interrogation.Start(this);
+                }
+            }
+
+            // While a command waits for its reply, the idle frames only get the acknowledgement.
+            bool bIdle = byCode == 0 || byCode == (byte)MSG.MSG_TIME_SET;
+            if (m_bWaitReply && bIdle && (DateTime.Now - m_dtCommand).TotalMilliseconds < 1000)
+            {
+                SendFrame(GetAcknowledgement());
+                return;
+            }
+            m_bWaitReply = false;
+
+            byte[] command = GetNextCommand();
+            if (command != null)
+            {
+                m_bWaitReply = true;
+                m_dtCommand = DateTime.Now;
+                SendFrame(command);
+            }
+            else
+            {
+                SendFrame(GetAcknowledgement());
+            }
+        }
+
+        private byte[] GetAcknowledgement()
+        {
+            if (CountShDevise.GetTypeDevice() == (int)TypeDevice.SMS)
+                Data.CrcSMSOk(ref Port.ArrayOk);
+            else
+                Data.CrcOk(ref Port.ArrayOk);
+            return Port.ArrayOk;
+        }
+
+        private void SendFrame(byte[] frame)
+        {
+            try
+            {
+                if (CSettingProgramm.GetTypeProgram() == TypeProgramm.m_Developer)
+                    CError.WriteProtocolFile(">> " + BitConverter.ToString(frame));
+                serialPort1.Write(frame, 0, frame.Length);
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+            }
+        }
+
+        /// <summary>
+        /// A command to the connected device: AA, its addresses, the counter after the one last
+        /// acknowledged, the data count, the code, the data and the checksum.
+        /// </summary>
+        internal byte[] MakeCommand(MSG Code, params byte[] byData)
+        {
+            byte[] frame = new byte[7 + byData.Length];
+            frame[0] = (byte)STRUCTCADR.HEADER;
+            if (CountShDevise.GetTypeDevice() == (int)TypeDevice.SMS)
+            {
+                frame[1] = (byte)STRUCTCADR.TO_ADDRSMS;
+                frame[2] = (byte)STRUCTCADR.FROM_ADDR;
+            }
+            else
+            {
+                frame[1] = (byte)STRUCTCADR.FROM_ADDR;
+                frame[2] = (byte)STRUCTCADR.TO_ADDR;
+            }
+            frame[3] = (byte)Data.IncCounter(Port.ArrayOk[3]);
+            frame[4] = (byte)byData.Length;
+            frame[5] = (byte)Code;
+            Array.Copy(byData, 0, frame, 6, byData.Length);
+            frame[frame.Length - 1] = (byte)Data.GetCrc(frame);
+            return frame;
+        }
+
+        /// <summary>
+        /// The one-byte command SetDefaultReset builds in DefaultConfig, with its checksum.
+        /// </summary>
+        private byte[] GetDefaultResetCommand()
+        {
+            SetDefaultReset(ref DefaultConfig);
+            DefaultConfig[7] = (byte)Data.GetCrc(DefaultConfig);
+            return (byte[])DefaultConfig.Clone();
+        }
+
+        /// <summary>
+        /// The command that the raised flags ask for, or null when nothing is pending.
+        /// </summary>
+        private byte[] GetNextCommand()
+        {
+            if (bGetInfoSystem)
+                return GetDefaultResetCommand();
+            return null;
+        }
+        #endregion
     }
 }

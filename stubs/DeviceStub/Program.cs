@@ -48,7 +48,7 @@
  * Event log (panel only; the SMS module answers 0x87 with the short record): ring of addresses
  *  1..1023 (0 means "newest", never a record); each event takes the address after the newest (1023
  *  wraps to 1). Events: power on at start = 9 (not with --empty-log), a 0x8C of number 0 = 31 (once per
- *  write session), TM key added or deleted = 12 with [8]=loop, factory settings = 31, clock set = 16,
+ *  write session: one per 0x8C of number 0), TM key added or deleted = 12 with [8]=loop, factory settings = 31, clock set = 16,
  *  reset = 9. Each is queued as a live 0x86 record (its own address) for the next idle slot, except
  *  the clock-set event, which is the reply itself.
  * Records (13 bytes, [7..19]) and factory defaults:

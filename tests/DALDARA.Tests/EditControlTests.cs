@@ -11,7 +11,7 @@ namespace DALDARA.Tests
         [Fact]
         public void KeyReplyIsFormattedForKeyToInt()
         {
-            using (Form1 form = new Form1())
+            using (Form1 form = Ui.NewForm())
             {
                 form.m_sNumberSh = 3;
                 form.m_sNumberImemTM = 2;
@@ -38,7 +38,7 @@ namespace DALDARA.Tests
         [Fact]
         public void PhoneReplyFillsTelefonCell()
         {
-            using (Form1 form = new Form1())
+            using (Form1 form = Ui.NewForm())
             {
                 form.Data.GetData(Frames.Info(6, 0, 2), form, ref form.Passport, ref form.CodeDevise);
                 form.bGetInfoSystem = false;

@@ -10,7 +10,7 @@ namespace DALDARA.Tests
         public void PanelSettingsFileRoundTrip()
         {
             string strFile = Path.GetTempFileName();
-            using (Form1 form = new Form1())
+            using (Form1 form = Ui.NewForm())
             {
                 form.dataGridView1.Rows[0].Cells[20].Value = "Пожарный";
                 form.dataGridView1.Rows[3].Cells[1].Value = true;

@@ -12,10 +12,8 @@ namespace DALDARA.Tests
         [Fact]
         public void WindowOpensWithDefaults()
         {
-            using (Form1 form = new Form1())
+            using (Form1 form = Ui.NewForm())
             {
-                form.Show();
-                Ui.Pump(100);
                 Assert.Equal(24, form.dataGridView1.ColumnCount);
                 Assert.Equal(16, form.dataGridView1.RowCount);
                 for (int i = 0; i < 24; i++)
@@ -35,9 +33,8 @@ namespace DALDARA.Tests
         [Fact]
         public void TreeSwitchesGrids()
         {
-            using (Form1 form = new Form1())
+            using (Form1 form = Ui.NewForm())
             {
-                form.Show();
                 DataGridView[] grids = { form.dataGridView1, form.dataGridView2, form.dataGridView4, form.dataGridView5, form.dataGridView7, form.dataGridView8 };
                 for (int i = 0; i < 6; i++)
                 {
@@ -60,7 +57,7 @@ namespace DALDARA.Tests
         [Fact]
         public void CodeMessageDialogStoresEditsBack()
         {
-            using (Form1 form = new Form1())
+            using (Form1 form = Ui.NewForm())
             {
                 form.CodeDevise.SetRGS("СНЯТ", 0);
                 Ui.Handler(form, "toolStripButton6_Click");

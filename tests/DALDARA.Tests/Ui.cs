@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
+using System.Threading;
 using System.Reflection;
 using System.Windows.Forms;
 using Программатор_DALDARA;
@@ -12,6 +15,47 @@ namespace DALDARA.Tests
     /// </summary>
     static class Ui
     {
+        /// <summary>
+        /// The texts of the message boxes the program showed; each is answered with Answer.
+        /// </summary>
+        public static readonly List<string> Messages = new List<string>();
+        public static DialogResult Answer = DialogResult.OK;
+
+        static Ui()
+        {
+            Thread thread = new Thread(AnswerMessageBoxes);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        public static Form1 NewForm()
+        {
+            Form1 form = new Form1();
+            form.Show();
+            Pump(50);
+            return form;
+        }
+
+        private static void AnswerMessageBoxes()
+        {
+            while (true)
+            {
+                Thread.Sleep(100);
+                try
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+                    {
+                        FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                        lock (Messages)
+                            Messages.Add(text == null ? "" : (string)text.GetValue(box));
+                        box.Invoke(new Action(() => box.DialogResult = Answer));
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+        }
         public static bool WaitFor(Func<bool> condition, int nTimeoutMs = 10000)
         {
             Stopwatch watch = Stopwatch.StartNew();
@@ -20,7 +64,7 @@ namespace DALDARA.Tests
                 if (watch.ElapsedMilliseconds > nTimeoutMs)
                     return false;
                 Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
+                Thread.Sleep(10);
             }
             return true;
         }

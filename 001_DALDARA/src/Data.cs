@@ -1668,13 +1668,14 @@ namespace Программатор_DALDARA {
         public int NameRelayToInt(string name, string name1) {
             // Старая версия прошивки
             if (CountShDevise.GetProgrammSoft() < 2) {
-                // Old firmware codes: relay name 0 gives 6, name 1 gives 8 or 9 depending on the
-                // logic name, and name 3 gives 10. Every other case gives 6.
-                if (Sh.NameReley[0] == name) {
+                // Old firmware codes, the inverse of CorectIndexReley: relay name 3 gives 6, names 1
+                // and 2 give 8 or 9 depending on the logic name, and name 4 gives 10. Every other
+                // case gives 6.
+                if (Sh.NameReley[3] == name) {
                     return 6;
                 }
 
-                if (Sh.NameReley[1] == name) {
+                if (Sh.NameReley[1] == name || Sh.NameReley[2] == name) {
                     if (Sh.NameLogicRelay[0] == name1) {
                         return 8;
                     }
@@ -1683,7 +1684,7 @@ namespace Программатор_DALDARA {
                         return 9;
                     }
                 }
-                else if (Sh.NameReley[3] == name) {
+                else if (Sh.NameReley[4] == name) {
                     return 10;
                 }
             }
@@ -2094,9 +2095,8 @@ namespace Программатор_DALDARA {
                     else {
                         DataForChange.Rows.Insert(0, stackPenel);
 
-                        // Needs at least one row already in the grid, otherwise Rows[1] does not
-                        // exist.
-                        if (DataForChange.Rows[1].Cells[0].Style.BackColor != Color.FromArgb(223, 223, 223)) {
+                        // The first row of an empty grid has no row below it and is shaded.
+                        if (DataForChange.Rows.Count < 2 || DataForChange.Rows[1].Cells[0].Style.BackColor != Color.FromArgb(223, 223, 223)) {
                             for (int j = 0; j < 6; j++) {
                                 DataForChange.Rows[0].Cells[j].Style.BackColor = Color.FromArgb(223, 223, 223);
                             }

@@ -1168,6 +1168,312 @@ namespace Программатор_DALDARA
             mainForm.DialogForm(mainForm.ReadConfig, StatusDialog.eShowButton, "", mainForm.ReadConfig.button1, null, null);
         }
 
+        #region Настройки прибора
+        /// <summary>
+        /// The Touch Memory keys are read after the settings, in the same read.
+        /// </summary>
+        private bool m_bLoadKeyTM;
+
+        /// <summary>
+        /// Text and step of the progress dialog, while it is open.
+        /// </summary>
+        private void ShowProgress(string strValue, TypWindows Typ, bool bStep = true)
+        {
+            if (ReadConfig == null || ReadConfig.IsDisposed)
+                return;
+            if (strValue != null)
+                Data.UpdateText(ReadConfig.label1, strValue, Typ);
+            if (bStep)
+                Data.UpdateProgressBar(ReadConfig.progressBar1, m_lShowRecord);
+        }
+
+        /// <summary>
+        /// The end of a read or a write: the dialog says so and its button closes it.
+        /// </summary>
+        private void EndProgress(TypWindows Typ)
+        {
+            if (ReadConfig == null || ReadConfig.IsDisposed)
+                return;
+            ReadConfig.progressBar1.Value = ReadConfig.progressBar1.Maximum;
+            Data.UpdateText(ReadConfig.label1, "", Typ);
+            DialogForm(ReadConfig, StatusDialog.eShowButton, "", ReadConfig.button1, null, null);
+        }
+
+        /// <summary>
+        /// Read: settings 0 .. loops-1 and 32 .. 47 as Data's cursor walks them, then the Touch
+        /// Memory keys of every loop and position.
+        /// </summary>
+        private byte[] GetLoadConfigCommand()
+        {
+            if (!m_bLoadKeyTM && m_sNumberSh > 47)
+            {
+                m_bLoadKeyTM = true;
+                m_sNumberSh = 1;
+                m_sNumberImemTM = 1;
+                for (int i = 0; i < 8; i++)
+                {
+                    for (int j = 0; j < 24; j++)
+                    {
+                        dataGridView7.Rows[i].Cells[j].Value = null;
+                        Data.SetKeyTM(i, j, null);
+                    }
+                }
+            }
+            if (m_bLoadKeyTM)
+            {
+                if (m_sNumberSh > CountShDevise.GetCountSHDevice())
+                {
+                    bLoadConfig = false;
+                    m_bLoadKeyTM = false;
+                    EndProgress(TypWindows.eLoadEnd);
+                    return null;
+                }
+                ShowProgress(m_lShowRecord.ToString(), TypWindows.eLoadKeyTm);
+                return MakeCommand(MSG.MSG_TM_GET, (byte)m_sNumberSh, (byte)m_sNumberImemTM);
+            }
+            ShowProgress(m_sNumberSh.ToString(), TypWindows.eSetingSH);
+            return MakeCommand(MSG.MSG_CONFIG_LOAD, (byte)m_sNumberSh);
+        }
+
+        /// <summary>
+        /// Записать: the grids go to the device, settings then keys, and the device is reset. A key
+        /// entered twice or not complete stops the write before anything is sent.
+        /// </summary>
+        private void toolStripSplitButton1_ButtonClick(object sender, EventArgs e)
+        {
+            if (!serialPort1.IsOpen || CountShDevise.GetTypeDevice() != (int)TypeDevice.DALDARA)
+                return;
+            EndEditDataGride();
+
+            Data.ClearFindKeyTm();
+            byte[] byKey = new byte[6];
+            for (int i = 0; i < 24; i++)
+            {
+                for (int j = 0; j < 8; j++)
+                {
+                    string strKey = GetKeyText(j, i);
+                    if (strKey == null)
+                        continue;
+                    if (!Data.KeyToInt(strKey, ref byKey))
+                    {
+                        MessageBox.Show("Ключ " + strKey + " (ШС" + (i + 1) + ", ТМ" + (j + 1) + ") введён не полностью.\r\nЗапись отменена.", "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        return;
+                    }
+                    if (Data.FindKeyTM(strKey, j, i))
+                    {
+                        MessageBox.Show("Ключ " + strKey + " (ШС" + (i + 1) + ", ТМ" + (j + 1) + ") введён дважды.\r\nЗапись отменена.", "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        return;
+                    }
+                }
+            }
+
+            ReadConfig = new DialogMessage();
+            m_lShowRecord = 0;
+            ReadConfig.progressBar1.Maximum = CountShDevise.GetCountSHDevice() * 9 + 16;
+            ReadConfig.TopMost = true;
+            ReadConfig.Show();
+            DialogForm(ReadConfig, StatusDialog.eSetText, "Запись настроек прибора", null, null, ReadConfig.label1);
+            m_sNumberSh = 0;
+            // In the regulation mode the device is not reset after the write.
+            if (CSettingProgramm.GetTypeProgram() == TypeProgramm.m_Reg)
+                bSaveConfigReg = true;
+            else
+                bSaveConfig = true;
+        }
+
+        /// <summary>
+        /// The key text of position nPosition (0..7) of loop nLoop (0..23), or null when none.
+        /// </summary>
+        private string GetKeyText(int nPosition, int nLoop)
+        {
+            PassportEditControl.Passport key = dataGridView7.Rows[nPosition].Cells[nLoop].Value as PassportEditControl.Passport;
+            if (key == null || string.IsNullOrEmpty(key.Number) || key.Number.Trim().Length == 0)
+                return null;
+            return key.Number;
+        }
+
+        /// <summary>
+        /// Write: each number's save frame, following the cursor Data advances on each reply, then
+        /// the keys (bSaveKeyTM), then the reset that SetDefaultReset builds.
+        /// </summary>
+        private byte[] GetSaveConfigCommand()
+        {
+            if (m_sNumberSh > 47)
+            {
+                m_sNumberSh = 1;
+                m_sNumberImemTM = 1;
+                bSaveConfig = false;
+                bSaveKeyTM = true;
+                return GetSaveKeyCommand();
+            }
+            m_lShowRecord++;
+            ShowProgress(null, TypWindows.eSetingSH);
+            byte[] byRecord = GetSaveRecord(m_sNumberSh);
+            // Numbers whose data the program does not hold are asked for, not overwritten: the
+            // reply moves the cursor all the same.
+            if (byRecord == null)
+                return MakeCommand(MSG.MSG_CONFIG_LOAD, (byte)m_sNumberSh);
+            byte[] byData = new byte[14];
+            byData[0] = (byte)m_sNumberSh;
+            Array.Copy(byRecord, 0, byData, 1, 13);
+            return MakeCommand(MSG.MSG_CONFIG_SAVE, byData);
+        }
+
+        private byte[] GetSaveKeyCommand()
+        {
+            if (m_sNumberSh > CountShDevise.GetCountSHDevice())
+            {
+                byte[] command = bSaveConfigReg ? null : GetDefaultResetCommand();
+                bSaveKeyTM = false;
+                bSaveConfigReg = false;
+                EndProgress(TypWindows.eSaveEnd);
+                return command;
+            }
+            m_lShowRecord++;
+            ShowProgress(null, TypWindows.eSaveEnd);
+            string strKey = GetKeyText(m_sNumberImemTM - 1, m_sNumberSh - 1);
+            byte[] byKey = new byte[6];
+            if (strKey == null || !Data.KeyToInt(strKey, ref byKey))
+                return MakeCommand(MSG.MSG_TM_DEL, (byte)m_sNumberSh, (byte)m_sNumberImemTM);
+
+            // The device holds the key in [9..14] lowest byte first: the text shows it from [14].
+            byte[] byData = new byte[9];
+            byData[0] = (byte)m_sNumberSh;
+            byData[1] = (byte)m_sNumberImemTM;
+            for (int i = 0; i < 6; i++)
+                byData[8 - i] = byKey[i];
+            return MakeCommand(MSG.MSG_TM_ADD, byData);
+        }
+
+        private static byte ToByte(object value)
+        {
+            int nValue;
+            if (!int.TryParse(Convert.ToString(value), out nValue))
+                return 0;
+            return (byte)Math.Max(0, Math.Min(255, nValue));
+        }
+
+        private static bool IsChecked(DataGridViewCell cell)
+        {
+            return cell.Value is bool && (bool)cell.Value;
+        }
+
+        /// <summary>
+        /// Eight flag rows of a grid column as one byte, the first row in bit 0.
+        /// </summary>
+        private static byte GetMask(DataGridView grid, int nFirstRow, int nColumn)
+        {
+            int nMask = 0;
+            for (int i = 0; i < 8; i++)
+            {
+                if (IsChecked(grid.Rows[nFirstRow + i].Cells[nColumn]))
+                    nMask |= 1 << i;
+            }
+            return (byte)nMask;
+        }
+
+        /// <summary>
+        /// Bytes [7..19] of the save frame for setting number nNumber, the inverse of Data's
+        /// decoding of the load reply; null for a number the grids do not hold.
+        /// </summary>
+        internal byte[] GetSaveRecord(int nNumber)
+        {
+            byte[] byRecord = new byte[13];
+            if (nNumber < 24)
+            {
+                string strType = Convert.ToString(dataGridView1.Rows[0].Cells[nNumber].Value);
+                byRecord[0] = (byte)Data.NameShToInt(strType);
+                if (strType == "Пожарный")
+                    byRecord[2] = (byte)((IsChecked(dataGridView1.Rows[7].Cells[nNumber]) ? 0x40 : 0) | (IsChecked(dataGridView1.Rows[12].Cells[nNumber]) ? 1 : 0));
+                else if (strType == "Технологический")
+                    byRecord[2] = (byte)(IsChecked(dataGridView1.Rows[m_IndexHSfixation].Cells[nNumber]) ? 1 : 0);
+                else
+                    byRecord[2] = GetMask(dataGridView1, 1, nNumber);
+                byRecord[3] = ToByte(dataGridView1.Rows[9].Cells[nNumber].Value);
+                byRecord[4] = ToByte(dataGridView1.Rows[10].Cells[nNumber].Value);
+                byRecord[5] = ToByte(ToByte(Convert.ToInt32("0" + Convert.ToString(dataGridView1.Rows[11].Cells[nNumber].Value)) / 10));
+                byRecord[7] = (byte)Data.NameBeepToInt(Convert.ToString(dataGridView1.Rows[m_IndexHSOutBeep].Cells[nNumber].Value));
+            }
+            else if (nNumber == 32)
+            {
+                for (int i = 0; i < 24; i++)
+                {
+                    if (IsChecked(dataGridView1.Rows[m_IndexHSDryContact].Cells[i]))
+                    {
+                        byRecord[0] = (byte)(i + 1);
+                        break;
+                    }
+                }
+            }
+            else if (nNumber == 33)
+            {
+                byRecord[0] = ToByte(ToInt(dataGridView8.Rows[0].Cells[0].Value) / 100);
+                byRecord[1] = ToByte(ToInt(dataGridView8.Rows[0].Cells[1].Value) / 100);
+            }
+            else if (nNumber >= 34 && nNumber <= 37)
+            {
+                if (CountShDevise.GetProgrammSoft() <= 1)
+                {
+                    byRecord[0] = GetMask(dataGridView2, 0, nNumber - 34);
+                }
+                else
+                {
+                    byRecord[4] = GetMask(dataGridView2, 0, nNumber - 34);
+                    byRecord[5] = GetMask(dataGridView2, 8, nNumber - 34);
+                    byRecord[6] = GetMask(dataGridView2, 16, nNumber - 34);
+                }
+            }
+            else if (nNumber >= 42 && nNumber <= 45)
+            {
+                byRecord[0] = (byte)Data.NameKeyToInt(Convert.ToString(dataGridView5.Rows[0].Cells[nNumber - 42].Value));
+            }
+            else if (nNumber == 46 || nNumber == 47)
+            {
+                int nColumn = nNumber - 46;
+                byRecord[0] = (byte)Data.NameRelayToInt(Convert.ToString(dataGridView4.Rows[0].Cells[nColumn].Value), Convert.ToString(dataGridView4.Rows[3].Cells[nColumn].Value));
+                byRecord[1] = ToByte(dataGridView4.Rows[1].Cells[nColumn].Value);
+                byRecord[2] = ToByte(dataGridView4.Rows[2].Cells[nColumn].Value);
+                byRecord[4] = GetMask(dataGridView4, 4, nColumn);
+                byRecord[5] = GetMask(dataGridView4, 12, nColumn);
+                byRecord[6] = GetMask(dataGridView4, 20, nColumn);
+            }
+            else
+            {
+                return null;
+            }
+            return byRecord;
+        }
+
+        private static int ToInt(object value)
+        {
+            int nValue;
+            int.TryParse(Convert.ToString(value), out nValue);
+            return nValue;
+        }
+
+        /// <summary>
+        /// Заводские настройки прибора (0x92), after the user confirms.
+        /// </summary>
+        private void toolStripButton4_Click(object sender, EventArgs e)
+        {
+            if (MessageBox.Show("Сбросить настройки прибора на заводские?", "", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) != DialogResult.OK || !serialPort1.IsOpen)
+                return;
+            EndEditDataGride();
+            Data.DefaultDevice(this);
+            bDefaultConfig = true;
+        }
+
+        /// <summary>
+        /// Перезагрузить прибор (0xA0), after the user confirms.
+        /// </summary>
+        private void перезагрузитьПриборToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (MessageBox.Show("Перезагрузить прибор?", "", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) != DialogResult.OK || !serialPort1.IsOpen)
+                return;
+            bResstDevice = true;
+        }
+        #endregion
+
         #region Обмен с прибором
         /// <summary>
         /// Frames follow the protocol fixed at the top of the device stand-in (stubs/DeviceStub):
@@ -1351,6 +1657,8 @@ namespace Программатор_DALDARA
             if (!Data.GetData(frame, this, ref Passport, ref CodeDevise))
                 return;
             Port.ArrayOk[3] = frame[3];
+            if (m_bMessageError)
+                StopOnError();
 
             byte byCode = frame[4] != 0 ? frame[5] : (byte)0;
             if (byCode == (byte)MSG.MSG_TIME_SET && frame.Length >= 11)
@@ -1385,6 +1693,21 @@ namespace Программатор_DALDARA
             {
                 SendFrame(GetAcknowledgement());
             }
+        }
+
+        /// <summary>
+        /// The device refused a request (0x81, 0x87): what waited for it stops, and the user is told.
+        /// </summary>
+        private void StopOnError()
+        {
+            m_bMessageError = false;
+            if (!(bLoadConfig || bSaveConfig || bSaveConfigReg || bSaveKeyTM || bLoadSMSConfig || bSaveConfigSMS))
+                return;
+            bLoadConfig = bSaveConfig = bSaveConfigReg = bSaveKeyTM = bLoadSMSConfig = bSaveConfigSMS = false;
+            m_bLoadKeyTM = false;
+            if (ReadConfig != null && !ReadConfig.IsDisposed)
+                ReadConfig.Close();
+            MessageBox.Show("Прибор отклонил запрос", "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
         }
 
         private byte[] GetAcknowledgement()
@@ -1441,6 +1764,13 @@ namespace Программатор_DALDARA
         /// </summary>
         private byte[] GetDefaultResetCommand()
         {
+            // SetDefaultReset writes the addresses only for factory settings and info: the SMS
+            // module's must already be there.
+            if (CountShDevise.GetTypeDevice() == (int)TypeDevice.SMS)
+            {
+                DefaultConfig[1] = (byte)STRUCTCADR.TO_ADDRSMS;
+                DefaultConfig[2] = (byte)STRUCTCADR.FROM_ADDR;
+            }
             SetDefaultReset(ref DefaultConfig);
             DefaultConfig[7] = (byte)Data.GetCrc(DefaultConfig);
             return (byte[])DefaultConfig.Clone();
@@ -1453,6 +1783,19 @@ namespace Программатор_DALDARA
         {
             if (bGetInfoSystem)
                 return GetDefaultResetCommand();
+            if (bLoadConfig)
+                return GetLoadConfigCommand();
+            if (bSaveConfig || bSaveConfigReg)
+                return GetSaveConfigCommand();
+            if (bSaveKeyTM)
+                return GetSaveKeyCommand();
+            if (bDefaultConfig || bResstDevice)
+            {
+                byte[] command = GetDefaultResetCommand();
+                bDefaultConfig = false;
+                bResstDevice = false;
+                return command;
+            }
             return null;
         }
         #endregion

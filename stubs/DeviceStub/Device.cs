@@ -88,7 +88,9 @@ namespace DeviceStub
                 m_records[33] = new byte[RecordSize];
                 m_records[33][0] = 26;
                 m_records[33][1] = 78;
-                for (int n = 34; n <= 37; n++)
+                // 34..37 groups; 38..41 hold nothing the program shows, but the read and the write
+                // walk through every number from 32 to 47.
+                for (int n = 34; n <= 41; n++)
                 {
                     m_records[n] = new byte[RecordSize];
                 }
@@ -255,18 +257,36 @@ namespace DeviceStub
                     {
                         return Error(code);
                     }
-                    Array.Copy(frame, 9, m_keys[KeyIndex(frame[6], frame[7])], 0, 6);
-                    QueueEvent(EventKey, frame[6]);
+                {
+                    // Only a key that changes is an event; writing back the same keys logs nothing.
+                    byte[] key = m_keys[KeyIndex(frame[6], frame[7])];
+                    bool changed = false;
+                    for (int i = 0; i < 6; i++)
+                    {
+                        changed |= key[i] != frame[9 + i];
+                    }
+                    Array.Copy(frame, 9, key, 0, 6);
+                    if (changed)
+                    {
+                        QueueEvent(EventKey, frame[6]);
+                    }
                     return KeyFrame(frame[6], frame[7]);
+                }
 
                 case CodeKeyDelete:
                     if (!HasKey(frame, n))
                     {
                         return Error(code);
                     }
-                    Array.Clear(m_keys[KeyIndex(frame[6], frame[7])], 0, 6);
-                    QueueEvent(EventKey, frame[6]);
+                {
+                    byte[] key = m_keys[KeyIndex(frame[6], frame[7])];
+                    if (Array.Exists(key, b => b != 0))
+                    {
+                        QueueEvent(EventKey, frame[6]);
+                    }
+                    Array.Clear(key, 0, 6);
                     return KeyFrame(frame[6], frame[7]);
+                }
 
                 case CodeLogRequest:
                 {

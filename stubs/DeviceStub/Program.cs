@@ -48,13 +48,14 @@
  * Event log (panel only; the SMS module answers 0x87 with the short record): ring of addresses
  *  1..1023 (0 means "newest", never a record); each event takes the address after the newest (1023
  *  wraps to 1). Events: power on at start = 9 (not with --empty-log), a 0x8C of number 0 = 31 (once per
- *  write session: one per 0x8C of number 0), TM key added or deleted = 12 with [8]=loop, factory settings = 31, clock set = 16,
+ *  write session: one per 0x8C of number 0), TM key added or deleted = 12 with [8]=loop (only when the key changes), factory settings = 31, clock set = 16,
  *  reset = 9. Each is queued as a live 0x86 record (its own address) for the next idle slot, except
  *  the clock-set event, which is the reply itself.
  * Records (13 bytes, [7..19]) and factory defaults:
- *  - Panel: numbers 0..23 (loops), 32, 33, 34..37, 42..45, 46, 47; others -> 0x81.
+ *  - Panel: numbers 0..23 (loops), 32, 33, 34..37, 38..41 (nothing shown), 42..45, 46, 47; others
+ *    -> 0x81.
  *    loop n: all 0 (type 0 guard, [14] siren output 0). 32: all 0. 33: [7]=26 [8]=78 (MIN 2600,
- *    MAX 7800). 34..37: all 0. 42..45: [7] = 2, 1, 4, 9. 46: [7] = 8 if fw number > 1 else 6.
+ *    MAX 7800). 34..41: all 0. 42..45: [7] = 2, 1, 4, 9. 46: [7] = 8 if fw number > 1 else 6.
  *    47: [7] = 10 if fw number > 1 else 9. Rest 0. TM keys: 24 loops x 8 positions, all zero.
  *  - SMS module: 0..7 (fw number 1) or 0..15 (fw number > 1), 33, 34, 35, 36..87 (52 code-message
  *    texts); others -> 0x81. All zero by default.

@@ -783,7 +783,7 @@ namespace Программатор_DALDARA {
                                         }
 
                                         if (byArray[7] == 0) {
-                                            str3 += "00";
+                                            str3 += "00000000";
                                         }
                                         else {
                                             for (num = 0; num < (8 - Convert.ToString(byArray[7], 2).Length); num++) {

@@ -74,7 +74,7 @@ namespace Программатор_DALDARA
 
             // Settings of the program, read before anything uses them.
             Config.PathIniFile(strPath_Direct + "DALDARA.ini");
-            Config.ReadTypeProgram();
+            ReadSettingProgram();
 
             Data = new ReadData();
             Port = new ConfigPort(CSettingProgramm.GetTypeProgram());
@@ -227,8 +227,9 @@ namespace Программатор_DALDARA
             toolStripButton4.Visible = !bSms;
             toolStripButton9.Visible = !bSms;
             toolStripButton7.Visible = bSms;
+            toolStripButton5.Visible = bSms;
             toolStripButton10.Visible = bSms;
-            toolStripButton6.Visible = bSms;
+            toolStripButton6.Visible = bSms && m_VisibleMenuSMS.bCodeMessage;
             toolStripLabel1.Visible = bSms;
             toolStripTextBox1.Visible = bSms;
         }
@@ -1168,6 +1169,187 @@ namespace Программатор_DALDARA
             mainForm.DialogForm(mainForm.ReadConfig, StatusDialog.eShowButton, "", mainForm.ReadConfig.button1, null, null);
         }
 
+        #region Файлы и справка
+        /// <summary>
+        /// The program's version, from its assembly (DALDARA.csproj: 1.0.2.0). It goes into a saved
+        /// file's [Version] and to CSaveConfig, whose old-file rules (build 1 or lower) it must be
+        /// beyond, or a saved file would get Item names and keep 8 loops. Application.ProductVersion
+        /// would carry the commit after a "+".
+        /// </summary>
+        private string m_strVersionProgram = typeof(Form1).Assembly.GetName().Version.ToString();
+        /// <summary>
+        /// The menus the settings file shows: [SMS], [LOG] and [PROG] (a missing key hides its item,
+        /// but ReadingLog).
+        /// </summary>
+        internal VisibleMenuSMS m_VisibleMenuSMS;
+        internal VisibleMenuLog m_VisibleMenuLog;
+        internal VisibleMenuProg m_VisibleMenuProg;
+        /// <summary>
+        /// Files of the dialogs: settings files, *.ini.
+        /// </summary>
+        private const string m_strFilterIni = "Файлы настроек (*.ini)|*.ini|Все файлы (*.*)|*.*";
+
+        /// <summary>
+        /// Settings of the program from DALDARA.ini (Config already points at it): the mode and its
+        /// caption in the title, [Setting], and the menus of [SMS], [LOG] and [PROG]. A value that is
+        /// not true/false stops the reading of its part (the mode with [Setting], or the menus) where
+        /// it stands: the error file and a message say so, and the program starts with what was read.
+        /// </summary>
+        private void ReadSettingProgram()
+        {
+            try
+            {
+                Config.ReadTypeProgram();
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show("DALDARA.ini: " + ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+
+            try
+            {
+                m_VisibleMenuSMS = Config.GetTypeProgramSMS();
+                m_VisibleMenuLog = Config.GetTypeProgramLog();
+                m_VisibleMenuProg = Config.GetTypeProgramProg();
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show("DALDARA.ini: " + ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+
+            Config.SetVersionProgram(m_strVersionProgram);
+
+            // Режим Разработчика / Режим для Регулировки; the user mode has no caption.
+            if (!string.IsNullOrEmpty(Config.GetTextProgram()))
+                Text = Text + " - " + Config.GetTextProgram();
+
+            // toolStripButton6 (code messages) is shown by tabControl1_MouseClick on the SMS page,
+            // when m_VisibleMenuSMS.bCodeMessage allows it.
+            смсToolStripMenuItem.Visible = m_VisibleMenuSMS.bMenuForProgram;
+            toolStripMenuItem1.Visible = m_VisibleMenuSMS.bResetDefault;
+
+            // One help for the three parts: shown when any of their sections allows it.
+            bool bHelp = m_VisibleMenuSMS.bHelp || m_VisibleMenuLog.bHelp || m_VisibleMenuProg.bHelp;
+            toolStripMenuItem2.Visible = bHelp;
+            toolStripButton12.Visible = bHelp;
+        }
+
+        private void открытьНастройкиПрибораToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.Filter = m_strFilterIni;
+            if (dialog.ShowDialog(this) == DialogResult.OK)
+                OpenFileDevice(dialog.FileName);
+        }
+
+        private void сохранитьНастройкиПрибораToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            SaveFileDialog dialog = new SaveFileDialog();
+            dialog.Filter = m_strFilterIni;
+            if (dialog.ShowDialog(this) == DialogResult.OK)
+                SaveFileDevice(dialog.FileName);
+        }
+
+        private void открытьНастройкиSMSToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.Filter = m_strFilterIni;
+            if (dialog.ShowDialog(this) == DialogResult.OK)
+                OpenFileSms(dialog.FileName);
+        }
+
+        private void сохранитьНастройкиSMSToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            SaveFileDialog dialog = new SaveFileDialog();
+            dialog.Filter = m_strFilterIni;
+            if (dialog.ShowDialog(this) == DialogResult.OK)
+                SaveFileSms(dialog.FileName);
+        }
+
+        /// <summary>
+        /// The panel's grids into strFile, with the program's version. Keys already in the file and
+        /// not written here stay (the file is added to, as INI files are).
+        /// </summary>
+        internal void SaveFileDevice(string strFile)
+        {
+            try
+            {
+                EndEditDataGride();
+                Config.PathIniFile(strFile);
+                Config.SaveIniFileVersion(m_strVersionProgram);
+                Config.SaveIniFileConfigDevice(this);
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+
+        /// <summary>
+        /// The panel's grids from strFile: its version first (an old file, 0.0.1.6 or lower, has Item
+        /// names and 8 loops), then the loop types are kept in Data, so that the next switch of the
+        /// tree does not clear the groups and relays just read.
+        /// </summary>
+        internal void OpenFileDevice(string strFile)
+        {
+            try
+            {
+                EndEditDataGride();
+                Config.PathIniFile(strFile);
+                Config.ReadIniFileVersion();
+                Config.ReadIniFileConfigDevice(this);
+                for (int i = 0; i < 24; i++)
+                    Data.SetTypeSH(i, Convert.ToString(dataGridView1.Rows[0].Cells[i].Value));
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+
+        /// <summary>
+        /// The SMS page (phones, code messages, limit) into strFile, with the program's version.
+        /// </summary>
+        internal void SaveFileSms(string strFile)
+        {
+            try
+            {
+                EndEditDataGride();
+                Config.PathIniFile(strFile);
+                Config.SaveIniFileVersion(m_strVersionProgram);
+                Config.SaveIniFileConfigSMS(this, CodeDevise);
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+
+        /// <summary>
+        /// The SMS page from strFile.
+        /// </summary>
+        internal void OpenFileSms(string strFile)
+        {
+            try
+            {
+                EndEditDataGride();
+                Config.PathIniFile(strFile);
+                Config.ReadIniFileVersion();
+                Config.ReadIniFileConfigSMS(this, ref CodeDevise);
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex);
+                MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+        #endregion
+
         #region Настройки прибора
         /// <summary>
         /// The Touch Memory keys are read after the settings, in the same read.
@@ -1471,6 +1653,149 @@ namespace Программатор_DALDARA
             if (MessageBox.Show("Перезагрузить прибор?", "", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) != DialogResult.OK || !serialPort1.IsOpen)
                 return;
             bResstDevice = true;
+        }
+        #endregion
+
+        #region SMS модуль
+        /// <summary>
+        /// Read of the SMS module: its phones (8 or 16 numbers by firmware), 33, 34, 35, then the
+        /// code-message texts from 36 on, as Data's cursor walks them.
+        /// </summary>
+        private byte[] GetLoadSmsCommand()
+        {
+            if (m_sNumberSh >= 36 + CodeDevise.GetCount())
+            {
+                bLoadSMSConfig = false;
+                EndProgress(TypWindows.eLoadEnd);
+                return null;
+            }
+            ShowProgress(m_lShowRecord.ToString(), TypWindows.eLoadTel);
+            return MakeCommand(MSG.MSG_CONFIG_LOAD, (byte)m_sNumberSh);
+        }
+
+        /// <summary>
+        /// Записать SMS: dataGridView6, the limit and the code messages go to the module, as the
+        /// three menu toggles allow.
+        /// </summary>
+        private void toolStripButton5_Click(object sender, EventArgs e)
+        {
+            if (!serialPort1.IsOpen || CountShDevise.GetTypeDevice() != (int)TypeDevice.SMS)
+                return;
+            EndEditDataGride();
+            ReadConfig = new DialogMessage();
+            m_lShowRecord = 0;
+            ReadConfig.progressBar1.Maximum = 36 + CodeDevise.GetCount() - 18;
+            ReadConfig.TopMost = true;
+            ReadConfig.Show();
+            m_sNumberSh = 0;
+            bSaveConfigSMS = true;
+        }
+
+        /// <summary>
+        /// Write of the SMS module, following the cursor Data advances on each reply: phones, 33,
+        /// 34, then 36 and up. A number the toggles do not allow to write (and 34, which the
+        /// program does not hold) is asked for instead, so the device keeps it and the cursor moves.
+        /// </summary>
+        private byte[] GetSaveSmsCommand()
+        {
+            if (m_sNumberSh >= 36 + CodeDevise.GetCount())
+            {
+                bSaveConfigSMS = false;
+                EndProgress(TypWindows.eSaveEnd);
+                return null;
+            }
+            m_lShowRecord++;
+            ShowProgress(m_lShowRecord.ToString(), TypWindows.eSaveConfigSms);
+            byte[] byRecord = GetSmsRecord(m_sNumberSh);
+            if (byRecord == null)
+                return MakeCommand(MSG.MSG_CONFIG_LOAD, (byte)m_sNumberSh);
+            byte[] byData = new byte[14];
+            byData[0] = (byte)m_sNumberSh;
+            Array.Copy(byRecord, 0, byData, 1, 13);
+            return MakeCommand(MSG.MSG_CONFIG_SAVE, byData);
+        }
+
+        /// <summary>
+        /// The grid row that holds phone nPhone (0..7): the row whose number (column 1) is nPhone + 1.
+        /// </summary>
+        private int GetSmsRow(int nPhone)
+        {
+            for (int i = 0; i < 8; i++)
+            {
+                if (Convert.ToString(dataGridView6.Rows[i].Cells[1].Value) == (nPhone + 1).ToString())
+                    return i;
+            }
+            return nPhone;
+        }
+
+        /// <summary>
+        /// Bytes [7..19] of the save frame for SMS number nNumber, the inverse of Data's decoding,
+        /// or null when it is not to be written.
+        /// </summary>
+        internal byte[] GetSmsRecord(int nNumber)
+        {
+            byte[] byRecord = new byte[13];
+            bool bNewFirmware = CountShDevise.GetProgrammSoft() > 1;
+            int nPhones = bNewFirmware ? 16 : 8;
+            if (nNumber < nPhones)
+            {
+                if (!bSaveTelConfigSMS)
+                    return null;
+                int nRow = GetSmsRow(nNumber % 8);
+                if (!bNewFirmware || nNumber < 8)
+                {
+                    // The phone's 11 characters; '/' is a blank.
+                    TelefonEditControl.Telefon telefon = dataGridView6.Rows[nRow].Cells[0].Value as TelefonEditControl.Telefon;
+                    string strNumber = telefon == null || telefon.Number == null ? "" : telefon.Number;
+                    int nStart = bNewFirmware ? 0 : 2;
+                    for (int i = 0; i < 11; i++)
+                        byRecord[nStart + i] = (byte)(i < strNumber.Length && strNumber[i] != ' ' ? strNumber[i] : '/');
+                }
+                if (!bNewFirmware || nNumber >= 8)
+                {
+                    // Flags: column 2 in bit 0, columns 4..10 in bits 1..7; then the loops by eights.
+                    int nFlags = IsChecked(dataGridView6.Rows[nRow].Cells[2]) ? 1 : 0;
+                    for (int i = 1; i < 8; i++)
+                    {
+                        if (IsChecked(dataGridView6.Rows[nRow].Cells[3 + i]))
+                            nFlags |= 1 << i;
+                    }
+                    byRecord[0] = (byte)nFlags;
+                    HSEditControl.HS loops = dataGridView6.Rows[nRow].Cells[3].Value as HSEditControl.HS;
+                    if (loops != null)
+                    {
+                        string[] strLoops = { loops.Number, loops.Number1, loops.Number2, loops.Number3, loops.Number4, loops.Number5, loops.Number6, loops.Number7,
+                                              loops.Number8, loops.Number9, loops.Number10, loops.Number11, loops.Number12, loops.Number13, loops.Number14, loops.Number15,
+                                              loops.Number16, loops.Number17, loops.Number18, loops.Number19, loops.Number20, loops.Number21, loops.Number22, loops.Number23 };
+                        for (int i = 0; i < (bNewFirmware ? 24 : 8); i++)
+                        {
+                            if (string.Equals(strLoops[i], "true", StringComparison.OrdinalIgnoreCase))
+                                byRecord[1 + i / 8] |= (byte)(1 << (i % 8));
+                        }
+                    }
+                }
+                return byRecord;
+            }
+            if (nNumber == 33)
+            {
+                if (!bAccessSaveLimite)
+                    return null;
+                // The limit is shown with a "0" appended: the device holds a tenth of it.
+                int nLimit = ToInt(toolStripTextBox1.Text) / 10;
+                byRecord[0] = (byte)(nLimit & 0xFF);
+                byRecord[1] = (byte)(nLimit >> 8);
+                return byRecord;
+            }
+            if (nNumber >= 36 && nNumber < 36 + CodeDevise.GetCount())
+            {
+                string strText = CodeDevise.GetRgsU(nNumber - 36);
+                if (!bAccessSaveTable || string.IsNullOrEmpty(strText))
+                    return null;
+                byte[] byText = System.Text.Encoding.GetEncoding(1251).GetBytes(strText);
+                Array.Copy(byText, byRecord, Math.Min(11, byText.Length));
+                return byRecord;
+            }
+            return null;
         }
         #endregion
 
@@ -1789,10 +2114,15 @@ namespace Программатор_DALDARA
                 return GetSaveConfigCommand();
             if (bSaveKeyTM)
                 return GetSaveKeyCommand();
-            if (bDefaultConfig || bResstDevice)
+            if (bLoadSMSConfig)
+                return GetLoadSmsCommand();
+            if (bSaveConfigSMS)
+                return GetSaveSmsCommand();
+            if (bDefaultConfig || bDefaultConfigSMS || bResstDevice)
             {
                 byte[] command = GetDefaultResetCommand();
                 bDefaultConfig = false;
+                bDefaultConfigSMS = false;
                 bResstDevice = false;
                 return command;
             }

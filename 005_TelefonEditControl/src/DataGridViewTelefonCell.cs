@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace TelefonEditControl {
@@ -10,13 +11,17 @@ namespace TelefonEditControl {
     public class DataGridViewTelefonCell : DataGridViewTextBoxCell {
         private const string DEFAULT_STRING = "Телефон не задан...";
         private int _heightOfRowBeforeEditMode;
+        // Mono's DataGridViewTextBoxCell puts its own text box in place of the grid's editing
+        // control in InitializeEditingControl and positions only that text box, so under Mono
+        // those two base steps are done here instead.
+        private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 
         public DataGridViewTelefonCell()
             : base() {
         }
 
         public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle) {
-            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            if (!IsMono) base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
             TelefontEdit telefonEditingControl = DataGridView.EditingControl as TelefontEdit;
             // Save the row height before resizing so DetachEditingControl can put it back.
             _heightOfRowBeforeEditMode = OwningRow.Height;
@@ -34,6 +39,17 @@ namespace TelefonEditControl {
             // Zero means no edit session has saved a height yet, so the row is left alone.
             if (_heightOfRowBeforeEditMode > 0) OwningRow.Height = _heightOfRowBeforeEditMode;
             base.DetachEditingControl();
+        }
+
+        public override void PositionEditingControl(bool setLocation, bool setSize, Rectangle cellBounds, Rectangle cellClip, DataGridViewCellStyle cellStyle, bool singleVerticalBorderAdded, bool singleHorizontalBorderAdded, bool isFirstDisplayedColumn, bool isFirstDisplayedRow) {
+            if (!IsMono) {
+                base.PositionEditingControl(setLocation, setSize, cellBounds, cellClip, cellStyle, singleVerticalBorderAdded, singleHorizontalBorderAdded, isFirstDisplayedColumn, isFirstDisplayedRow);
+                return;
+            }
+            Control editor = (DataGridView == null) ? null : DataGridView.EditingControl;
+            if (editor == null) return;
+            if (setLocation) editor.Location = cellBounds.Location;
+            if (setSize) editor.Size = cellBounds.Size;
         }
 
         public override Type EditType {

@@ -226,6 +226,8 @@ namespace Программатор_DALDARA
             toolStripSplitButton1.Visible = !bSms;
             toolStripButton4.Visible = !bSms;
             toolStripButton9.Visible = !bSms;
+            toolStripButton2.Visible = !bSms;
+            toolStripButton11.Visible = !bSms;
             toolStripButton7.Visible = bSms;
             toolStripButton5.Visible = bSms;
             toolStripButton10.Visible = bSms;
@@ -1799,6 +1801,97 @@ namespace Программатор_DALDARA
         }
         #endregion
 
+        #region Журнал событий и часы
+        /// <summary>
+        /// A log read is in progress: each record is followed by the request for the address Data
+        /// counts down to.
+        /// </summary>
+        private bool m_bLoadLog;
+
+        /// <summary>
+        /// Прочитать журнал: the whole event log, newest first.
+        /// </summary>
+        private void toolStripButton2_Click(object sender, EventArgs e)
+        {
+            if (!serialPort1.IsOpen || CountShDevise.GetTypeDevice() != (int)TypeDevice.DALDARA)
+                return;
+            ReadConfig = new DialogMessage();
+            ReadConfig.progressBar1.Maximum = (int)ConstProg.CountRowsLog;
+            ReadConfig.TopMost = true;
+            ReadConfig.Show();
+            dataGridView3.Rows.Clear();
+            m_lAdrressRecord = 0;
+            m_lShowRecord = 0;
+            m_bMessageError = false;
+            m_bReadLog = true;
+            m_bLoadLog = true;
+        }
+
+        /// <summary>
+        /// The request for record m_lAdrressRecord (0: the newest).
+        /// </summary>
+        private byte[] GetLoadLogCommand()
+        {
+            ShowProgress(m_lShowRecord.ToString(), TypWindows.eLoadLog);
+            return MakeCommand(MSG.MSG_REGISTER_GET, (byte)(m_lAdrressRecord & 0xFF), (byte)(m_lAdrressRecord >> 8));
+        }
+
+        /// <summary>
+        /// After a log record: the read ends on a short record (no more records) or when every
+        /// address has been read.
+        /// </summary>
+        private void CheckEndLog(byte[] frame)
+        {
+            if (frame.Length >= 16 && m_lShowRecord < (long)ConstProg.CountRowsLog)
+                return;
+            EndLog(m_lShowRecord == 0 ? "Журнал пуст" : null);
+        }
+
+        private void EndLog(string strMessage)
+        {
+            m_bLoadLog = false;
+            m_bReadLog = bTransledLog;
+            Data.Sort(dataGridView3);
+            EndProgress(TypWindows.eLoadLog);
+            if (ReadConfig != null && !ReadConfig.IsDisposed)
+                ReadConfig.label1.Text = "Прочитано " + m_lShowRecord + " из " + (int)ConstProg.CountRowsLog;
+            if (strMessage != null)
+                MessageBox.Show(strMessage, "", MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        /// <summary>
+        /// Трансляция событий: while it is on, the records the device sends are added as Data adds
+        /// them.
+        /// </summary>
+        private void toolStripButton11_Click(object sender, EventArgs e)
+        {
+            bTransledLog = toolStripButton11.Checked;
+            if (!m_bLoadLog)
+                m_bReadLog = bTransledLog;
+        }
+
+        /// <summary>
+        /// Установить время: the PC's time goes to the device (0x85); Data clears m_bSetTimeDevice
+        /// when the device logs the clock event.
+        /// </summary>
+        private void toolStripButton3_Click(object sender, EventArgs e)
+        {
+            if (serialPort1.IsOpen)
+                m_bSetTimeDevice = true;
+        }
+
+        private byte[] GetSetTimeCommand()
+        {
+            byte[] frame = MakeCommand(MSG.MSG_TIME_SET, 0, 0, 0, 0);
+            Data.SetDateTime(ref frame);
+            frame[frame.Length - 1] = (byte)Data.GetCrc(frame);
+            // The SMS module keeps no log, so no clock event will clear the flag.
+            if (CountShDevise.GetTypeDevice() == (int)TypeDevice.SMS)
+                m_bSetTimeDevice = false;
+            return frame;
+        }
+        #endregion
+
         #region Обмен с прибором
         /// <summary>
         /// Frames follow the protocol fixed at the top of the device stand-in (stubs/DeviceStub):
@@ -1984,6 +2077,8 @@ namespace Программатор_DALDARA
             Port.ArrayOk[3] = frame[3];
             if (m_bMessageError)
                 StopOnError();
+            if (m_bLoadLog && frame[4] != 0 && frame[5] == (byte)MSG.MSG_REGISTER_SET)
+                CheckEndLog(frame);
 
             byte byCode = frame[4] != 0 ? frame[5] : (byte)0;
             if (byCode == (byte)MSG.MSG_TIME_SET && frame.Length >= 11)
@@ -2026,6 +2121,11 @@ namespace Программатор_DALDARA
         private void StopOnError()
         {
             m_bMessageError = false;
+            if (m_bLoadLog)
+            {
+                EndLog("Ошибка чтения журнала");
+                return;
+            }
             if (!(bLoadConfig || bSaveConfig || bSaveConfigReg || bSaveKeyTM || bLoadSMSConfig || bSaveConfigSMS))
                 return;
             bLoadConfig = bSaveConfig = bSaveConfigReg = bSaveKeyTM = bLoadSMSConfig = bSaveConfigSMS = false;
@@ -2118,6 +2218,10 @@ namespace Программатор_DALDARA
                 return GetLoadSmsCommand();
             if (bSaveConfigSMS)
                 return GetSaveSmsCommand();
+            if (m_bLoadLog)
+                return GetLoadLogCommand();
+            if (m_bSetTimeDevice)
+                return GetSetTimeCommand();
             if (bDefaultConfig || bDefaultConfigSMS || bResstDevice)
             {
                 byte[] command = GetDefaultResetCommand();

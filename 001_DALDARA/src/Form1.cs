@@ -226,7 +226,7 @@ namespace Программатор_DALDARA
             toolStripSplitButton1.Visible = !bSms;
             toolStripButton4.Visible = !bSms;
             toolStripButton9.Visible = !bSms;
-            toolStripButton2.Visible = !bSms;
+            toolStripButton2.Visible = !bSms && m_VisibleMenuLog.bReadingLog;
             toolStripButton11.Visible = !bSms;
             toolStripButton7.Visible = bSms;
             toolStripButton5.Visible = bSms;
@@ -1194,8 +1194,9 @@ namespace Программатор_DALDARA
         /// <summary>
         /// Settings of the program from DALDARA.ini (Config already points at it): the mode and its
         /// caption in the title, [Setting], and the menus of [SMS], [LOG] and [PROG]. A value that is
-        /// not true/false stops the reading of its part (the mode with [Setting], or the menus) where
-        /// it stands: the error file and a message say so, and the program starts with what was read.
+        /// not true/false ends the reading of its part: [Setting] keeps the values read before it,
+        /// a menu section shows none of its items (ReadingLog too). The error file and a message say
+        /// so, and the program starts.
         /// </summary>
         private void ReadSettingProgram()
         {
@@ -1205,20 +1206,34 @@ namespace Программатор_DALDARA
             }
             catch (Exception ex)
             {
-                CError.WriteErrorFile(ex);
-                MessageBox.Show("DALDARA.ini: " + ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                ShowErrorSettingProgram(ex);
             }
 
             try
             {
                 m_VisibleMenuSMS = Config.GetTypeProgramSMS();
+            }
+            catch (Exception ex)
+            {
+                ShowErrorSettingProgram(ex);
+            }
+
+            try
+            {
                 m_VisibleMenuLog = Config.GetTypeProgramLog();
+            }
+            catch (Exception ex)
+            {
+                ShowErrorSettingProgram(ex);
+            }
+
+            try
+            {
                 m_VisibleMenuProg = Config.GetTypeProgramProg();
             }
             catch (Exception ex)
             {
-                CError.WriteErrorFile(ex);
-                MessageBox.Show("DALDARA.ini: " + ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                ShowErrorSettingProgram(ex);
             }
 
             Config.SetVersionProgram(m_strVersionProgram);
@@ -1227,15 +1242,23 @@ namespace Программатор_DALDARA
             if (!string.IsNullOrEmpty(Config.GetTextProgram()))
                 Text = Text + " - " + Config.GetTextProgram();
 
-            // toolStripButton6 (code messages) is shown by tabControl1_MouseClick on the SMS page,
-            // when m_VisibleMenuSMS.bCodeMessage allows it.
+            // toolStripButton6 (code messages) and toolStripButton2 (read the log) are shown by
+            // tabControl1_MouseClick on their pages, when bCodeMessage and bReadingLog allow them.
+            // [LOG] Fund and Export have no items.
             смсToolStripMenuItem.Visible = m_VisibleMenuSMS.bMenuForProgram;
             toolStripMenuItem1.Visible = m_VisibleMenuSMS.bResetDefault;
+            toolStripSeparator1.Visible = m_VisibleMenuSMS.bResetDefault;
 
             // One help for the three parts: shown when any of their sections allows it.
             bool bHelp = m_VisibleMenuSMS.bHelp || m_VisibleMenuLog.bHelp || m_VisibleMenuProg.bHelp;
             toolStripMenuItem2.Visible = bHelp;
             toolStripButton12.Visible = bHelp;
+        }
+
+        private void ShowErrorSettingProgram(Exception ex)
+        {
+            CError.WriteErrorFile(ex);
+            MessageBox.Show("DALDARA.ini: " + ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
         }
 
         private void открытьНастройкиПрибораToolStripMenuItem_Click(object sender, EventArgs e)

@@ -10,6 +10,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace HelpViewer
@@ -21,7 +22,8 @@ namespace HelpViewer
         {
             string strAsked = args.Length > 0 ? string.Join(" ", args) : "(no file)";
             string strFile = strAsked;
-            string strFolder = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\');
+            // The folder of hh.exe (started as ".../Help\hh.exe", which is not a folder on Linux).
+            string strFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.Replace('\\', '/'));
             if (!File.Exists(strFile) && strFile.StartsWith(strFolder) && strFile.Length > strFolder.Length)
                 strFile = Path.Combine(strFolder, strFile.Substring(strFolder.Length).TrimStart('/', '\\'));
 

@@ -1598,7 +1598,7 @@ namespace Программатор_DALDARA
                     byRecord[2] = GetMask(dataGridView1, 1, nNumber);
                 byRecord[3] = ToByte(dataGridView1.Rows[9].Cells[nNumber].Value);
                 byRecord[4] = ToByte(dataGridView1.Rows[10].Cells[nNumber].Value);
-                byRecord[5] = ToByte(ToByte(Convert.ToInt32("0" + Convert.ToString(dataGridView1.Rows[11].Cells[nNumber].Value)) / 10));
+                byRecord[5] = ToByte(ToInt(dataGridView1.Rows[11].Cells[nNumber].Value) / 10);
                 byRecord[7] = (byte)Data.NameBeepToInt(Convert.ToString(dataGridView1.Rows[m_IndexHSOutBeep].Cells[nNumber].Value));
             }
             else if (nNumber == 32)

@@ -1294,23 +1294,34 @@ namespace Программатор_DALDARA
         }
 
         /// <summary>
-        /// The panel's grids into strFile, with the program's version. Keys already in the file and
-        /// not written here stay (the file is added to, as INI files are).
+        /// Points Config at strFile and runs one save or open on it; an error is logged and shown.
+        /// Keys already in the file and not written stay (the file is added to, as INI files are).
         /// </summary>
-        internal void SaveFileDevice(string strFile)
+        private void UseFile(string strFile, Action action)
         {
             try
             {
                 EndEditDataGride();
                 Config.PathIniFile(strFile);
-                Config.SaveIniFileVersion(m_strVersionProgram);
-                Config.SaveIniFileConfigDevice(this);
+                action();
             }
             catch (Exception ex)
             {
                 CError.WriteErrorFile(ex);
                 MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
+        }
+
+        /// <summary>
+        /// The panel's grids into strFile, with the program's version.
+        /// </summary>
+        internal void SaveFileDevice(string strFile)
+        {
+            UseFile(strFile, () =>
+            {
+                Config.SaveIniFileVersion(m_strVersionProgram);
+                Config.SaveIniFileConfigDevice(this);
+            });
         }
 
         /// <summary>
@@ -1320,20 +1331,13 @@ namespace Программатор_DALDARA
         /// </summary>
         internal void OpenFileDevice(string strFile)
         {
-            try
+            UseFile(strFile, () =>
             {
-                EndEditDataGride();
-                Config.PathIniFile(strFile);
                 Config.ReadIniFileVersion();
                 Config.ReadIniFileConfigDevice(this);
                 for (int i = 0; i < 24; i++)
                     Data.SetTypeSH(i, Convert.ToString(dataGridView1.Rows[0].Cells[i].Value));
-            }
-            catch (Exception ex)
-            {
-                CError.WriteErrorFile(ex);
-                MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-            }
+            });
         }
 
         /// <summary>
@@ -1341,18 +1345,11 @@ namespace Программатор_DALDARA
         /// </summary>
         internal void SaveFileSms(string strFile)
         {
-            try
+            UseFile(strFile, () =>
             {
-                EndEditDataGride();
-                Config.PathIniFile(strFile);
                 Config.SaveIniFileVersion(m_strVersionProgram);
                 Config.SaveIniFileConfigSMS(this, CodeDevise);
-            }
-            catch (Exception ex)
-            {
-                CError.WriteErrorFile(ex);
-                MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-            }
+            });
         }
 
         /// <summary>
@@ -1360,18 +1357,11 @@ namespace Программатор_DALDARA
         /// </summary>
         internal void OpenFileSms(string strFile)
         {
-            try
+            UseFile(strFile, () =>
             {
-                EndEditDataGride();
-                Config.PathIniFile(strFile);
                 Config.ReadIniFileVersion();
                 Config.ReadIniFileConfigSMS(this, ref CodeDevise);
-            }
-            catch (Exception ex)
-            {
-                CError.WriteErrorFile(ex);
-                MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-            }
+            });
         }
         #endregion
 
@@ -1384,14 +1374,13 @@ namespace Программатор_DALDARA
         /// <summary>
         /// Text and step of the progress dialog, while it is open.
         /// </summary>
-        private void ShowProgress(string strValue, TypWindows Typ, bool bStep = true)
+        private void ShowProgress(string strValue, TypWindows Typ)
         {
             if (ReadConfig == null || ReadConfig.IsDisposed)
                 return;
             if (strValue != null)
                 Data.UpdateText(ReadConfig.label1, strValue, Typ);
-            if (bStep)
-                Data.UpdateProgressBar(ReadConfig.progressBar1, m_lShowRecord);
+            Data.UpdateProgressBar(ReadConfig.progressBar1, m_lShowRecord);
         }
 
         /// <summary>

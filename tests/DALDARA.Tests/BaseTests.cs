@@ -26,21 +26,6 @@ namespace DALDARA.Tests
     public class BaseTests
     {
         /// <summary>
-        /// A device reply AA 32 00 counter n code data crc, its checksum made by Base.
-        /// </summary>
-        private static byte[] Reply(byte byCode, params byte[] byData)
-        {
-            byte[] frame = new byte[7 + byData.Length];
-            frame[0] = 0xAA;
-            frame[1] = 0x32;
-            frame[4] = (byte)byData.Length;
-            frame[5] = byCode;
-            Array.Copy(byData, 0, frame, 6, byData.Length);
-            frame[frame.Length - 1] = (byte)new ReadData().GetCrc(frame);
-            return frame;
-        }
-
-        /// <summary>
         /// Runs the calls on a worker thread while this (the forms') thread pumps messages, as the
         /// libraries' callers do.
         /// </summary>
@@ -86,7 +71,7 @@ namespace DALDARA.Tests
             {
                 State.bGetInfoSystem = true;
                 State.bUpdateInfoOnForm = false;
-                byte[] frame = Reply(0x9F, 0x06, 24, 7, 2, 1, 1);
+                byte[] frame = Frames.Make(0x9F, 0x06, 24, 7, 2, 1, 1);
                 byte[] broken = (byte[])frame.Clone();
                 broken[7] = 12;
                 Assert.False(data.GetData(broken));
@@ -99,12 +84,12 @@ namespace DALDARA.Tests
                 Assert.True(State.bUpdateInfoOnForm);
                 Assert.Equal(24, InfoAboutDevice.GetAllInfoAboutDevice().nCounterSh);
                 State.bUpdateInfoOnForm = false;
-                Assert.True(data.GetData(Reply(0x9F, 0x06, 12, 7, 2, 1, 1)));
+                Assert.True(data.GetData(Frames.Make(0x9F, 0x06, 12, 7, 2, 1, 1)));
                 Assert.False(State.bUpdateInfoOnForm);
                 Assert.Equal(12, InfoAboutDevice.GetAllInfoAboutDevice().nCounterSh);
 
                 // A frame without data (byte 4 = 0) is accepted and nothing is parsed.
-                byte[] empty = Reply(0x9F, 0x06, 30, 7, 2, 1, 1);
+                byte[] empty = Frames.Make(0x9F, 0x06, 30, 7, 2, 1, 1);
                 empty[4] = 0;
                 empty[empty.Length - 1] = (byte)data.GetCrc(empty);
                 Assert.True(data.GetData(empty));
@@ -114,11 +99,11 @@ namespace DALDARA.Tests
                 State.bAesSetLoad = false;
                 State.bAesSet = false;
                 State.nIndexData = 4;
-                Assert.True(data.GetData(Reply(0x82, 0)));
+                Assert.True(data.GetData(Frames.Make(0x82, 0)));
                 Assert.Equal(4, State.nIndexData);
                 Assert.False(State.bAesSet);
                 State.bAesSetLoad = true;
-                Assert.True(data.GetData(Reply(0x82, 0)));
+                Assert.True(data.GetData(Frames.Make(0x82, 0)));
                 Assert.Equal(5, State.nIndexData);
                 Assert.True(State.bAesSet);
             }
@@ -144,7 +129,7 @@ namespace DALDARA.Tests
             try
             {
                 // Byte 6 type, 7 loops, 8 revision of the program, 9 program, 10 and 11 revisions.
-                Assert.True(data.GetData(Reply(0x9F, 0x87, 24, 7, 2, 3, 4)));
+                Assert.True(data.GetData(Frames.Make(0x9F, 0x87, 24, 7, 2, 3, 4)));
                 InfoDevice device = InfoAboutDevice.GetAllInfoAboutDevice();
                 Assert.Equal(7, InfoAboutDevice.GetTypeDevice());
                 Assert.Equal(1, InfoAboutDevice.GetTypeHex());
@@ -155,12 +140,12 @@ namespace DALDARA.Tests
                 Assert.Equal(3, device.nNumberRevisionDevice);
                 Assert.Equal(4, device.nNumberRevisionHardware);
 
-                Assert.True(data.GetData(Reply(0x9F, 0x0D, 0, 1, 5, 1, 1)));
+                Assert.True(data.GetData(Frames.Make(0x9F, 0x0D, 0, 1, 5, 1, 1)));
                 Assert.Equal(13, InfoAboutDevice.GetTypeDevice());
                 Assert.Equal(0, InfoAboutDevice.GetTypeHex());
                 Assert.Equal("Блок GSM", names[InfoAboutDevice.GetTypeDevice()]);
 
-                Assert.True(data.GetData(Reply(0x9F, 0x80, 0, 1, 5, 1, 1)));
+                Assert.True(data.GetData(Frames.Make(0x9F, 0x80, 0, 1, 5, 1, 1)));
                 Assert.Equal(0, InfoAboutDevice.GetTypeDevice());
                 Assert.Equal(1, InfoAboutDevice.GetTypeHex());
                 Assert.Equal("Cистемный блок ГМ", names[0]);

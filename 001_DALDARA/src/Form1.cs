@@ -1489,6 +1489,22 @@ namespace Программатор_DALDARA
         }
 
         /// <summary>
+        /// "Удалить ключ" acts on the cell under the mouse: under Mono a right click selects it after
+        /// CellMouseDown, and the cell it leaves sets m_RowIndex/m_ColumnIndex last. An open editor
+        /// gives its text back first, so the cleared cell stays clear.
+        /// </summary>
+        private void contextMenuStrip1_Opening(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            EndEditDataGride();
+            System.Drawing.Point point = dataGridView7.PointToClient(MousePosition);
+            DataGridView.HitTestInfo hit = dataGridView7.HitTest(point.X, point.Y);
+            if (hit.Type != DataGridViewHitTestType.Cell)
+                return;
+            m_RowIndex = hit.RowIndex;
+            m_ColumnIndex = hit.ColumnIndex;
+        }
+
+        /// <summary>
         /// Write: each number's save frame, following the cursor Data advances on each reply, then
         /// the keys (bSaveKeyTM), then the reset that SetDefaultReset builds.
         /// </summary>
@@ -1499,6 +1515,7 @@ namespace Программатор_DALDARA
                 m_sNumberSh = 1;
                 m_sNumberImemTM = 1;
                 bSaveConfig = false;
+                bSaveConfigReg = false;
                 bSaveKeyTM = true;
                 return GetSaveKeyCommand();
             }
@@ -1519,9 +1536,8 @@ namespace Программатор_DALDARA
         {
             if (m_sNumberSh > CountShDevise.GetCountSHDevice())
             {
-                byte[] command = bSaveConfigReg ? null : GetDefaultResetCommand();
+                byte[] command = CSettingProgramm.GetTypeProgram() == TypeProgramm.m_Reg ? null : GetDefaultResetCommand();
                 bSaveKeyTM = false;
-                bSaveConfigReg = false;
                 EndProgress(TypWindows.eSaveEnd);
                 return command;
             }
@@ -1918,6 +1934,7 @@ namespace Программатор_DALDARA
 
         internal void FillPortList()
         {
+            string strChosen = Convert.ToString(toolStripComboBox1.SelectedItem);
             toolStripComboBox1.Items.Clear();
             Port.GetSystemNameCom();
             for (int i = 0; i < Port.CountPort(); i++)
@@ -1926,8 +1943,9 @@ namespace Программатор_DALDARA
                 if (Port.SearchNameComPort(i, ref strName))
                     toolStripComboBox1.Items.Add(strName);
             }
+            // The chosen port stays chosen while it is still listed.
             if (toolStripComboBox1.Items.Count > 0)
-                toolStripComboBox1.SelectedIndex = 0;
+                toolStripComboBox1.SelectedIndex = Math.Max(0, toolStripComboBox1.Items.IndexOf(strChosen));
         }
 
         private void toolStripComboBox1_DropDown(object sender, EventArgs e)
@@ -1966,7 +1984,10 @@ namespace Программатор_DALDARA
                 return;
             }
 
-            // A device met before may have hidden loops that this one has.
+            // A device met before may have hidden loops that this one has, and the SMS module
+            // disables writing and factory settings (Data.SetTextToolStrip).
+            toolStripButton4.Enabled = true;
+            toolStripSplitButton1.Enabled = true;
             for (int i = 0; i < 24; i++)
             {
                 dataGridView1.Columns[i].Visible = true;

@@ -44,9 +44,10 @@ namespace DALDARA.Tests
         }
 
         [Fact]
-        public void SmsModuleEnablesOnlyItsPage()
+        public void SmsModuleEnablesOnlyItsPageAndAPanelAfterItIsWritable()
         {
             using (Device device = new Device(6, 0, 2))
+            using (Device panel = new Device(0, 24, 2, 7, "", "/dev/ttyUSB62"))
             using (Form1 form = device.Connect())
             {
                 Assert.Equal("    Тип: Модуль SMS", form.statusStrip1.Items[5].Text);
@@ -55,6 +56,17 @@ namespace DALDARA.Tests
                 Assert.False(form.tabPage3.Enabled);
                 Assert.Same(form.tabPage2, form.tabControl1.SelectedTab);
                 Assert.False(form.toolStripButton4.Enabled);
+
+                // Disconnected, the box listed again keeps the chosen port; a panel connected
+                // after the SMS module can be written and reset.
+                form.toolStripButton1_Click(null, EventArgs.Empty);
+                form.toolStripComboBox1.SelectedIndex = 1;
+                object chosen = form.toolStripComboBox1.SelectedItem;
+                Ui.Handler(form, "toolStripComboBox1_DropDown");
+                Assert.Equal(chosen, form.toolStripComboBox1.SelectedItem);
+                panel.Connect(form);
+                Assert.True(form.toolStripButton4.Enabled);
+                Assert.True(form.toolStripSplitButton1.Enabled);
             }
         }
 

@@ -106,6 +106,80 @@ namespace DALDARA.Tests
             }
         }
 
+        /// <summary>
+        /// The frames of one kind ("save", "key add", ...) that the stand-in received since
+        /// character nStart of its log, each as the bytes from [6] on.
+        /// </summary>
+        private static string[] Received(Device device, int nStart, string strKind)
+        {
+            string strLog;
+            lock (device.Log)
+                strLog = device.Log.ToString(nStart, device.Log.Length - nStart);
+            return strLog.Split('\n').Where(l => l.Contains(" RX ") && l.TrimEnd().EndsWith(strKind))
+                .Select(l => string.Join(" ", l.Split(' ').Skip(8).Take(2))).ToArray();
+        }
+
+        [Fact]
+        public void AdjustmentModeWriteSendsEachNumberOnceWithoutReset()
+        {
+            using (Device device = new Device(0, 8, 2))
+            using (Form1 form = device.Connect())
+            {
+                CSettingProgramm.SetTypeProgram(TypeProgramm.m_Reg);
+                try
+                {
+                    form.dataGridView7.Rows[1].Cells[1].Value = new Passport("A1-B2-C3-D4-E5-F6");
+                    int nStart = device.Log.Length;
+                    Ui.Handler(form, "toolStripSplitButton1_ButtonClick");
+                    Assert.True(form.bSaveConfigReg);
+                    Assert.True(Ui.WaitFor(() => !form.bSaveConfigReg && !form.bSaveKeyTM, 30000), "the write did not end");
+                    Ui.Pump(1000);
+
+                    string[] saves = Received(device, nStart, "save").Select(s => s.Split(' ')[0]).ToArray();
+                    string[] keys = Received(device, nStart, "key delete").Concat(Received(device, nStart, "key add")).ToArray();
+                    Assert.Equal(20, saves.Distinct().Count());
+                    Assert.Equal(saves.Length, saves.Distinct().Count());
+                    Assert.Equal(64, keys.Distinct().Count());
+                    Assert.Equal(keys.Length, keys.Distinct().Count());
+                    Assert.Equal(new[] { "02 02" }, Received(device, nStart, "key add"));
+                    Assert.Empty(Received(device, nStart, "reset"));
+                }
+                finally
+                {
+                    CSettingProgramm.SetTypeProgram(TypeProgramm.m_User);
+                }
+            }
+        }
+
+        [Fact]
+        public void KeyDeletedFromTheGridMenuIsDeletedOnTheDevice()
+        {
+            using (Device device = new Device(0, 8, 2))
+            using (Form1 form = device.Connect())
+            {
+                form.treeView1.SelectedNode = form.treeView1.Nodes[4];
+                form.dataGridView7.Rows[1].Cells[1].Value = new Passport("A1-B2-C3-D4-E5-F6");
+                form.dataGridView7.Rows[2].Cells[2].Value = new Passport("11-22-33-44-55-66");
+                Write(form);
+
+                // Another cell is selected; the menu opens with the mouse on the key's cell.
+                form.dataGridView7.CurrentCell = form.dataGridView7.Rows[5].Cells[2];
+                System.Drawing.Rectangle cell = form.dataGridView7.GetCellDisplayRectangle(1, 1, false);
+                System.Drawing.Point point = new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2);
+                System.Windows.Forms.Cursor.Position = form.dataGridView7.PointToScreen(point);
+                form.dataGridView7.ContextMenuStrip.Show(form.dataGridView7, point);
+                typeof(System.Windows.Forms.ToolStripItem).GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(form.удалитьКлючToolStripMenuItem, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 0, 0, 0) });
+                form.dataGridView7.ContextMenuStrip.Close();
+                Assert.Null(form.dataGridView7.Rows[1].Cells[1].Value);
+
+                int nStart = device.Log.Length;
+                Write(form);
+                Assert.Contains("02 02", Received(device, nStart, "key delete"));
+                Assert.Equal(new[] { "03 03" }, Received(device, nStart, "key add"));
+            }
+        }
+
         [Fact]
         public void KeyEnteredTwiceIsRefused()
         {

@@ -9,12 +9,6 @@ namespace Программатор_DALDARA
     /// </summary>
     public class DialogInfo : Form
     {
-        public Label label1;
-        public Label label2;
-        public Label label3;
-        public Label label4;
-        public Label label5;
-        public Label label6;
         public Label label7;
         public Label label8;
         public Label label9;
@@ -48,8 +42,6 @@ namespace Программатор_DALDARA
                 this.Controls.Add(caption[i]);
                 this.Controls.Add(value[i]);
             }
-            this.label1 = caption[0]; this.label2 = caption[1]; this.label3 = caption[2];
-            this.label4 = caption[3]; this.label5 = caption[4]; this.label6 = caption[5];
             this.label7 = value[0]; this.label8 = value[1]; this.label9 = value[2];
             this.label10 = value[3]; this.label11 = value[4]; this.label12 = value[5];
             // 

@@ -292,16 +292,8 @@ namespace Программатор_DALDARA
             }
             else
             {
-                if (staty == StatusDialog.eOpen)
-                    FormForChange.Show();
-                else if (staty == StatusDialog.eClose)
-                    FormForChange.Close();
-                else if (staty == StatusDialog.eShowButton)
+                if (staty == StatusDialog.eShowButton)
                     Button1.Visible = true;
-                else if (staty == StatusDialog.eVisibleProgress_NOT)
-                    ProgressBar1.Visible = false;
-                else if (staty == StatusDialog.eVisibleButton_NOT)
-                    Button1.Visible = false;
                 else if (staty == StatusDialog.eSetText)
                     Text1.Text = str;
             }
@@ -1521,9 +1513,16 @@ namespace Программатор_DALDARA
             }
             m_lShowRecord++;
             ShowProgress(null, TypWindows.eSetingSH);
-            byte[] byRecord = GetSaveRecord(m_sNumberSh);
-            // Numbers whose data the program does not hold are asked for, not overwritten: the
-            // reply moves the cursor all the same.
+            return GetSaveCommand(GetSaveRecord(m_sNumberSh));
+        }
+
+        /// <summary>
+        /// The save frame of number m_sNumberSh with its 13 bytes. A number whose data is not to be
+        /// written (byRecord null) is asked for instead, not overwritten: the reply moves the
+        /// cursor all the same.
+        /// </summary>
+        private byte[] GetSaveCommand(byte[] byRecord)
+        {
             if (byRecord == null)
                 return MakeCommand(MSG.MSG_CONFIG_LOAD, (byte)m_sNumberSh);
             byte[] byData = new byte[14];
@@ -1736,13 +1735,7 @@ namespace Программатор_DALDARA
             }
             m_lShowRecord++;
             ShowProgress(m_lShowRecord.ToString(), TypWindows.eSaveConfigSms);
-            byte[] byRecord = GetSmsRecord(m_sNumberSh);
-            if (byRecord == null)
-                return MakeCommand(MSG.MSG_CONFIG_LOAD, (byte)m_sNumberSh);
-            byte[] byData = new byte[14];
-            byData[0] = (byte)m_sNumberSh;
-            Array.Copy(byRecord, 0, byData, 1, 13);
-            return MakeCommand(MSG.MSG_CONFIG_SAVE, byData);
+            return GetSaveCommand(GetSmsRecord(m_sNumberSh));
         }
 
         /// <summary>
@@ -2080,7 +2073,7 @@ namespace Программатор_DALDARA
                     buffer.RemoveRange(0, nLength);
                     try
                     {
-                        mainForm.BeginInvoke(new Action<byte[]>(mainForm.ProcessFrame), new object[] { frame });
+                        mainForm.BeginInvoke(new ProcessFrameDelegate(mainForm.ProcessFrame), new object[] { frame });
                     }
                     catch (Exception)
                     {
@@ -2092,6 +2085,8 @@ namespace Программатор_DALDARA
                     Thread.Sleep(5);
             }
         }
+
+        private delegate void ProcessFrameDelegate(byte[] frame);
 
         /// <summary>
         /// One frame from the device, on the UI thread: decoded by Data, then answered.

@@ -240,7 +240,8 @@ namespace DeviceStub
         }
     }
 
-    // The checksum of PROTOCOL.md: low 8 bits of CRC_16(0, frame, 0) over every byte but the last.
+    // The checksum of the protocol choices at the top of Program.cs: low 8 bits of CRC_16(0, frame, 0)
+    // over every byte but the last.
     public static class Crc
     {
         public static byte Compute(byte[] frame)

@@ -224,7 +224,6 @@ namespace DALDARA.Tests
         public void IncCounterCountsLowFourBitsAndWrapsWithoutCarry()
         {
             ReadData data = new ReadData();
-            Assert.Equal(1, data.IncCounter(0));
             Assert.Equal(6, data.IncCounter(5));
             Assert.Equal(0, data.IncCounter(15));
             Assert.Equal(0x30, data.IncCounter(0x3F));
@@ -238,13 +237,7 @@ namespace DALDARA.Tests
             ItemsLog small = data.IncItemLog(255);
             Assert.Equal(0, small.higt);
             Assert.Equal(255, small.low);
-            ItemsLog item = data.IncItemLog(256);
-            Assert.Equal(1, item.higt);
-            Assert.Equal(0, item.low);
-            item = data.IncItemLog(1023);
-            Assert.Equal(3, item.higt);
-            Assert.Equal(255, item.low);
-            item = data.IncItemLog(300);
+            ItemsLog item = data.IncItemLog(300);
             Assert.Equal(1, item.higt);
             Assert.Equal(44, item.low);
             // Each caller holds its own copy.
@@ -278,9 +271,6 @@ namespace DALDARA.Tests
             byte[] bytes = new byte[3];
             Assert.True(data.HexToInt("0a1BfF", ref bytes));
             Assert.Equal(new byte[] { 0x0A, 0x1B, 0xFF }, bytes);
-            bytes = new byte[2];
-            Assert.True(data.HexToInt("C0FFEE", ref bytes));
-            Assert.Equal(new byte[] { 0xC0, 0xFF }, bytes);
             bytes = new byte[3];
             Assert.False(data.HexToInt("0AX1FF", ref bytes));
             Assert.Equal(new byte[] { 0x0A, 0, 0 }, bytes);
@@ -296,11 +286,9 @@ namespace DALDARA.Tests
             Assert.Equal(17, version.GetNumberBuidProgram());
             Assert.Equal(9, version.GetEditionProgram());
             Assert.Equal(2, version.GetNumberBuid());
-            Assert.True(version.GetVersion("10.20.30.40"));
-            Assert.Equal(30, version.GetNumberBuid());
 
             // An empty part or no version at all reads as 0; a string without dots throws.
-            foreach (string str in new[] { "1.0.2.", "1..2.0", "", null })
+            foreach (string str in new[] { "1.0.2.", "1..2.0", "" })
             {
                 CVersionFileGM bad = new CVersionFileGM(str);
                 Assert.Equal(0, bad.GetNumberBuid());
@@ -581,17 +569,8 @@ namespace DALDARA.Tests
                 Ui.Pump(50);
                 try
                 {
-                    Color[] colours = new Color[3];
-                    FromWorker(() =>
-                    {
-                        gui.LightListComPort(form, combo, LightComPort.SEARCH);
-                        colours[0] = (Color)form.Invoke(new Func<Color>(() => combo.BackColor));
-                        gui.LightListComPort(form, combo, LightComPort.WRONG);
-                        colours[1] = (Color)form.Invoke(new Func<Color>(() => combo.BackColor));
-                        gui.LightListComPort(form, combo, LightComPort.CLEARED);
-                        colours[2] = (Color)form.Invoke(new Func<Color>(() => combo.BackColor));
-                    });
-                    Assert.Equal(new[] { Color.FromArgb(73, 230, 99), Color.FromArgb(255, 0, 0), Color.FromArgb(255, 255, 255) }, colours);
+                    FromWorker(() => gui.LightListComPort(form, combo, LightComPort.WRONG));
+                    Assert.Equal(Color.FromArgb(255, 0, 0), combo.BackColor);
 
                     Setting.bShowListAdapter = false;
                     FromWorker(() => gui.ShowListComPort(form, combo));

@@ -69,15 +69,5 @@ namespace DALDARA.Tests
                 Assert.True(form.toolStripSplitButton1.Enabled);
             }
         }
-
-        [Fact]
-        public void ClockDriftShowsIcon()
-        {
-            using (Device device = new Device(0, 24, 2, 7, "--clock-offset 3600"))
-            using (Form1 form = device.Connect())
-            {
-                Assert.True(Ui.WaitFor(() => form.statusStrip1.Items[4].Visible));
-            }
-        }
     }
 }

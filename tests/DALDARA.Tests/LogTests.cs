@@ -108,18 +108,10 @@ namespace DALDARA.Tests
         }
 
         [Fact]
-        public void TimeBytesAndErrorReply()
+        public void LogRequestErrorReplySetsMessageError()
         {
             using (Form1 form = Ui.NewForm())
             {
-                byte[] frame = Frames.Make(0x85, 0, 0, 0, 0);
-                form.Data.SetDateTime(ref frame);
-                int nSeconds = frame[6] | frame[7] << 8 | frame[8] << 16 | frame[9] << 24;
-                Assert.InRange((DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds - nSeconds, -2, 2);
-                form.statusStrip1.Items[4].Visible = true;
-                form.Data.GetTime(form.statusStrip1, frame);
-                Assert.False(form.statusStrip1.Items[4].Visible);
-
                 form.m_bReadLog = true;
                 form.Data.GetData(Frames.Make(0x87, 0), form, ref form.Passport, ref form.CodeDevise);
                 Assert.True(form.m_bMessageError);

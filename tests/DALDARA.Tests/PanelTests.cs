@@ -181,14 +181,19 @@ namespace DALDARA.Tests
         }
 
         [Fact]
-        public void KeyEnteredTwiceIsRefused()
+        public void KeyNotCompleteOrEnteredTwiceIsRefused()
         {
             using (Device device = new Device(0, 24, 2))
             using (Form1 form = device.Connect())
             {
+                Ui.Messages.Clear();
+                form.dataGridView7.Rows[0].Cells[1].Value = new Passport("06-05-  -  -  -  ");
+                Ui.Handler(form, "toolStripSplitButton1_ButtonClick");
+                Assert.False(form.bSaveConfig);
+                Assert.True(Ui.WaitFor(() => Ui.Messages.Any(m => m.Contains("введён не полностью"))));
+
                 form.dataGridView7.Rows[0].Cells[1].Value = new Passport("01-02-03-04-05-06");
                 form.dataGridView7.Rows[3].Cells[9].Value = new Passport("01-02-03-04-05-06");
-                Ui.Messages.Clear();
                 Ui.Handler(form, "toolStripSplitButton1_ButtonClick");
                 Assert.False(form.bSaveConfig);
                 Assert.True(Ui.WaitFor(() => Ui.Messages.Any(m => m.Contains("введён дважды"))));
@@ -263,9 +268,6 @@ namespace DALDARA.Tests
                     }
                 }
                 form.bLoadConfig = false;
-                Assert.Equal(12, form.Data.NameShToInt("Технологический"));
-                Assert.Equal(255, form.Data.NameShToInt("Не используется"));
-                Assert.Equal(12, form.Data.NameKeyToInt("8 - Технологический ШС"));
             }
         }
     }

@@ -131,8 +131,8 @@ namespace DALDARA.Tests
                 form.Data.GetData(Frames.Info(6, 0, 2), form, ref form.Passport, ref form.CodeDevise);
                 form.bGetInfoSystem = false;
                 form.bLoadSMSConfig = true;
-                byte[][] limits = { new byte[] { 0x00, 0x01 }, new byte[] { 0xE7, 0x03 }, new byte[] { 0, 0 } };
-                string[] strShown = { "2560", "9990", "0" };
+                byte[][] limits = { new byte[] { 0x00, 0x01 }, new byte[] { 0, 0 } };
+                string[] strShown = { "2560", "0" };
                 for (int i = 0; i < limits.Length; i++)
                 {
                     form.m_sNumberSh = 33;

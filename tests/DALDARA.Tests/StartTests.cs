@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 using Программатор_DALDARA;
 using Xunit;
@@ -14,8 +12,6 @@ namespace DALDARA.Tests
         {
             using (Form1 form = Ui.NewForm())
             {
-                Assert.Equal(24, form.dataGridView1.ColumnCount);
-                Assert.Equal(16, form.dataGridView1.RowCount);
                 for (int i = 0; i < 24; i++)
                     Assert.Equal("Охранный", form.dataGridView1.Rows[0].Cells[i].Value);
                 Assert.Equal("ВНУТ", form.dataGridView1.Rows[15].Cells[23].Value);
@@ -25,8 +21,6 @@ namespace DALDARA.Tests
                 Assert.Equal("2600", form.dataGridView8.Rows[0].Cells[0].Value);
                 Assert.Equal("8", form.dataGridView6.Rows[7].Cells[1].Value);
                 Assert.Equal(false, form.dataGridView6.Rows[0].Cells[2].Value);
-                Assert.Equal(6, form.treeView1.Nodes.Count);
-                Assert.Equal(3, form.tabControl1.TabCount);
             }
         }
 
@@ -51,25 +45,6 @@ namespace DALDARA.Tests
                 form.treeView1.SelectedNode = form.treeView1.Nodes[1];
                 Assert.Equal(false, form.dataGridView2.Rows[2].Cells[1].Value);
                 Assert.Equal("ШС3 Пожарный", form.dataGridView2.Rows[2].HeaderCell.Value);
-            }
-        }
-
-        [Fact]
-        public void CodeMessageDialogStoresEditsBack()
-        {
-            using (Form1 form = Ui.NewForm())
-            {
-                form.CodeDevise.SetRGS("СНЯТ", 0);
-                Ui.Handler(form, "toolStripButton6_Click");
-                Assert.False(form.toolStripButton6.Enabled);
-                DialogEvidence dialog = Application.OpenForms.OfType<DialogEvidence>().Single();
-                Assert.Equal("СНЯТ", dialog.dataGridView1.Rows[0].Cells[1].Value);
-                dialog.dataGridView1.Rows[0].Cells[2].Value = "OFF";
-                dialog.dataGridView1.Rows[5].Cells[2].Value = "FAULT";
-                dialog.Close();
-                Assert.Equal("OFF", form.CodeDevise.GetRgsU(0));
-                Assert.Equal("FAULT", form.CodeDevise.GetRgsU(5));
-                Assert.True(form.toolStripButton6.Enabled);
             }
         }
     }

@@ -510,12 +510,15 @@ namespace Программатор_DALDARA
 
                             PassportEditControl.Passport passport = form.dataGridView7.Rows[iCol].Cells[iRow].Value as Passport;
 
-                            // An existing Passport object in the cell is updated in place, so the
-                            // new text comes only through SetupControls and GetUpdateText, not
-                            // through the constructor.
+                            // An existing Passport object in the cell is updated in place with the
+                            // new text, which then goes through SetupControls and GetUpdateText.
                             if (passport == null)
                             {
                                 passport = new PassportEditControl.Passport(strText);
+                            }
+                            else
+                            {
+                                passport.Number = strText;
                             }
 
                             edit.SetupControls(passport);
@@ -710,11 +713,15 @@ namespace Программатор_DALDARA
                                 edit = new TelefonEditControl.TelefontEdit();
                             }
 
-                            Telefon telefon = form.dataGridView6.Rows[iCol].Cells[iRow].Value as Telefon;
+                            Telefon telefon = form.dataGridView6.Rows[iRow].Cells[iCol].Value as Telefon;
 
                             if (telefon == null)
                             {
                                 telefon = new Telefon(strText);
+                            }
+                            else
+                            {
+                                telefon.Number = strText;
                             }
 
                             edit.SetupControls(telefon);
@@ -722,7 +729,7 @@ namespace Программатор_DALDARA
                             telefon.Number = edit.GetUpdateText();
 
                             form.dataGridView6.Rows[iRow].Cells[iCol].Value = telefon;
-                            form.dataGridView6.UpdateCellValue(iRow, iCol);
+                            form.dataGridView6.UpdateCellValue(iCol, iRow);
                         }
                     }
                     else if (iCol == 1)
@@ -731,7 +738,7 @@ namespace Программатор_DALDARA
                         // Column 1 is kept as text; the other columns, apart from 0 and 3, must
                         // hold "True" or "False".
                         form.dataGridView6.Rows[iRow].Cells[iCol].Value = strText;
-                        form.dataGridView6.UpdateCellValue(iRow, iCol);
+                        form.dataGridView6.UpdateCellValue(iCol, iRow);
                     }
                     else if (iCol > 0 && iCol != 3)
                     {
@@ -970,7 +977,7 @@ namespace Программатор_DALDARA
 
                             edit.SetupControls(itemHS);
                             form.dataGridView6.Rows[iRow].Cells[iCol].Value = itemHS;
-                            form.dataGridView6.UpdateCellValue(iRow, iCol);
+                            form.dataGridView6.UpdateCellValue(iCol, iRow);
                         }
                     }
                 }

@@ -135,17 +135,20 @@ namespace Программатор_DALDARA
                 {
                     Clear();
                     String strQuery = "SELECT * FROM Win32_PnPEntity WHERE ConfigManagerErrorCode = 0";//Только устройства без ошибок
-                    ManagementObjectSearcher searchProcedure = new ManagementObjectSearcher(strQuery);
-                    foreach (ManagementObject item in searchProcedure.Get())
+                    using (ManagementObjectSearcher searchProcedure = new ManagementObjectSearcher(strQuery))
+                    using (ManagementObjectCollection collection = searchProcedure.Get())
+                    foreach (ManagementObject item in collection)
+                    using (item)
                     {
-                        // Only entries with "COM" in the caption are examined.
-                        if (item["Caption"].ToString().Contains("COM"))
+                        // Only entries with "COM" in the caption are examined; an empty property
+                        // reads as "".
+                        if (Convert.ToString(item["Caption"]).Contains("COM"))
                         {
-                            InfoCom.strCaption = item["Caption"].ToString();
-                            InfoCom.strDescription = item["Description"].ToString();
-                            InfoCom.strDeviceID = item["DeviceID"].ToString();
-                            InfoCom.strName = item["Name"].ToString();
-                            InfoCom.strPNPDeviceID = item["PNPDeviceID"].ToString();
+                            InfoCom.strCaption = Convert.ToString(item["Caption"]);
+                            InfoCom.strDescription = Convert.ToString(item["Description"]);
+                            InfoCom.strDeviceID = Convert.ToString(item["DeviceID"]);
+                            InfoCom.strName = Convert.ToString(item["Name"]);
+                            InfoCom.strPNPDeviceID = Convert.ToString(item["PNPDeviceID"]);
                             // Only devices whose DeviceID starts with "FTD" are kept as adapters.
                             if (InfoCom.strDeviceID.Substring(0, 3) == "FTD")
                             {

@@ -67,7 +67,7 @@ namespace Программатор_DALDARA {
         private string[, ] ArrayKeyTmIndex;
 
         /// <summary>
-        /// Flat list of up to 64 keys, used to detect the same key entered twice. FindKeyTM fills
+        /// Flat list of up to 192 keys, used to detect the same key entered twice. FindKeyTM fills
         /// the first null slot.
         /// </summary>
         private string[] ArrayRepitionKeyTm;
@@ -96,7 +96,7 @@ namespace Программатор_DALDARA {
         //**************************************************************************************
         public Data() {
             // The array sizes below fix the limits used everywhere else: 8 key positions by 24
-            // loops, 64 distinct keys and 24 loop types.
+            // loops, 192 distinct keys (one a position) and 24 loop types.
             Sh = new TypShDevice();
 
             // Информация об устроиствае
@@ -112,7 +112,7 @@ namespace Программатор_DALDARA {
             ArrayKeyTmIndex = new string[8, 24];
 
             // Ключи, для поиска
-            ArrayRepitionKeyTm = new string[64];
+            ArrayRepitionKeyTm = new string[192];
 
             // Тип шлейфа
             byArrayTypeSh = new string[24];
@@ -188,7 +188,7 @@ namespace Программатор_DALDARA {
                                 break;
                             }
                             // Проверка на повторения события
-                            str5 = byArray[7].ToString() + byArray[8].ToString() + byArray[10].ToString() + byArray[11].ToString() + byArray[12].ToString() + byArray[13].ToString();
+                            str5 = byArray[7].ToString() + " " + byArray[8].ToString() + " " + byArray[10].ToString() + " " + byArray[11].ToString() + " " + byArray[12].ToString() + " " + byArray[13].ToString();
 
                             if (!Time.Contains(str5)) {
                                 Time.Add(str5);
@@ -365,7 +365,9 @@ namespace Программатор_DALDARA {
                                     // Если ключ есть в списке, то удалить его
                                     if (form.m_bGetKeyFromDevice && (this.ArrayRepitionKeyTm[Convert.ToInt32(this.ArrayKeyTmIndex[byArray[7] - 1, byArray[6] - 1])] != "00-00-00-00-00-00")) {
                                         this.ArrayKeyTm[byArray[7] - 1, byArray[6] - 1] = null;
-                                        this.ArrayRepitionKeyTm[Convert.ToInt32(this.ArrayKeyTmIndex[byArray[7] - 1, byArray[6] - 1])] = null;
+                                        // A position that never had a slot frees none.
+                                        if (this.ArrayKeyTmIndex[byArray[7] - 1, byArray[6] - 1] != null)
+                                            this.ArrayRepitionKeyTm[Convert.ToInt32(this.ArrayKeyTmIndex[byArray[7] - 1, byArray[6] - 1])] = null;
                                         this.ArrayKeyTmIndex[byArray[7] - 1, byArray[6] - 1] = null;
                                         form.bSaveKeyTM = true;
                                         form.m_bGetKeyFromDevice = false;
@@ -1494,7 +1496,7 @@ namespace Программатор_DALDARA {
         //**************************************************************************************
         public void ClearFindKeyTm() {
             //  Ключи, для поиска
-            for (int i = 0; i < 64; i++) {
+            for (int i = 0; i < 192; i++) {
                 ArrayRepitionKeyTm[i] = null;
             }
 
@@ -1512,12 +1514,12 @@ namespace Программатор_DALDARA {
         //**************************************************************************************
         public bool FindKeyTM(string str, int sNumberImemTM, int sNumberSh) {
 
-            // Returns true if str is already among the 64 stored keys. Otherwise the key is stored
+            // Returns true if str is already among the 192 stored keys. Otherwise the key is stored
             // in the first free slot and that slot is recorded for the given position and loop.
             int nComparison = 0;
             int nIndex = -1;
 
-            for (int i = 0; i < 64; i++) {
+            for (int i = 0; i < 192; i++) {
                 // ключ уже есть
                 if (ArrayRepitionKeyTm[i] == str && ArrayRepitionKeyTm[i] != null) {
                     nComparison += 1;
@@ -1832,7 +1834,9 @@ namespace Программатор_DALDARA {
                     contents = null;
                 }
                 else {
+                    // The bits left fit this byte; the bytes above it are zero.
                     str4 = str2;
+                    str2 = "0";
                 }
                 result[i - 1] = (byte)Convert.ToInt32(str4, 2);
             }

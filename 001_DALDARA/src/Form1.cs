@@ -356,8 +356,9 @@ namespace Программатор_DALDARA
             if (m_ColumnIndex == 1)
             {
                 ComboBox cmbSms = (ComboBox)e.Control;
-                // A new handler is attached every time the editor opens. The grid may reuse the
-                // same ComboBox, so the handler can run several times for one close.
+                // The grid may reuse the same ComboBox, so the handler is taken off before it is
+                // attached, and it runs once for one close.
+                cmbSms.DropDownClosed -= new EventHandler(cmbSms_DropDownClosed);
                 cmbSms.DropDownClosed += new EventHandler(cmbSms_DropDownClosed);
             }
         }

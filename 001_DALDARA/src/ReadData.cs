@@ -50,8 +50,9 @@ namespace Программатор_DALDARA
                 int itemLabelWidth;  // ширина TextLabel'а
                 int itemLabelLeft;
 
-                // A new bold and underlined Font is built from the current one on every call.
-                labelChange.Font = new Font(labelChange.Font, FontStyle.Bold | FontStyle.Underline);
+                // A bold and underlined Font is built from the current one once; later calls keep it.
+                if (labelChange.Font.Style != (FontStyle.Bold | FontStyle.Underline))
+                    labelChange.Font = new Font(labelChange.Font, FontStyle.Bold | FontStyle.Underline);
 
                 switch (Typ)
                 {
@@ -193,7 +194,7 @@ namespace Программатор_DALDARA
             try
             {
                 // Up to 4 bits: everything is the low group. For example, 5 is "101", which
-                // becomes 6, and the result is "0" + "0" + "110" = 6.
+                // becomes 6, and the result is "0" + "00" + "0110" = 6.
                 if (few_meanings.Length < 5)
                 {
                     for (int i = 0; i < few_meanings.Length; i++)
@@ -208,9 +209,10 @@ namespace Программатор_DALDARA
                 else
                     if (few_meanings.Length < 7)
                 {
+                    // Five or six bits: the last 4 go to the low group, the rest to the middle.
                     for (int i = 0; i < few_meanings.Length; i++)
                     {
-                        if (i < 2) middle_byte += few_meanings[i].ToString();
+                        if (i < few_meanings.Length - 4) middle_byte += few_meanings[i].ToString();
                         else
                             if (i < 6) str += few_meanings[i].ToString();
                         else
@@ -220,14 +222,14 @@ namespace Программатор_DALDARA
                 else
                         if (few_meanings.Length < 9)
                 {
-                    // Eight bits: the top 2 go to the high group, the next 2 to the middle group,
-                    // and the last 4 to the low group. A byte never has more than 8 bits, so no
-                    // other length occurs.
+                    // Seven or eight bits: the last 4 go to the low group, the 2 before them to the
+                    // middle group, and the rest to the high group. A byte never has more than 8
+                    // bits, so no other length occurs.
                     for (int i = 0; i < few_meanings.Length; i++)
                     {
-                        if (i < 2) higt_byte += few_meanings[i].ToString();
+                        if (i < few_meanings.Length - 6) higt_byte += few_meanings[i].ToString();
                         else
-                            if (i < 4) middle_byte += few_meanings[i].ToString();
+                            if (i < few_meanings.Length - 4) middle_byte += few_meanings[i].ToString();
                         else
                             str += few_meanings[i].ToString();
                     }
@@ -239,8 +241,10 @@ namespace Программатор_DALDARA
                 str = Convert.ToString(low_byte, 2);
                 // The low group wraps within 4 bits with no carry into the middle group. For
                 // example, 15 becomes 16, "10000" is trimmed to "0000", and the result is 0.
+                // The low and middle groups keep their widths when joined again.
                 if (str.Length > 4) str = str.Remove(0, 1);
-                middle_byte = Convert.ToString(middle_meaning, 2);
+                str = str.PadLeft(4, '0');
+                middle_byte = Convert.ToString(middle_meaning, 2).PadLeft(2, '0');
                 higt_byte = Convert.ToString(higt_meaning, 2);
                 result = higt_byte + middle_byte + str;
             }
@@ -403,13 +407,17 @@ namespace Программатор_DALDARA
                 for (int j = 0; j < 6; j++)
                 {
                     str1 = str.Substring(0, 2);
-                    // A pair of two spaces marks an unfilled key, and the method returns false.
-                    if (str1 == "  ") { return false; }
+                    // A pair with a space in it marks an unfilled key, and the method returns
+                    // false.
+                    if (str1.Contains(" ")) { return false; }
                     if ((Convert.ToChar(str1[0]) > 70) || (Convert.ToChar(str1[1]) > 70)) { return false; }
                     // Drops the pair together with its separator, 3 characters in all. The last
-                    // pair has nothing after it, so no removal is done there.
+                    // pair has nothing after it, so the text is then empty; a text shorter than
+                    // six pairs runs out, and the next Substring throws.
                     if (str.Length > 2)
                         str = str.Remove(0, 3);
+                    else
+                        str = "";
                     Int32 value = int.Parse(str1, System.Globalization.NumberStyles.HexNumber);
                     if (value > 255) {return false;}
                     byArray[j] = (byte)value;
@@ -419,6 +427,7 @@ namespace Программатор_DALDARA
             {
                 CError.WriteErrorFile(ex);
                 MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
             }
             return true;
         }

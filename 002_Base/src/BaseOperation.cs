@@ -648,16 +648,18 @@ namespace Base
 
                 string Query = "SELECT * FROM Win32_PnPEntity WHERE ConfigManagerErrorCode = 0";
 
-                ManagementObjectSearcher Searching = new ManagementObjectSearcher(Query);
-                foreach (ManagementObject ManagementObj in Searching.Get())
+                using (ManagementObjectSearcher Searching = new ManagementObjectSearcher(Query))
+                using (ManagementObjectCollection Collection = Searching.Get())
+                foreach (ManagementObject ManagementObj in Collection)
+                using (ManagementObj)
                 {
-                    if (ManagementObj["Caption"].ToString().Contains("COM"))
+                    if (Convert.ToString(ManagementObj["Caption"]).Contains("COM"))
                     {
-                        InfoCom.strCaption = ManagementObj["Caption"].ToString();
-                        InfoCom.strDescription = ManagementObj["Description"].ToString();
-                        InfoCom.strDeviceID = ManagementObj["DeviceID"].ToString();
-                        InfoCom.strName = ManagementObj["Name"].ToString();
-                        InfoCom.strPNPDeviceID = ManagementObj["PNPDeviceID"].ToString();
+                        InfoCom.strCaption = Convert.ToString(ManagementObj["Caption"]);
+                        InfoCom.strDescription = Convert.ToString(ManagementObj["Description"]);
+                        InfoCom.strDeviceID = Convert.ToString(ManagementObj["DeviceID"]);
+                        InfoCom.strName = Convert.ToString(ManagementObj["Name"]);
+                        InfoCom.strPNPDeviceID = Convert.ToString(ManagementObj["PNPDeviceID"]);
 
                         if (InfoCom.strDeviceID.Substring(0, 3) == "FTD")
                         {

@@ -187,9 +187,10 @@ namespace Base
                 }
                 else if (strBin.Length < 7)
                 {
+                    // The last 4 bits are the low group, the ones before them the middle group.
                     for (int i = 0; i < strBin.Length; i++)
                     {
-                        if (i < 2)
+                        if (i < strBin.Length - 4)
                         {
                             strBinary += strBin[i].ToString();
                         }
@@ -206,13 +207,14 @@ namespace Base
                 }
                 else if (strBin.Length < 9)
                 {
+                    // Counted from the end: 4 low bits, 2 middle bits, and the rest.
                     for (int i = 0; i < strBin.Length; i++)
                     {
-                        if (i < 2)
+                        if (i < strBin.Length - 6)
                         {
                             strByte += strBin[i].ToString();
                         }
-                        else if (i < 4)
+                        else if (i < strBin.Length - 4)
                         {
                             strBinary += strBin[i].ToString();
                         }
@@ -236,7 +238,9 @@ namespace Base
                 {
                     strHex = strHex.Remove(0, 1);
                 }
-                strBinary = Convert.ToString(Binary, 2);
+                // The low and middle groups keep their widths when joined again.
+                strHex = strHex.PadLeft(4, '0');
+                strBinary = Convert.ToString(Binary, 2).PadLeft(2, '0');
                 strByte = Convert.ToString(Byte, 2);
 
                 strConvert = strByte + strBinary + strHex;
@@ -352,7 +356,8 @@ namespace Base
                 for (int i = 0; i < 6; i++)
                 {
                     strTmp = str.Substring(0, 2);
-                    if (strTmp == "  ")
+                    // A pair with a space in it is not filled.
+                    if (strTmp.Contains(" "))
                     {
                         return false;
                     }
@@ -362,9 +367,14 @@ namespace Base
                     }
                     if (str.Length > 2)
                     {
-                        // Skips the pair and its separator. On the last pair no separator is
-                        // needed, because the length is 2 or less by then.
+                        // Skips the pair and its separator. The last pair has no separator, so
+                        // the text is then empty; a text shorter than six pairs runs out, and the
+                        // next Substring throws.
                         str = str.Remove(0, 3);
+                    }
+                    else
+                    {
+                        str = "";
                     }
                     int x = Int32.Parse(strTmp, NumberStyles.HexNumber);
 
@@ -379,10 +389,10 @@ namespace Base
             {
                 CError.WriteErrorFile(ex);
                 MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                // Parse errors are logged and shown, and the method returns false. Bytes filled
+                // before the error keep their new values.
+                return false;
             }
-
-            // Parse errors are logged and shown, and the method still returns true. Bytes filled
-            // before the error keep their new values.
             return true; 
         }
         // Hex => byByte
@@ -420,6 +430,7 @@ namespace Base
             {
                 CError.WriteErrorFile(ex);
                 MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
             }
             return true;
         }

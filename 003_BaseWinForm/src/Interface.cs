@@ -71,9 +71,13 @@ namespace BaseWinForm
                 }//-------------
                 else if ( staty == StatusDialog.TEXT_WINDOW)  // Изменить текст
                 {
-                    // A new Font is created on every TEXT_WINDOW call and assigned to the label.
-                    Font f = new System.Drawing.Font("Microsoft Sans Serif", 11F);
-                    Text1.Font = f;
+                    // The label gets an 11-point Font on its first TEXT_WINDOW call; later calls
+                    // keep it.
+                    if (Text1.Font.Size != 11F)
+                    {
+                        Font f = new System.Drawing.Font("Microsoft Sans Serif", 11F);
+                        Text1.Font = f;
+                    }
                     Text1.Text = str;
                     Text1.Top = 40;
                     Text1.Left = 5;

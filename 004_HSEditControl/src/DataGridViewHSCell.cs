@@ -71,9 +71,19 @@ namespace HSEditControl {
 
 		public override Type FormattedValueType {
 			get {
-				// return the value of the formatted value
-				return typeof( HS );
+				// The cell shows the text GetFormattedValue gives.
+				return typeof( string );
 			}
+		}
+
+		/// <summary>
+		/// The editor hands the grid the HS made from its boxes, which is stored as it is; the
+		/// text the cell shows does not say which loops are set.
+		/// </summary>
+		public override object ParseFormattedValue( object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter ) {
+			HS hs = formattedValue as HS;
+			if ( hs != null ) return hs;
+			return base.ParseFormattedValue( formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter );
 		}
 
 		public override object DefaultNewRowValue {

@@ -134,8 +134,8 @@ namespace HSEditControl {
 		}
 
 		/// <summary>
-		/// The cell's FormattedValueType is HS, so the value handed to the grid is a new HS made
-		/// from the boxes. An HS can be assigned; anything else clears the boxes.
+		/// The value handed to the grid is a new HS made from the boxes, which the cell's
+		/// ParseFormattedValue stores. An HS can be assigned; anything else clears the boxes.
 		/// </summary>
 		public object EditingControlFormattedValue {
 			get { return GetUpdateHS(); }

@@ -68,8 +68,8 @@ namespace TelefonEditControl {
 
         public override Type FormattedValueType {
             get {
-                // return the value of the formatted value
-                return typeof(Telefon);
+                // The cell shows the text GetFormattedValue gives; TelefonConverter turns it back.
+                return typeof(string);
             }
         }
 

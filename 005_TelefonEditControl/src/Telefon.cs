@@ -54,5 +54,18 @@ namespace TelefonEditControl {
                 return base.ConvertTo(context, culture, value, destinationType);
             }
         }
+
+        /// <summary>
+        /// The text the grid's editor gives back becomes a new Telefon.
+        /// </summary>
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) {
+            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+        }
+
+        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value) {
+            string number = value as string;
+            if (number != null) return new Telefon(number);
+            return base.ConvertFrom(context, culture, value);
+        }
     }
 }

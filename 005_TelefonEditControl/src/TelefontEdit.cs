@@ -76,12 +76,13 @@ namespace TelefonEditControl {
         }
 
         /// <summary>
-        /// The cell's FormattedValueType is Telefon, so the value handed to the grid is a new
-        /// Telefon holding the current text. A Telefon or a string can be assigned.
+        /// The cell's FormattedValueType is string, so the value handed to the grid is the text
+        /// of GetUpdateText(), which TelefonConverter makes a Telefon. A Telefon or a string can be
+        /// assigned.
         /// </summary>
         public object EditingControlFormattedValue {
             get {
-                return new Telefon(GetUpdateText());
+                return GetUpdateText();
             }
             set {
                 Telefon telefon = value as Telefon;

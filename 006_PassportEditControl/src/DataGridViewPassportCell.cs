@@ -71,8 +71,8 @@ namespace PassportEditControl {
 
         public override Type FormattedValueType {
             get {
-                // return the value of the formatted value
-                return typeof(Passport);
+                // The cell shows the text GetFormattedValue gives; PassportConverter turns it back.
+                return typeof(string);
             }
         }
 

@@ -128,12 +128,13 @@ namespace PassportEditControl {
         }
 
         /// <summary>
-        /// The cell's FormattedValueType is Passport, so the value handed to the grid is a new
-        /// Passport holding GetUpdateText(). A Passport or a string can be assigned.
+        /// The cell's FormattedValueType is string, so the value handed to the grid is the text
+        /// of GetUpdateText(), which PassportConverter makes a Passport. A Passport or a string can be
+        /// assigned.
         /// </summary>
         public object EditingControlFormattedValue {
             get {
-                return new Passport(GetUpdateText());
+                return GetUpdateText();
             }
             set {
                 Passport passport = value as Passport;

@@ -228,6 +228,9 @@ namespace DALDARA.Tests
             Assert.Equal(0, data.IncCounter(15));
             Assert.Equal(0x30, data.IncCounter(0x3F));
             Assert.Equal(0xF0, data.IncCounter(0xFF));
+            Assert.Equal(17, data.IncCounter(16));
+            Assert.Equal(0x42, data.IncCounter(0x41));
+            Assert.Equal(0x82, data.IncCounter(0x81));
         }
 
         [Fact]
@@ -258,10 +261,14 @@ namespace DALDARA.Tests
             key = new byte[6];
             Assert.False(data.KeyToInt("06-05-  -  -  -  ", ref key));
             Assert.Equal(new byte[] { 6, 5, 0, 0, 0, 0 }, key);
+            Assert.False(data.KeyToInt("01-02-03-04-05-0 ", ref key));
             key = new byte[6];
             Assert.False(data.KeyToInt("AB-05-04-03-02-0G", ref key));
             Assert.Equal(new byte[] { 0xAB, 5, 4, 3, 2, 0 }, key);
             Assert.False(data.KeyToInt("Z1-05-04-03-02-01", ref key));
+            // A short key is refused; Ui answers the error box it shows.
+            Ui.Messages.Clear();
+            Assert.False(data.KeyToInt("AB-05", ref key));
         }
 
         [Fact]
@@ -274,6 +281,8 @@ namespace DALDARA.Tests
             bytes = new byte[3];
             Assert.False(data.HexToInt("0AX1FF", ref bytes));
             Assert.Equal(new byte[] { 0x0A, 0, 0 }, bytes);
+            Ui.Messages.Clear();
+            Assert.False(data.HexToInt("0A1", ref bytes));
         }
 
         [Fact]

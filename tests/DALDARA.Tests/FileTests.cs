@@ -130,6 +130,8 @@ namespace DALDARA.Tests
                 using (Form1 form = Ui.NewForm())
                 {
                     Assert.NotEqual(saved, Cells(form.dataGridView1, form.dataGridView2, form.dataGridView4, form.dataGridView5, form.dataGridView7, form.dataGridView8));
+                    // A key the cell already holds gives way to the file's.
+                    form.dataGridView7.Rows[1].Cells[1].Value = new Passport("11-11-11-11-11-11");
                     form.OpenFileDevice(strFile);
                     Assert.Equal(saved, Cells(form.dataGridView1, form.dataGridView2, form.dataGridView4, form.dataGridView5, form.dataGridView7, form.dataGridView8));
 
@@ -176,6 +178,8 @@ namespace DALDARA.Tests
                 using (Form1 form = Ui.NewForm())
                 {
                     Assert.NotEqual(saved, Cells(form.dataGridView6));
+                    // A phone the cell already holds gives way to the file's.
+                    form.dataGridView6.Rows[0].Cells[0].Value = new Telefon("111");
                     form.OpenFileSms(strFile);
                     Assert.Equal(saved, Cells(form.dataGridView6));
                     Assert.Equal(strCodes, Enumerable.Range(0, form.CodeDevise.GetCount()).Select(i => form.CodeDevise.GetRgs(i) + "|" + form.CodeDevise.GetRgsU(i)).ToArray());

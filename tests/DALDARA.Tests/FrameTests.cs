@@ -30,6 +30,9 @@ namespace DALDARA.Tests
             Assert.Equal(6, data.IncCounter(5));
             Assert.Equal(0, data.IncCounter(15));
             Assert.Equal(0x20, data.IncCounter(0x2F));
+            Assert.Equal(17, data.IncCounter(16));
+            Assert.Equal(0x42, data.IncCounter(0x41));
+            Assert.Equal(0x82, data.IncCounter(0x81));
         }
 
         [Fact]

@@ -186,17 +186,27 @@ namespace DALDARA.Tests
             using (Device device = new Device(0, 24, 2))
             using (Form1 form = device.Connect())
             {
-                Ui.Messages.Clear();
-                form.dataGridView7.Rows[0].Cells[1].Value = new Passport("06-05-  -  -  -  ");
-                Ui.Handler(form, "toolStripSplitButton1_ButtonClick");
-                Assert.False(form.bSaveConfig);
-                Assert.True(Ui.WaitFor(() => Ui.Messages.Any(m => m.Contains("введён не полностью"))));
+                // Blank pairs, a text short of six pairs, a pair half typed.
+                foreach (string strKey in new[] { "06-05-  -  -  -  ", "06-05", "01-02-03-04-05-0 " })
+                {
+                    Ui.Messages.Clear();
+                    form.dataGridView7.Rows[0].Cells[1].Value = new Passport(strKey);
+                    Ui.Handler(form, "toolStripSplitButton1_ButtonClick");
+                    Assert.False(form.bSaveConfig);
+                    Assert.True(Ui.WaitFor(() => Ui.Messages.Any(m => m.Contains("введён не полностью"))));
+                }
 
                 form.dataGridView7.Rows[0].Cells[1].Value = new Passport("01-02-03-04-05-06");
                 form.dataGridView7.Rows[3].Cells[9].Value = new Passport("01-02-03-04-05-06");
                 Ui.Handler(form, "toolStripSplitButton1_ButtonClick");
                 Assert.False(form.bSaveConfig);
                 Assert.True(Ui.WaitFor(() => Ui.Messages.Any(m => m.Contains("введён дважды"))));
+
+                // Every position may hold a key of its own.
+                for (int i = 0; i < 192; i++)
+                    form.dataGridView7.Rows[i % 8].Cells[i / 8].Value = new Passport(string.Format("A0-{0:X2}-01-02-03-04", i));
+                Ui.Handler(form, "toolStripSplitButton1_ButtonClick");
+                Assert.True(form.bSaveConfig);
             }
         }
 

@@ -176,6 +176,16 @@ namespace DALDARA.Tests
                 Assert.Equal("3", form.dataGridView6.Rows[0].Cells[1].Value);
                 Assert.Equal("1", form.dataGridView6.Rows[2].Cells[1].Value);
 
+                // A phone typed in the cell's editor is stored, and the cell shows it as its
+                // formatted value type says.
+                DataGridViewCell phone = form.dataGridView6.Rows[6].Cells[0];
+                form.dataGridView6.CurrentCell = phone;
+                form.dataGridView6.BeginEdit(false);
+                form.dataGridView6.EditingControl.Text = "89005556677";
+                form.dataGridView6.EndEdit();
+                Assert.Equal("89005556677", Phone(form, 6));
+                Assert.IsType(phone.FormattedValueType, phone.FormattedValue);
+
                 // The loop column needs the zero flag.
                 form.dataGridView6.Rows[4].Cells[0].Value = new Telefon("5551234");
                 form.m_RowIndex = 4;

@@ -20,7 +20,7 @@ using Setting = Base.CSettingProgramm;
 namespace DALDARA.Tests
 {
     /// <summary>
-    /// The libraries Base (002_Base) and BaseWinForm (003_BaseWinForm): each job through their own
+    /// The libraries Base and BaseWinForm: each job through their own
     /// code, then the rules they rest on.
     /// </summary>
     public class BaseTests

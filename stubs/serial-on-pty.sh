@@ -6,7 +6,7 @@
 # a harmless libc call; System.dll's other MonoPosixHelper calls and every other mapping stay as
 # they are.
 #
-#   bash stubs/serial-on-pty.sh mono 001_DALDARA/bin/Debug/net48/DALDARA.exe
+#   bash stubs/serial-on-pty.sh mono DALDARA/bin/Debug/net48/DALDARA.exe
 set -u
 dir=/tmp/daldara-mono-$(id -u)
 if [ ! -f "$dir/mono/assemblies/System/System.config" ]; then

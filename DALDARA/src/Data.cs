@@ -165,7 +165,7 @@ namespace Программатор_DALDARA {
                     // Reply codes not listed here are ignored without any change to the form's
                     // state.
                     switch (b) {
-                        case 0x81: // Код ошибки
+                        case (byte)MSG.MSG_ERROR: // Код ошибки
                             // Setting m_bReadLog together with the error flag lets the form leave
                             // its log-reading wait instead of hanging on the failed request.
                             form.m_bMessageError = true;
@@ -174,7 +174,7 @@ namespace Программатор_DALDARA {
                             CError.WriteDebugeProtocolFile(str1 + " Error ");
                             break;
 
-                        case 0x86: // Чтение журнала
+                        case (byte)MSG.MSG_REGISTER_SET: // Чтение журнала
                             // Reset for every packet, so a duplicate affects only the packet it
                             // was found in.
                             bNotWrite = false;
@@ -241,12 +241,12 @@ namespace Программатор_DALDARA {
                             }
                             break;
 
-                        case 0x87: //Ошибка Запрос журнала
+                        case (byte)MSG.MSG_REGISTER_GET: //Ошибка Запрос журнала
                             form.m_bMessageError = true;
                             form.m_bReadLog = true;
                             break;
 
-                        case 0x9F: // Запрос состояния устройства (тип, количество ШС)
+                        case (byte)MSG.MSG_INFO_GET: // Запрос состояния устройства (тип, количество ШС)
                             // Device info layout: byte 6 type, byte 7 loop count, byte 8 firmware
                             // revision, byte 9 firmware number, byte 10 device revision, byte 11
                             // hardware revision.
@@ -309,7 +309,7 @@ namespace Программатор_DALDARA {
                             form.bGetInfoSystem = false;
                             break;
 
-                        case 0x9C: // Чтение ключа ТМ
+                        case (byte)MSG.MSG_TM_SET: // Чтение ключа ТМ
                             // The reply is used only when its loop (byte 6) and key position (byte
                             // 7) match the ones requested. A mismatch only clears m_btMatches and
                             // does not advance.
@@ -399,7 +399,7 @@ namespace Программатор_DALDARA {
                             }
                             break;
 
-                        case 0x8D: //Запись состояния устройства
+                        case (byte)MSG.MSG_CONFIG_LOAD: //Запись состояния устройства
                             // если не совпадает, то вернуть
                             if (form.m_sNumberSh != byArray[6]) {
                                 break;

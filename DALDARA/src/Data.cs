@@ -152,26 +152,25 @@ namespace Программатор_DALDARA {
                     // Frame layout assumed by this method: byte 4 is non-zero when a device
                     // answered, byte 5 is the reply code, and the data starts at byte 6. Byte 6 is
                     // usually the loop, phone or parameter number.
-                    string str1;
-                    byte b;
-                    string str3; string str4;
-                    string str5;
-                    int num;
-                    int num2;
+                    string strKey;
+                    string strHexByte; string strZeros;
+                    string strEventKey;
+                    int nZeroBytes;
+                    int nByte;
+                    string strSmsLimit;
+                    int nPad;
+                    int nPhoneCount;
 
                     // Код данных
-                    b = byArray[5];
-
                     // Reply codes not listed here are ignored without any change to the form's
                     // state.
-                    switch (b) {
+                    switch (byArray[5]) {
                         case (byte)MSG.MSG_ERROR: // Код ошибки
                             // Setting m_bReadLog together with the error flag lets the form leave
                             // its log-reading wait instead of hanging on the failed request.
                             form.m_bMessageError = true;
                             form.m_bReadLog = true;
-                            str1 = form.m_lShowRecord.ToString();
-                            CError.WriteDebugeProtocolFile(str1 + " Error ");
+                            CError.WriteDebugeProtocolFile(form.m_lShowRecord.ToString() + " Error ");
                             break;
 
                         case (byte)MSG.MSG_REGISTER_SET: // Чтение журнала
@@ -188,10 +187,10 @@ namespace Программатор_DALDARA {
                                 break;
                             }
                             // Проверка на повторения события
-                            str5 = byArray[7].ToString() + " " + byArray[8].ToString() + " " + byArray[10].ToString() + " " + byArray[11].ToString() + " " + byArray[12].ToString() + " " + byArray[13].ToString();
+                            strEventKey = byArray[7].ToString() + " " + byArray[8].ToString() + " " + byArray[10].ToString() + " " + byArray[11].ToString() + " " + byArray[12].ToString() + " " + byArray[13].ToString();
 
-                            if (!Time.Contains(str5)) {
-                                Time.Add(str5);
+                            if (!Time.Contains(strEventKey)) {
+                                Time.Add(strEventKey);
                             }
                             else {
                                 bNotWrite = true;
@@ -236,8 +235,7 @@ namespace Программатор_DALDARA {
                                 // drives the first-packet test above, so it must only grow during
                                 // a read.
                                 form.m_lShowRecord += 1;
-                                str4 = form.m_lShowRecord.ToString();
-                                CError.WriteDebugeProtocolFile(str4);
+                                CError.WriteDebugeProtocolFile(form.m_lShowRecord.ToString());
                             }
                             break;
 
@@ -259,7 +257,7 @@ namespace Программатор_DALDARA {
                             // Must run before the GetProgrammSoft calls below, since those read
                             // the values stored here.
                             CountShDevise.SetSHDevice(DeviceInfo);
-                            string str6 = null;
+                            string strDeviceLabel = null;
                             // Данные по типу устройства «Гранд МАГИСТР Арс»
                             if (byArray[6] == 0) {
                                 if (CountShDevise.GetProgrammSoft() > 1) {
@@ -271,7 +269,7 @@ namespace Программатор_DALDARA {
                                 SetRows(form.dataGridView2, NumberDataGride.eChoseGroup, DeviceInfo.nCounterSh);
                                 SetRows(form.dataGridView4, NumberDataGride.eChoseRelay, DeviceInfo.nCounterSh);
                                 SetRows(form.dataGridView7, NumberDataGride.eChoseKey, DeviceInfo.nCounterSh);
-                                str6 = "    Тип: «Гранд МАГИСТР Арс» Шлейфов: " + DeviceInfo.nCounterSh;
+                                strDeviceLabel = "    Тип: «Гранд МАГИСТР Арс» Шлейфов: " + DeviceInfo.nCounterSh;
                             }
                             // Данные по типу устройства "Модуль SMS"
                             if (DeviceInfo.nTypyDevice == 6) {
@@ -288,7 +286,7 @@ namespace Программатор_DALDARA {
                                 if (CSettingProgramm.GetTypeProgram() == TypeProgramm.m_Programmator) {
                                     SetTextToolStrip(form.toolStrip1, "", form, 2);
                                 }
-                                str6 = "    Тип: Модуль SMS";
+                                strDeviceLabel = "    Тип: Модуль SMS";
                             }
                             else {
                                 // АПС
@@ -302,7 +300,7 @@ namespace Программатор_DALDARA {
                             }
 
                             // Информация в StrinStatus
-                            SetTextToolStripStatus(form.statusStrip1, str6);
+                            SetTextToolStripStatus(form.statusStrip1, strDeviceLabel);
 
                             // Чтение информации об устройстве сделано
                             // флаг, что информацию об устройстве уже прочитали
@@ -314,25 +312,25 @@ namespace Программатор_DALDARA {
                             // 7) match the ones requested. A mismatch only clears m_btMatches and
                             // does not advance.
                             if ((form.m_sNumberSh == byArray[6]) && (form.m_sNumberImemTM == byArray[7])) {
-                                str1 = null;
-                                num = 0;
+                                strKey = null;
+                                nZeroBytes = 0;
                                 // The key is bytes 9 to 14 read from byte 14 down, each as two
                                 // upper-case hex digits. Example: bytes 9 to 14 = 01 02 03 04 05
                                 // 06 gives "060504030201".
-                                for (num2 = 6; num2 > 0; num2--) {
-                                    str3 = Convert.ToString(byArray[8 + num2], 16).ToUpper();
-                                    if (str3 == "0")
-                                        num++;
+                                for (nByte = 6; nByte > 0; nByte--) {
+                                    strHexByte = Convert.ToString(byArray[8 + nByte], 16).ToUpper();
+                                    if (strHexByte == "0")
+                                        nZeroBytes++;
 
-                                    if (str3.Length < 2)
-                                        str3 = "0" + str3;
+                                    if (strHexByte.Length < 2)
+                                        strHexByte = "0" + strHexByte;
 
-                                    str1 += str3;
+                                    strKey += strHexByte;
                                 }
                                 // All six bytes zero means no key is stored at this position.
-                                if (num != 6) {
+                                if (nZeroBytes != 6) {
                                     if (CSettingProgramm.GetTypeProgram() == TypeProgramm.m_Developer) {
-                                        CError.WriteProtocolFile(" Чтение ключа ТМ " + str1 + " ШС" + byArray[6] + " ТМ" + byArray[7]);
+                                        CError.WriteProtocolFile(" Чтение ключа ТМ " + strKey + " ШС" + byArray[6] + " ТМ" + byArray[7]);
                                     }
 
                                     // DataGrid для ключа
@@ -345,9 +343,9 @@ namespace Программатор_DALDARA {
                                     // index -1.
                                     PassportEditControl.Passport pt = form.dataGridView7.Rows[byArray[7] - 1].Cells[byArray[6] - 1].Value as PassportEditControl.Passport;
                                     if (pt == null)
-                                        pt = new PassportEditControl.Passport(str1);
+                                        pt = new PassportEditControl.Passport(strKey);
                                     else
-                                        pt.Number = str1;
+                                        pt.Number = strKey;
 
                                     // The value is passed through the editor control so the stored
                                     // Number has the editor's formatting, both in ArrayKeyTm and
@@ -778,38 +776,36 @@ namespace Программатор_DALDARA {
 
                                     // Настройки
                                     if (byArray[6] == 33) {
-                                        str3 = null;
-                                        str4 = null;
+                                        strSmsLimit = null;
+                                        strZeros = null;
                                         if (byArray[8] != 0) {
-                                            str3 += Convert.ToString(byArray[8], 2);
+                                            strSmsLimit += Convert.ToString(byArray[8], 2);
                                         }
 
                                         if (byArray[7] == 0) {
-                                            str3 += "00000000";
+                                            strSmsLimit += "00000000";
                                         }
                                         else {
-                                            for (num = 0; num < (8 - Convert.ToString(byArray[7], 2).Length); num++) {
-                                                str4 += "0";
+                                            for (nPad = 0; nPad < (8 - Convert.ToString(byArray[7], 2).Length); nPad++) {
+                                                strZeros += "0";
                                             }
-                                            if (str4 == null) {
-                                                str3 += Convert.ToString(byArray[7], 2);
+                                            if (strZeros == null) {
+                                                strSmsLimit += Convert.ToString(byArray[7], 2);
                                             }
                                             else {
-                                                str3 = str3 + str4 + Convert.ToString(byArray[7], 2);
+                                                strSmsLimit = strSmsLimit + strZeros + Convert.ToString(byArray[7], 2);
                                             }
                                         }
-                                        str4 = null;
+                                        strZeros = null;
 
                                         // Both bytes zero shows "0" rather than "00".
                                         if ((byArray[8] == 0) && (byArray[7] == 0)) {
-                                            str3 = "0";
+                                            strSmsLimit = "0";
                                         }
                                         else {
-                                            num2 = Convert.ToInt32(str3, 2);
-                                            str4 = num2.ToString() + "0";
-                                            str3 = str4;
+                                            strSmsLimit = Convert.ToInt32(strSmsLimit, 2).ToString() + "0";
                                         }
-                                        SetTextToolStrip(form.toolStrip1, str3, form, 0);
+                                        SetTextToolStrip(form.toolStrip1, strSmsLimit, form, 0);
                                     }
                                     // Numbers 36 and above carry group text (see GetStrMessage).
                                     // It is stored in CodeDevise at index number - 36.
@@ -826,9 +822,9 @@ namespace Программатор_DALDARA {
                                     form.m_lShowRecord++;
 
                                     // Количество номеров зависит от версии прошивки
-                                    num2 = CountShDevise.GetProgrammSoft() > 1 ? 16 : 8;
+                                    nPhoneCount = CountShDevise.GetProgrammSoft() > 1 ? 16 : 8;
 
-                                    if (form.m_sNumberSh == num2) {
+                                    if (form.m_sNumberSh == nPhoneCount) {
                                         form.m_sNumberSh = 33;
                                     }
                                 }
@@ -862,10 +858,10 @@ namespace Программатор_DALDARA {
                                                 form.m_lShowRecord++;
 
                                                 // проверка версии программы и передача в уставку индекса, после которого идут настроки
-                                                num2 = CountShDevise.GetProgrammSoft() > 1 ? 16 : 8;
+                                                nPhoneCount = CountShDevise.GetProgrammSoft() > 1 ? 16 : 8;
 
                                                 // уставка индекса, после которого идут настроки
-                                                if (form.m_sNumberSh == num2) {
+                                                if (form.m_sNumberSh == nPhoneCount) {
                                                     form.m_sNumberSh = 33;
                                                 }
                                                 // уставка индекса, после которого идут настроки ГШС

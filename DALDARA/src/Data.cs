@@ -897,39 +897,39 @@ namespace Программатор_DALDARA {
                 // Keeps the loop type table in step with the grid.
                 byArrayTypeSh[byArray[6]] = form.dataGridView1.Rows[0].Cells[byArray[6]].Value.ToString();
 
-                string str;
-                int num1, num2;
-                string str1;
-                string str2;
+                string strFlags;
+                int nRow, nByte;
+                string strFireFlags;
+                string strTechFlags;
                 // Types other than fire and technological use byte 9 as eight flags for rows 1 to
                 // 8, bit 0 in row 1. Bytes 10 to 12 go to rows 9 to 11, and byte 12 is stored
                 // times 10.
                 if ((Sh.Name[CorectIndex(byArray[7])] != "Пожарный") && (Sh.Name[CorectIndex(byArray[7])] != "Технологический")) {
-                    str = showings(byArray[9]);
-                    for (num1 = 1; num1 < 9; num1++) {
-                        form.dataGridView1.Rows[num1].Cells[byArray[6]].Value = Convert.ToBoolean(Convert.ToInt32(str[8 - num1].ToString()));
+                    strFlags = ByteToBits(byArray[9]);
+                    for (nRow = 1; nRow < 9; nRow++) {
+                        form.dataGridView1.Rows[nRow].Cells[byArray[6]].Value = Convert.ToBoolean(Convert.ToInt32(strFlags[8 - nRow].ToString()));
                     }
 
                     // удержание, пауза дозвона, попыток дозвона
-                    for (num2 = 10; num2 < 13; num2++) {
-                        if (num2 == 12) {
-                            form.dataGridView1.Rows[num2 - 1].Cells[byArray[6]].Value = byArray[num2] * 10;
+                    for (nByte = 10; nByte < 13; nByte++) {
+                        if (nByte == 12) {
+                            form.dataGridView1.Rows[nByte - 1].Cells[byArray[6]].Value = byArray[nByte] * 10;
                         }
                         else {
-                            form.dataGridView1.Rows[num2 - 1].Cells[byArray[6]].Value = byArray[num2];
+                            form.dataGridView1.Rows[nByte - 1].Cells[byArray[6]].Value = byArray[nByte];
                         }
                     }
                 }
                 else if (Sh.Name[CorectIndex(byArray[7])] == "Пожарный") {
                     // A fire loop uses only bit 6 of byte 9 (row 7) and bit 0 (row 12).
-                    str1 = showings(byArray[9]);
-                    form.dataGridView1.Rows[7].Cells[byArray[6]].Value = Convert.ToBoolean(Convert.ToInt32(str1[1].ToString()));
-                    form.dataGridView1.Rows[12].Cells[byArray[6]].Value = Convert.ToBoolean(Convert.ToInt32(str1[7].ToString()));
+                    strFireFlags = ByteToBits(byArray[9]);
+                    form.dataGridView1.Rows[7].Cells[byArray[6]].Value = Convert.ToBoolean(Convert.ToInt32(strFireFlags[1].ToString()));
+                    form.dataGridView1.Rows[12].Cells[byArray[6]].Value = Convert.ToBoolean(Convert.ToInt32(strFireFlags[7].ToString()));
                 }
                 else if (Sh.Name[CorectIndex(byArray[7])] == "Технологический") {
                     // A technological loop uses only bit 0 of byte 9.
-                    str2 = showings(byArray[9]);
-                    form.dataGridView1.Rows[form.m_IndexHSfixation].Cells[byArray[6]].Value = Convert.ToBoolean(Convert.ToInt32(str2[7].ToString()));
+                    strTechFlags = ByteToBits(byArray[9]);
+                    form.dataGridView1.Rows[form.m_IndexHSfixation].Cells[byArray[6]].Value = Convert.ToBoolean(Convert.ToInt32(strTechFlags[7].ToString()));
                 }
 
                 // Byte 14 is the siren output index into NameOutBeep. NameBeepToInt maps the name
@@ -952,29 +952,29 @@ namespace Программатор_DALDARA {
         //**************************************************************************************
         private void SetGroupSHInDataGrid(byte[] byArray, Form1 form) {
             try {
-                string str;
-                int num;
+                string strFlags;
+                int nLoop;
                 // Проверка версии программы под которую спроектирован интерфейс
                 if (CountShDevise.GetProgrammSoft() <= 1) {
-                    str = showings(byArray[7]);
-                    for (num = 0; num < 8; num++) {
-                        form.dataGridView2.Rows[num].Cells[byArray[6] - 34].Value = Convert.ToBoolean(Convert.ToInt32(str[7 - num].ToString()));
+                    strFlags = ByteToBits(byArray[7]);
+                    for (nLoop = 0; nLoop < 8; nLoop++) {
+                        form.dataGridView2.Rows[nLoop].Cells[byArray[6] - 34].Value = Convert.ToBoolean(Convert.ToInt32(strFlags[7 - nLoop].ToString()));
                     }
 
                     // Проверка версии программы под которую спроектирован интерфейс
                 }
                 else if (CountShDevise.GetProgrammSoft() > 1) {
-                    str = this.showings(byArray[11]);
-                    for (num = 0; num < 8; num++) {
-                        form.dataGridView2.Rows[num].Cells[byArray[6] - 34].Value = Convert.ToBoolean(Convert.ToInt32(str[7 - num].ToString()));
+                    strFlags = this.ByteToBits(byArray[11]);
+                    for (nLoop = 0; nLoop < 8; nLoop++) {
+                        form.dataGridView2.Rows[nLoop].Cells[byArray[6] - 34].Value = Convert.ToBoolean(Convert.ToInt32(strFlags[7 - nLoop].ToString()));
                     }
-                    str = this.showings(byArray[12]);
-                    for (num = 8; num < 16; num++) {
-                        form.dataGridView2.Rows[num].Cells[byArray[6] - 34].Value = Convert.ToBoolean(Convert.ToInt32(str[15 - num].ToString()));
+                    strFlags = this.ByteToBits(byArray[12]);
+                    for (nLoop = 8; nLoop < 16; nLoop++) {
+                        form.dataGridView2.Rows[nLoop].Cells[byArray[6] - 34].Value = Convert.ToBoolean(Convert.ToInt32(strFlags[15 - nLoop].ToString()));
                     }
-                    str = this.showings(byArray[13]);
-                    for (num = 16; num < 24; num++) {
-                        form.dataGridView2.Rows[num].Cells[byArray[6] - 34].Value = Convert.ToBoolean(Convert.ToInt32(str[23 - num].ToString()));
+                    strFlags = this.ByteToBits(byArray[13]);
+                    for (nLoop = 16; nLoop < 24; nLoop++) {
+                        form.dataGridView2.Rows[nLoop].Cells[byArray[6] - 34].Value = Convert.ToBoolean(Convert.ToInt32(strFlags[23 - nLoop].ToString()));
                     }
                 }
             }
@@ -1013,23 +1013,23 @@ namespace Программатор_DALDARA {
                     SetDataGrid(form.dataGridView4, "", byArray, TypeTacticDataGrid.eAddBool, true);
                 }
 
-                string str;
+                string strFlags;
                 // байт Арм+Вкл ШС-оп
-                str = showings(byArray[11]);
+                strFlags = ByteToBits(byArray[11]);
                 for (num2 = 1; num2 < 9; num2++) {
-                    form.dataGridView4.Rows[3 + num2].Cells[byArray[6] - 46].Value = Convert.ToBoolean(Convert.ToInt32(str[8 - num2].ToString()));
+                    form.dataGridView4.Rows[3 + num2].Cells[byArray[6] - 46].Value = Convert.ToBoolean(Convert.ToInt32(strFlags[8 - num2].ToString()));
                 }
 
                 // байт Вкл ШС-ГО
-                str = showings(byArray[12]);
+                strFlags = ByteToBits(byArray[12]);
                 for (num2 = 1; num2 < 9; num2++) {
-                    form.dataGridView4.Rows[11 + num2].Cells[byArray[6] - 46].Value = Convert.ToBoolean(Convert.ToInt32(str[8 - num2].ToString()));
+                    form.dataGridView4.Rows[11 + num2].Cells[byArray[6] - 46].Value = Convert.ToBoolean(Convert.ToInt32(strFlags[8 - num2].ToString()));
                 }
 
                 // байт Вкл ТЕХ
-                str = showings(byArray[13]);
+                strFlags = ByteToBits(byArray[13]);
                 for (num2 = 1; num2 < 9; num2++) {
-                    form.dataGridView4.Rows[19 + num2].Cells[byArray[6] - 46].Value = Convert.ToBoolean(Convert.ToInt32(str[8 - num2].ToString()));
+                    form.dataGridView4.Rows[19 + num2].Cells[byArray[6] - 46].Value = Convert.ToBoolean(Convert.ToInt32(strFlags[8 - num2].ToString()));
                 }
             }
             catch (Exception exception) {
@@ -1053,16 +1053,16 @@ namespace Программатор_DALDARA {
             SetNumberTelefon(GetNumberTelefon(byArray), form, byArray);
             // Тактика sms, выбранная тактика в сообщениях
             // Установка тактики
-            var str = showings(byArray[7]);
+            var strTactic = ByteToBits(byArray[7]);
             // Bit 0 of byte 7 goes to cell 2. Bits 1 to 7 go to cells 4 to 10.
-            form.dataGridView6.Rows[byArray[6]].Cells[2].Value = Convert.ToBoolean(Convert.ToInt32(str[7].ToString()));
-            for (int num = 1; num < 8; num++) {
-                form.dataGridView6.Rows[byArray[6]].Cells[3 + num].Value = Convert.ToBoolean(Convert.ToInt32(str[7 - num].ToString()));
+            form.dataGridView6.Rows[byArray[6]].Cells[2].Value = Convert.ToBoolean(Convert.ToInt32(strTactic[7].ToString()));
+            for (int nBit = 1; nBit < 8; nBit++) {
+                form.dataGridView6.Rows[byArray[6]].Cells[3 + nBit].Value = Convert.ToBoolean(Convert.ToInt32(strTactic[7 - nBit].ToString()));
             }
 
             // индекс шлейфов, которые будут отправляться в сообщениях
             if (byArray[8] > 0) {
-                GetShSMS(showings(byArray[8]), form, byArray);
+                GetShSMS(ByteToBits(byArray[8]), form, byArray);
             }
         }
 
@@ -1075,9 +1075,9 @@ namespace Программатор_DALDARA {
             form.dataGridView6.Rows[byArray[6]].Cells[1].Value = (byArray[6] + 1).ToString();
 
             // Телефон
-            string strT = GetNumberTelefon(byArray);
-            form.dataGridView6.Rows[byArray[6]].Cells[0].Value = strT;
-            SetNumberTelefon(strT, form, byArray);
+            string strTelefon = GetNumberTelefon(byArray);
+            form.dataGridView6.Rows[byArray[6]].Cells[0].Value = strTelefon;
+            SetNumberTelefon(strTelefon, form, byArray);
         }
 
         //
@@ -1086,16 +1086,16 @@ namespace Программатор_DALDARA {
         //**************************************************************************************
         private void SetDataForSms_Ver2_Setting(byte[] byArray, Form1 form) {
             // Установка тактики
-            string str = showings(byArray[7]);
+            string strTactic = ByteToBits(byArray[7]);
             // Same tactic bit layout as the old firmware, but for row number - 8.
-            form.dataGridView6.Rows[byArray[6] - 8].Cells[2].Value = Convert.ToBoolean(Convert.ToInt32(str[7].ToString()));
-            for (int num = 1; num < 8; num++) {
-                form.dataGridView6.Rows[byArray[6] - 8].Cells[3 + num].Value = Convert.ToBoolean(Convert.ToInt32(str[7 - num].ToString()));
+            form.dataGridView6.Rows[byArray[6] - 8].Cells[2].Value = Convert.ToBoolean(Convert.ToInt32(strTactic[7].ToString()));
+            for (int nBit = 1; nBit < 8; nBit++) {
+                form.dataGridView6.Rows[byArray[6] - 8].Cells[3 + nBit].Value = Convert.ToBoolean(Convert.ToInt32(strTactic[7 - nBit].ToString()));
             }
 
             // Индекс шлейфов, которые будут отправляться в сообщениях
-            for (int num = 0; num < 3; num++) {
-                GetShSMS(showings(byArray[8 + num]), form, byArray, num);
+            for (int nMask = 0; nMask < 3; nMask++) {
+                GetShSMS(ByteToBits(byArray[8 + nMask]), form, byArray, nMask);
             }
         }
 
@@ -1223,35 +1223,35 @@ namespace Программатор_DALDARA {
         //**************************************************************************************
         // Преобразование байт в двоичный код
         //**************************************************************************************
-        private string showings(byte Index) {
+        private string ByteToBits(byte byValue) {
             // Returns the byte as eight binary digits, most significant first, so index 7 is bit
             // 0. For example, 5 gives "00000101" and 200 gives "11001000".
-            string str = null;
-            string str1 = null;
-            string str2 = Convert.ToString(Index, 2);
-            if (str2.Length == 0) {
-                return str = "00000000";
+            string strDigits = null;
+            string strPadded = null;
+            string strBinary = Convert.ToString(byValue, 2);
+            if (strBinary.Length == 0) {
+                return "00000000";
             }
 
             // The digits are copied and zeros collected for the missing length. The zeros are then
             // put in front, which pads on the left.
-            for (int num = 0; num < 8; num++) {
-                if (num < str2.Length) {
-                    str = str + str2[num].ToString();
+            for (int i = 0; i < 8; i++) {
+                if (i < strBinary.Length) {
+                    strDigits = strDigits + strBinary[i].ToString();
                 }
                 else {
-                    str1 += "0";
+                    strPadded += "0";
                 }
             }
 
-            if (str2.Length < 8) {
-                str1 += str;
+            if (strBinary.Length < 8) {
+                strPadded += strDigits;
             }
             else {
-                str1 = str;
+                strPadded = strDigits;
             }
 
-            return str1;
+            return strPadded;
         }
 
         //
@@ -1269,13 +1269,13 @@ namespace Программатор_DALDARA {
                 }
 
                 // On newer firmware rule numbers 8 to 15 are moved down to rows 0 to 7.
-                int num1 = 0;
+                int nRowOffset = 0;
                 // В новой версии максимальное количество таблиц шлейфов 3 таблицы
                 if (CountShDevise.GetProgrammSoft() > 1) {
-                    num1 = 8;
+                    nRowOffset = 8;
                 }
 
-                HSEditControl.HS st = form.dataGridView6.Rows[byArray[6] - num1].Cells[3].Value as HSEditControl.HS;
+                HSEditControl.HS st = form.dataGridView6.Rows[byArray[6] - nRowOffset].Cells[3].Value as HSEditControl.HS;
 
                 if (st == null) {
                     // A fresh cell receives only these eight flags. With no previous value, the
@@ -1304,7 +1304,7 @@ namespace Программатор_DALDARA {
                     if (CountShDevise.GetProgrammSoft() > 1) {
                         // Loops 9 to 24 are written only when the mask byte at byArray[8 + index]
                         // is non-zero.
-                        if ((nIndex == 1) && (byArray[num1 + nIndex] > 0)) {
+                        if ((nIndex == 1) && (byArray[nRowOffset + nIndex] > 0)) {
                             st.Number8 = (str[7].ToString() == "0" ? "false" : "true");
                             st.Number9 = (str[6].ToString() == "0" ? "false" : "true");
                             st.Number10 = (str[5].ToString() == "0" ? "false" : "true");
@@ -1318,7 +1318,7 @@ namespace Программатор_DALDARA {
                                 st.IsChanged = true;
                             }
                         }
-                        else if ((nIndex == 2) && (byArray[num1 + nIndex] > 0)) {
+                        else if ((nIndex == 2) && (byArray[nRowOffset + nIndex] > 0)) {
                             st.Number16 = (str[7].ToString() == "0" ? "false" : "true");
                             st.Number17 = (str[6].ToString() == "0" ? "false" : "true");
                             st.Number18 = (str[5].ToString() == "0" ? "false" : "true");
@@ -1338,10 +1338,10 @@ namespace Программатор_DALDARA {
                 // Passing through the editor gives the cell the editor's formatting before it is
                 // stored and redrawn.
                 t.SetupControls(st);
-                form.dataGridView6.Rows[byArray[6] - num1].Cells[3].Value = st;
+                form.dataGridView6.Rows[byArray[6] - nRowOffset].Cells[3].Value = st;
 
                 // Перерисовать ячейку
-                form.dataGridView6.UpdateCellValue(3, byArray[6] - num1);
+                form.dataGridView6.UpdateCellValue(3, byArray[6] - nRowOffset);
             }
             catch (Exception exception) {
                 CError.WriteErrorFile(exception);
@@ -1353,28 +1353,28 @@ namespace Программатор_DALDARA {
         //**************************************************************************************
         // Коректировка вывода номера телфона
         //**************************************************************************************
-        private string GetNumberTelefon(byte[] mass) {
-            string currentPlan = null;
-            string str2 = null;
-            int num = 0;
+        private string GetNumberTelefon(byte[] byArray) {
+            string strTelefon = null;
+            string strChar = null;
+            int nBlank = 0;
             // The 11 phone characters start at byte 9 on old firmware and byte 7 on newer
             // firmware.
-            int num2 = 9;
+            int nStart = 9;
             //  проверка версии программы
             if (CountShDevise.GetProgrammSoft() > 1) {
-                num2 = 7;
+                nStart = 7;
             }
 
             try {
                 for (int i = 0; i < 11; i++) {
-                    str2 = Convert.ToChar(mass[num2 + i]).ToString();
+                    strChar = Convert.ToChar(byArray[nStart + i]).ToString();
                     // 11-номер телефона в ответе sms, перевод  строки
-                    if (str2 == "/" || str2 == "\0") {
-                        num++;
-                        currentPlan += " ";
+                    if (strChar == "/" || strChar == "\0") {
+                        nBlank++;
+                        strTelefon += " ";
                     }
                     else {
-                        currentPlan += str2;
+                        strTelefon += strChar;
                     }
                 }
             }
@@ -1382,32 +1382,32 @@ namespace Программатор_DALDARA {
                 CError.WriteErrorFile(exception);
                 MessageBox.Show(exception.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
-            if (num == 11) {
+            if (nBlank == 11) {
                 return null;
             }
 
-            return currentPlan;
+            return strTelefon;
         }
 
         //
         //**************************************************************************************
         // Получение текста сообщения
         //**************************************************************************************
-        private string GetStrMessage(byte[] mass) {
-            string str = null;
-            string str1 = null;
+        private string GetStrMessage(byte[] byArray) {
+            string strMessage = null;
+            string strText = null;
             // Group text is 11 bytes from byte 7, decoded as Windows-1251 (Cyrillic), with NUL
             // shown as a space.
-            str1 = System.Text.Encoding.GetEncoding(1251).GetString(mass, 7, 11);
-            for (int i = 0; i < str1.Length; i++) {
-                if (str1[i].ToString() == "\0") {
-                    str += " ";
+            strText = System.Text.Encoding.GetEncoding(1251).GetString(byArray, 7, 11);
+            for (int i = 0; i < strText.Length; i++) {
+                if (strText[i].ToString() == "\0") {
+                    strMessage += " ";
                 }
                 else {
-                    str = str + str1[i];
+                    strMessage = strMessage + strText[i];
                 }
             }
-            return str;
+            return strMessage;
         }
 
         //
@@ -1781,7 +1781,7 @@ namespace Программатор_DALDARA {
             for (int i = startInfoSubItems; i < num2; i++) {
                 string str6 = null;
                 string str7 = null;
-                // Each byte is padded on the left to eight binary digits, the same as showings.
+                // Each byte is padded on the left to eight binary digits, the same as ByteToBits.
                 string str8 = Convert.ToString(number[i], 2);
                 for (int j = 0; j < 8; j++) {
                     if (j < str8.Length) {
@@ -1953,25 +1953,25 @@ namespace Программатор_DALDARA {
                     // Hides everything from index SetPoint (the loop count) to 23. Type and key
                     // grids hide columns, the group grid hides rows, and the relay grid hides rows
                     // offset by 4.
-                    for (int num = SetPoint; num < 24; num++) {
+                    for (int nLoop = SetPoint; nLoop < 24; nLoop++) {
                         if (DataGride == NumberDataGride.eChoseTypeSh || DataGride == NumberDataGride.eChoseTypeSHVerOld) {
-                            DataForChange.Columns[num].Visible = false;
+                            DataForChange.Columns[nLoop].Visible = false;
                         }
                         else if (DataGride == NumberDataGride.eChoseGroup) {
-                            DataForChange.Rows[num].Visible = false;
+                            DataForChange.Rows[nLoop].Visible = false;
                         }
                         else if (DataGride == NumberDataGride.eChoseRelay) {
-                            DataForChange.Rows[4 + num].Visible = false;
+                            DataForChange.Rows[4 + nLoop].Visible = false;
                         }
                         else if (DataGride == NumberDataGride.eChoseKey) {
-                            DataForChange.Columns[num].Visible = false;
+                            DataForChange.Columns[nLoop].Visible = false;
                         }
                     }
 
                     // The old tactic layout also hides rows 13 to 15.
                     if (DataGride == NumberDataGride.eChoseTypeSHVerOld) {
-                        for (int num = 13; num < 16; num++) {
-                            DataForChange.Rows[num].Visible = false;
+                        for (int nRow = 13; nRow < 16; nRow++) {
+                            DataForChange.Rows[nRow].Visible = false;
                         }
                     }
                 }
@@ -1995,7 +1995,7 @@ namespace Программатор_DALDARA {
             }
             else {
                 try {
-                    string str;
+                    string strTerminal;
                     // Day and month are both 1, so the parse result does not depend on the
                     // culture's date order. The epoch is taken as local time.
                     var time = DateTime.Parse("01-01-1970 0:0:0");
@@ -2005,15 +2005,15 @@ namespace Программатор_DALDARA {
                     var dateTime = time.AddSeconds(second);
                     DataGridViewRow stackPenel = new DataGridViewRow();
 
-                    for (int num = 0; num < 6; num++) {
+                    for (int nColumn = 0; nColumn < 6; nColumn++) {
                         DataGridViewTextBoxCell dataGridViewCell = new DataGridViewTextBoxCell();
-                        if (num == 0) {// дата
+                        if (nColumn == 0) {// дата
                             dataGridViewCell.Value = dateTime.Day.ToString("00") + "." + dateTime.Month.ToString("00") + "." + dateTime.Year.ToString("00");
                         }
-                        else if (num == 1) {// время
+                        else if (nColumn == 1) {// время
                             dataGridViewCell.Value = dateTime.TimeOfDay;
                         }
-                        else if ((num == 2) && (byArray[8] != 0)) {// адрес
+                        else if ((nColumn == 2) && (byArray[8] != 0)) {// адрес
                             // Event code 13 refers to a key, so byte 8 is a key number; other
                             // codes refer to a loop.
                             if (byArray[7] != 13) {
@@ -2023,10 +2023,10 @@ namespace Программатор_DALDARA {
                                 dataGridViewCell.Value = "Ключ" + byArray[8];
                             }
                         }
-                        else if ((num == 2) && (byArray[8] == 0)) {
+                        else if ((nColumn == 2) && (byArray[8] == 0)) {
                             dataGridViewCell.Value = string.Empty;
                         }
-                        else if (num == 3) {
+                        else if (nColumn == 3) {
                             // состояние шлейфа
                             if (byArray[8] != 0) {
                                 // Codes up to 45 get the number padded to two digits. Above 45,
@@ -2048,10 +2048,10 @@ namespace Программатор_DALDARA {
                                         // отобразить номер терминала
                                     }
                                     else if ((byArray[9] >= 81) && (byArray[9] <= 88)) {
-                                        str = byArray[9].ToString();
+                                        strTerminal = byArray[9].ToString();
 
-                                        if (!string.IsNullOrEmpty(str) && str.Length > 0) {
-                                            dataGridViewCell.Value = dataGridViewCell.Value + "(T" + str[0] + ")";
+                                        if (!string.IsNullOrEmpty(strTerminal) && strTerminal.Length > 0) {
+                                            dataGridViewCell.Value = dataGridViewCell.Value + "(T" + strTerminal[0] + ")";
                                         }
                                         else {
                                             dataGridViewCell.Value = dataGridViewCell.Value + "(T)";
@@ -2068,11 +2068,11 @@ namespace Программатор_DALDARA {
                                 dataGridViewCell.Value = Sh.NameStateDaldara[byArray[7]];
                             }
                         }
-                        else if (num == 4) {
+                        else if (nColumn == 4) {
                             // тип состояния
                             dataGridViewCell.Value = Sh.NameState[byArray[7]];
                         }
-                        else if (num == 5) {
+                        else if (nColumn == 5) {
                             // округа
                             dataGridViewCell.Value = byArray[6];
                         }
@@ -2181,9 +2181,9 @@ namespace Программатор_DALDARA {
                     }
 
                     // Группы
-                    for (int num = 0; num < 24; num++) {
+                    for (int nLoop = 0; nLoop < 24; nLoop++) {
                         for (int x = 0; x < 4; x++) {
-                            form.dataGridView2.Rows[num].Cells[x].Value = false;
+                            form.dataGridView2.Rows[nLoop].Cells[x].Value = false;
                         }
                     }
 
@@ -2364,17 +2364,17 @@ namespace Программатор_DALDARA {
                 // Отнимаем от 1970 текущее время
                 var dt = DateTime.Parse("01-01-1970 0:0:0");
                 // Переводим года в секунды
-                byte[] numArray = new byte[4];
+                byte[] byArraySeconds = new byte[4];
 
                 // Seconds since 1970 in local time, written to bytes 6 to 9 lowest byte first.
                 // These are the bytes GetTime reads back.
-                int num1 = Convert.ToInt32((time - dt).TotalSeconds);
+                int nSeconds = Convert.ToInt32((time - dt).TotalSeconds);
 
                 // Полученные секунды нужно перевести в 4 байта
-                numArray = this.NumberToHiLow(num1);
+                byArraySeconds = this.NumberToHiLow(nSeconds);
 
-                for (int i = 0; i < numArray.Length; i++) {
-                    byArray[i + 6] = numArray[i];
+                for (int i = 0; i < byArraySeconds.Length; i++) {
+                    byArray[i + 6] = byArraySeconds[i];
                 }
             }
             catch (Exception exception) {

@@ -106,16 +106,16 @@ namespace Программатор_DALDARA {
             byArraySearch = new byte[4];
 
             // Ключи тм
-            ArrayKeyTm = new string[8, 24];
+            ArrayKeyTm = new string[8, (int)ConstProgram.CountSH];
 
             // Ключи, для поиска
-            ArrayKeyTmIndex = new string[8, 24];
+            ArrayKeyTmIndex = new string[8, (int)ConstProgram.CountSH];
 
             // Ключи, для поиска
             ArrayRepitionKeyTm = new string[192];
 
             // Тип шлейфа
-            byArrayTypeSh = new string[24];
+            byArrayTypeSh = new string[(int)ConstProgram.CountSH];
             // Starts empty. It is cleared again at the start of each log read, when both the
             // address and the shown counter are 0.
             Time = new List<string>();
@@ -228,7 +228,7 @@ namespace Программатор_DALDARA {
                                 // The log address wraps: reaching 0 or going negative jumps to
                                 // 1023. From 1 the next address is 1023, not 0.
                                 if ((form.m_lAdrressRecord == 0) || (form.m_lAdrressRecord < 0)) {
-                                    form.m_lAdrressRecord = 1023;
+                                    form.m_lAdrressRecord = (int)ConstProg.CountRowsLog;
                                 }
 
                                 // m_lShowRecord counts records handled in this read. It also
@@ -259,7 +259,7 @@ namespace Программатор_DALDARA {
                             CountShDevise.SetSHDevice(DeviceInfo);
                             string strDeviceLabel = null;
                             // Данные по типу устройства «Гранд МАГИСТР Арс»
-                            if (byArray[6] == 0) {
+                            if (byArray[6] == (int)TypeDevice.DALDARA) {
                                 if (CountShDevise.GetProgrammSoft() > 1) {
                                     SetRows(form.dataGridView1, NumberDataGride.eChoseTypeSh, DeviceInfo.nCounterSh);
                                 }
@@ -272,7 +272,7 @@ namespace Программатор_DALDARA {
                                 strDeviceLabel = "    Тип: «Гранд МАГИСТР Арс» Шлейфов: " + DeviceInfo.nCounterSh;
                             }
                             // Данные по типу устройства "Модуль SMS"
-                            if (DeviceInfo.nTypyDevice == 6) {
+                            if (DeviceInfo.nTypyDevice == (int)TypeDevice.SMS) {
                                 SetVisibleTab(form.tabPage1, form, EnabledWindows.eReadLog, false);
                                 SetVisibleTab(form.tabPage3, form, EnabledWindows.eReadDaldara, false);
                                 SetVisibleTab(form.tabPage2, form, EnabledWindows.eReadSms, true);
@@ -645,7 +645,7 @@ namespace Программатор_DALDARA {
                                 else {
                                     // Группы
                                     if ((CountShDevise.GetCountSHDevice() > 8) &&
-                                        (form.m_sNumberSh == 24)) {
+                                        (form.m_sNumberSh == (int)ConstProgram.CountSH)) {
                                         form.m_sNumberSh = 32;
                                     }
                                 }
@@ -1121,10 +1121,10 @@ namespace Программатор_DALDARA {
         //**************************************************************************************
         private int CorectIndexNameDev(byte index) {
             // Maps 50 to 1 and 51 to 2. Any other code is used as is.
-            if (index == 50) {
+            if (index == (int)ConstProg.AdressDaldara) {
                 index = 1;
             }
-            else if (index == 51) {
+            else if (index == (int)ConstProg.AdressSmsModul) {
                 index = 2;
             }
             return index;
@@ -1498,7 +1498,7 @@ namespace Программатор_DALDARA {
 
             // Ключи, для поиска
             for (int i = 0; i < 8; i++) {
-                for (int j = 0; j < 24; j++) {
+                for (int j = 0; j < (int)ConstProgram.CountSH; j++) {
                     ArrayKeyTmIndex[i, j] = null;
                 }
             }
@@ -1953,7 +1953,7 @@ namespace Программатор_DALDARA {
                     // Hides everything from index SetPoint (the loop count) to 23. Type and key
                     // grids hide columns, the group grid hides rows, and the relay grid hides rows
                     // offset by 4.
-                    for (int nLoop = SetPoint; nLoop < 24; nLoop++) {
+                    for (int nLoop = SetPoint; nLoop < (int)ConstProgram.CountSH; nLoop++) {
                         if (DataGride == NumberDataGride.eChoseTypeSh || DataGride == NumberDataGride.eChoseTypeSHVerOld) {
                             DataForChange.Columns[nLoop].Visible = false;
                         }
@@ -2156,7 +2156,7 @@ namespace Программатор_DALDARA {
                 // does nothing.
                 if (form.tabControl1.SelectedIndex == 0 || form.tabControl1.SelectedIndex == 1) {
                     for (int i = 0; i < 16; i++) {
-                        for (int j = 0; j < 24; j++) {
+                        for (int j = 0; j < (int)ConstProgram.CountSH; j++) {
                             // Формат строки
                             if (i == 0) {
                                 // Row 0 gets the guard type, and both header labels are rewritten
@@ -2181,7 +2181,7 @@ namespace Программатор_DALDARA {
                     }
 
                     // Группы
-                    for (int nLoop = 0; nLoop < 24; nLoop++) {
+                    for (int nLoop = 0; nLoop < (int)ConstProgram.CountSH; nLoop++) {
                         for (int x = 0; x < 4; x++) {
                             form.dataGridView2.Rows[nLoop].Cells[x].Value = false;
                         }
@@ -2247,7 +2247,7 @@ namespace Программатор_DALDARA {
 
                     // Обнуление ключей ТМ
                     for (int i = 0; i < 8; i++) {
-                        for (int j = 0; j < 24; j++) {
+                        for (int j = 0; j < (int)ConstProgram.CountSH; j++) {
                             form.dataGridView7.Rows[i].Cells[j].Value = null;
                         }
                     }

@@ -1755,59 +1755,57 @@ namespace Программатор_DALDARA {
         //**************************************************************************************
         // Получение числа из байт
         //**************************************************************************************
-        public int HiLowToNumber(byte[] number, TypString Typ) {
+        public int HiLowToNumber(byte[] byArray, TypString Typ) {
             // Reads bytes as a little-endian number. Address uses bytes 10 to 13, time uses bytes
             // 14 and 15, and device time uses bytes 6 to 9. For example, bytes 10 to 13 = 10 27 00
             // 00 (hex) gives 0x2710 = 10000.
-            string currentPlan = null;
-            string str2 = null;
-            string str3 = null;
-            string str4 = null;
-            string str5 = null;
-            int startInfoSubItems = 0;
-            int num2 = 0;
+            string strByte0 = null;
+            string strByte1 = null;
+            string strByte2 = null;
+            string strByte3 = null;
+            int nFirstByte = 0;
+            int nEndByte = 0;
             if (Typ == TypString.eChoseAdress) {
-                startInfoSubItems = 10;
-                num2 = 14;
+                nFirstByte = 10;
+                nEndByte = 14;
             }
             else if (Typ == TypString.eChoseTime) {
-                startInfoSubItems = 14;
-                num2 = 16;
+                nFirstByte = 14;
+                nEndByte = 16;
             }
             else if (Typ == TypString.eChoseTimeDevice) {
-                startInfoSubItems = 6;
-                num2 = 10;
+                nFirstByte = 6;
+                nEndByte = 10;
             }
-            for (int i = startInfoSubItems; i < num2; i++) {
-                string str6 = null;
-                string str7 = null;
+            for (int i = nFirstByte; i < nEndByte; i++) {
+                string strDigits = null;
+                string strZeros = null;
                 // Each byte is padded on the left to eight binary digits, the same as ByteToBits.
-                string str8 = Convert.ToString(number[i], 2);
+                string strBinary = Convert.ToString(byArray[i], 2);
                 for (int j = 0; j < 8; j++) {
-                    if (j < str8.Length) {
-                        str6 += str8[j].ToString();
+                    if (j < strBinary.Length) {
+                        strDigits += strBinary[j].ToString();
                     }
                     else {
-                        str7 += "0";
+                        strZeros += "0";
                     }
                 }
-                if (i == startInfoSubItems) {
-                    currentPlan = str7 + str6;
+                if (i == nFirstByte) {
+                    strByte0 = strZeros + strDigits;
                 }
-                else if (i == startInfoSubItems + 1) {
-                    str2 = str7 + str6;
+                else if (i == nFirstByte + 1) {
+                    strByte1 = strZeros + strDigits;
                 }
-                else if (i == startInfoSubItems + 2) {
-                    str3 = str7 + str6;
+                else if (i == nFirstByte + 2) {
+                    strByte2 = strZeros + strDigits;
                 }
-                else if (i == startInfoSubItems + 3) {
-                    str4 = str7 + str6;
+                else if (i == nFirstByte + 3) {
+                    strByte3 = strZeros + strDigits;
                 }
             }
             // Missing high parts are null and concatenate as empty, so the two-byte form gives a
             // 16-bit value. Thirty-two digits with the top bit set parse as a negative Int32.
-            str5 = str4 + str3 + str2 + currentPlan;
-            return Convert.ToInt32(str5, 2);
+            return Convert.ToInt32(strByte3 + strByte2 + strByte1 + strByte0, 2);
         }
 
         //
@@ -1816,25 +1814,25 @@ namespace Программатор_DALDARA {
         //**************************************************************************************
         public byte[] NumberToHiLow(int number) {
             byte[] result = new byte[4];
-            string contents = null;
+            string strRest = null;
             // Splits the number into bytes, lowest 8 bits first. This is the order HiLowToNumber
             // reads back.
-            string str2 = Convert.ToString(number, 2);
+            string strBits = Convert.ToString(number, 2);
             for (int i = 1; i < 5; i++) {
-                string str4 = null;
-                if (str2.Length > 8) {
-                    str4 = str2.Substring(str2.Length - 8, 8);
-                    contents = str2.Remove(str2.Length - 8, 8);
-                    str2 = null;
-                    str2 = contents;
-                    contents = null;
+                string strByte = null;
+                if (strBits.Length > 8) {
+                    strByte = strBits.Substring(strBits.Length - 8, 8);
+                    strRest = strBits.Remove(strBits.Length - 8, 8);
+                    strBits = null;
+                    strBits = strRest;
+                    strRest = null;
                 }
                 else {
                     // The bits left fit this byte; the bytes above it are zero.
-                    str4 = str2;
-                    str2 = "0";
+                    strByte = strBits;
+                    strBits = "0";
                 }
-                result[i - 1] = (byte)Convert.ToInt32(str4, 2);
+                result[i - 1] = (byte)Convert.ToInt32(strByte, 2);
             }
             return result;
         }

@@ -334,9 +334,9 @@ namespace Программатор_DALDARA {
                                     }
 
                                     // DataGrid для ключа
-                                    PassportEditControl.PassportEdit t = form.dataGridView7.EditingControl as PassportEditControl.PassportEdit;
-                                    if (t == null)
-                                        t = new PassportEditControl.PassportEdit();
+                                    PassportEditControl.PassportEdit passportEdit = form.dataGridView7.EditingControl as PassportEditControl.PassportEdit;
+                                    if (passportEdit == null)
+                                        passportEdit = new PassportEditControl.PassportEdit();
 
                                     // Rows are key positions 1 to 8 and columns are loops 1 to 24,
                                     // both 1-based on the wire. Byte 6 = 0 or byte 7 = 0 would
@@ -350,8 +350,8 @@ namespace Программатор_DALDARA {
                                     // The value is passed through the editor control so the stored
                                     // Number has the editor's formatting, both in ArrayKeyTm and
                                     // in the cell.
-                                    t.SetupControls(pt);
-                                    pt.Number = t.GetUpdateText();
+                                    passportEdit.SetupControls(pt);
+                                    pt.Number = passportEdit.GetUpdateText();
                                     this.ArrayKeyTm[byArray[7] - 1, byArray[6] - 1] = pt.Number;
                                     form.dataGridView7.Rows[byArray[7] - 1].Cells[byArray[6] - 1].Value = pt;
 
@@ -1414,19 +1414,19 @@ namespace Программатор_DALDARA {
         //**************************************************************************************
         // Установка информации в DataGrid
         //**************************************************************************************
-        private void SetDataGrid(DataGridView View, string str, byte[] byArray, TypeTacticDataGrid TypeTactic, bool bAction = false) {
+        private void SetDataGrid(DataGridView View, string strHeader, byte[] byArray, TypeTacticDataGrid TypeTactic, bool bAction = false) {
             // Создаём и привязываем наш делегат к вызовающему методу
             if (View.InvokeRequired == true) {
                 OnTextDataGrid del = new OnTextDataGrid(SetDataGrid);
                 // И вызываем его через наш контрол
-                View.Invoke(del, new object[] { View, str, byArray, TypeTactic, bAction });
+                View.Invoke(del, new object[] { View, strHeader, byArray, TypeTactic, bAction });
             }
             else {
                 if (TypeTactic == TypeTacticDataGrid.eAddTextHeader) {
                     // Header mode labels row byArray[6]. Bool mode sets the read-only state of row
                     // 3 in column byArray[6] - 46, and so is only meant for relay frames 46 and
                     // 47.
-                    View.Rows[byArray[6]].HeaderCell.Value = str;
+                    View.Rows[byArray[6]].HeaderCell.Value = strHeader;
                 }
                 else if (TypeTactic == TypeTacticDataGrid.eAddBool) {
                     View.Rows[3].Cells[byArray[6] - 46].ReadOnly = bAction;
@@ -1436,9 +1436,9 @@ namespace Программатор_DALDARA {
 
         //
         //***************
-        private void SetNumberTelefon(string str, Form1 form, byte[] byArray) {
+        private void SetNumberTelefon(string strTelefon, Form1 form, byte[] byArray) {
             // An empty or blank-only phone leaves the cell's earlier value in place.
-            if (string.IsNullOrEmpty(str) == true) {
+            if (string.IsNullOrEmpty(strTelefon) == true) {
                 return;
             }
 
@@ -1451,10 +1451,10 @@ namespace Программатор_DALDARA {
 
                 TelefonEditControl.Telefon pt = form.dataGridView6.Rows[byArray[6]].Cells[0].Value as TelefonEditControl.Telefon;
                 if (pt == null) {
-                    pt = new TelefonEditControl.Telefon(str);
+                    pt = new TelefonEditControl.Telefon(strTelefon);
                 }
                 else {
-                    pt.Number = str;
+                    pt.Number = strTelefon;
                 }
 
                 t.SetupControls(pt);

@@ -155,9 +155,9 @@ namespace Программатор_DALDARA
         {
             // Writes the fixed reply header. Byte 3 is left as the caller set it, and byArray must
             // hold at least 6 bytes.
-            byArray[0] = 0xAA;
-            byArray[1] = 0x00;
-            byArray[2] = 0x32;
+            byArray[0] = (byte)STRUCTCADR.HEADER;
+            byArray[1] = (byte)STRUCTCADR.FROM_ADDR;
+            byArray[2] = (byte)STRUCTCADR.TO_ADDR;
             byArray[4] = 0x00;
             // The checksum slot is zeroed first, so the checksum is computed over the reply with a
             // zero in byte 5. Only the low 8 bits of the result are stored.
@@ -170,9 +170,9 @@ namespace Программатор_DALDARA
         {
             // Same layout as CrcOk with different header bytes. Byte 5 is zeroed before the
             // checksum is taken over the buffer.
-            byArray[0] = 0xAA;
-            byArray[1] = 0x33;
-            byArray[2] = 0x00;
+            byArray[0] = (byte)STRUCTCADR.HEADER;
+            byArray[1] = (byte)STRUCTCADR.TO_ADDRSMS;
+            byArray[2] = (byte)STRUCTCADR.FROM_ADDR;
             byArray[4] = 0x00;
             byArray[5] = 0x00;
             byArray[5] = ((byte)crc.CRC_16(0, byArray, 0));

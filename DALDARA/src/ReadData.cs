@@ -186,75 +186,75 @@ namespace Программатор_DALDARA
         /// </summary>
         public long IncCounter(byte number)
         {
-            String str = null;
-            String higt_byte = null;
-            String middle_byte = null;
-            String result = null;
-            String few_meanings = Convert.ToString(number, 2);
+            String strLow = null;
+            String strHigh = null;
+            String strMiddle = null;
+            String strResult = null;
+            String strBits = Convert.ToString(number, 2);
             try
             {
                 // Up to 4 bits: everything is the low group. For example, 5 is "101", which
                 // becomes 6, and the result is "0" + "00" + "0110" = 6.
-                if (few_meanings.Length < 5)
+                if (strBits.Length < 5)
                 {
-                    for (int i = 0; i < few_meanings.Length; i++)
+                    for (int i = 0; i < strBits.Length; i++)
                     {
-                        if (i < 4) str += few_meanings[i].ToString();
+                        if (i < 4) strLow += strBits[i].ToString();
                         else
-                            if (i < 6) middle_byte += "0";
+                            if (i < 6) strMiddle += "0";
                         else
-                            higt_byte += "0";
+                            strHigh += "0";
                     }
                 }
                 else
-                    if (few_meanings.Length < 7)
+                    if (strBits.Length < 7)
                 {
                     // Five or six bits: the last 4 go to the low group, the rest to the middle.
-                    for (int i = 0; i < few_meanings.Length; i++)
+                    for (int i = 0; i < strBits.Length; i++)
                     {
-                        if (i < few_meanings.Length - 4) middle_byte += few_meanings[i].ToString();
+                        if (i < strBits.Length - 4) strMiddle += strBits[i].ToString();
                         else
-                            if (i < 6) str += few_meanings[i].ToString();
+                            if (i < 6) strLow += strBits[i].ToString();
                         else
-                            higt_byte += "0";
+                            strHigh += "0";
                     }
                 }
                 else
-                        if (few_meanings.Length < 9)
+                        if (strBits.Length < 9)
                 {
                     // Seven or eight bits: the last 4 go to the low group, the 2 before them to the
                     // middle group, and the rest to the high group. A byte never has more than 8
                     // bits, so no other length occurs.
-                    for (int i = 0; i < few_meanings.Length; i++)
+                    for (int i = 0; i < strBits.Length; i++)
                     {
-                        if (i < few_meanings.Length - 6) higt_byte += few_meanings[i].ToString();
+                        if (i < strBits.Length - 6) strHigh += strBits[i].ToString();
                         else
-                            if (i < few_meanings.Length - 4) middle_byte += few_meanings[i].ToString();
+                            if (i < strBits.Length - 4) strMiddle += strBits[i].ToString();
                         else
-                            str += few_meanings[i].ToString();
+                            strLow += strBits[i].ToString();
                     }
                 }
-                Int32 low_byte = Convert.ToInt32(str, 2);
-                low_byte++;
-                Int32 middle_meaning = Convert.ToInt32(middle_byte, 2);
-                Int32 higt_meaning = Convert.ToInt32(higt_byte, 2);
-                str = Convert.ToString(low_byte, 2);
+                Int32 nLow = Convert.ToInt32(strLow, 2);
+                nLow++;
+                Int32 nMiddle = Convert.ToInt32(strMiddle, 2);
+                Int32 nHigh = Convert.ToInt32(strHigh, 2);
+                strLow = Convert.ToString(nLow, 2);
                 // The low group wraps within 4 bits with no carry into the middle group. For
                 // example, 15 becomes 16, "10000" is trimmed to "0000", and the result is 0.
                 // The low and middle groups keep their widths when joined again.
-                if (str.Length > 4) str = str.Remove(0, 1);
-                str = str.PadLeft(4, '0');
-                middle_byte = Convert.ToString(middle_meaning, 2).PadLeft(2, '0');
-                higt_byte = Convert.ToString(higt_meaning, 2);
-                result = higt_byte + middle_byte + str;
+                if (strLow.Length > 4) strLow = strLow.Remove(0, 1);
+                strLow = strLow.PadLeft(4, '0');
+                strMiddle = Convert.ToString(nMiddle, 2).PadLeft(2, '0');
+                strHigh = Convert.ToString(nHigh, 2);
+                strResult = strHigh + strMiddle + strLow;
             }
             catch (Exception ex)
             {
                 CError.WriteErrorFile(ex);
                 MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            // If an exception is caught, result stays null and the method returns 0.
-            return Convert.ToInt32(result, 2);
+            // If an exception is caught, strResult stays null and the method returns 0.
+            return Convert.ToInt32(strResult, 2);
         }
 
         /// <summary>
@@ -264,20 +264,20 @@ namespace Программатор_DALDARA
         /// </summary>
         public ItemsLog IncItemLog(int number)
         {
-            String str = null;
-            String higt_byte = null;
-            String few_meanings = Convert.ToString(number, 2);
+            String strLow = null;
+            String strHigh = null;
+            String strBits = Convert.ToString(number, 2);
             try
             {
                 // A negative number gives a 32-character binary string, so higt takes the top 24
                 // bits.
-                if (few_meanings.Length > 8)
+                if (strBits.Length > 8)
                 {
-                    for (int i = 0; i < few_meanings.Length; i++)
+                    for (int i = 0; i < strBits.Length; i++)
                     {
-                        if (i < (few_meanings.Length - 8)) higt_byte += few_meanings[i].ToString();
+                        if (i < (strBits.Length - 8)) strHigh += strBits[i].ToString();
                         else
-                            str += few_meanings[i].ToString();
+                            strLow += strBits[i].ToString();
                     }
                 }
                 else
@@ -287,11 +287,11 @@ namespace Программатор_DALDARA
                     CompareLog.higt = 0;
                     return CompareLog;
                 }
-                Int32 low_byte = Convert.ToInt32(str, 2);
-                Int32 higt_meaning = Convert.ToInt32(higt_byte, 2);
+                Int32 nLow = Convert.ToInt32(strLow, 2);
+                Int32 nHigh = Convert.ToInt32(strHigh, 2);
 
-                CompareLog.higt = higt_meaning;
-                CompareLog.low = low_byte;
+                CompareLog.higt = nHigh;
+                CompareLog.low = nLow;
             }
             catch (Exception ex)
             {

@@ -397,7 +397,7 @@ namespace Программатор_DALDARA
         /// </summary>
         public bool KeyToInt(string str, ref byte[] byArray)
         {
-            string str1 = null;
+            string strPair = null;
             try
             {
                 // Converted to upper case so that letters above 'F' can be rejected by a simple
@@ -406,11 +406,11 @@ namespace Программатор_DALDARA
                
                 for (int j = 0; j < 6; j++)
                 {
-                    str1 = str.Substring(0, 2);
+                    strPair = str.Substring(0, 2);
                     // A pair with a space in it marks an unfilled key, and the method returns
                     // false.
-                    if (str1.Contains(" ")) { return false; }
-                    if ((Convert.ToChar(str1[0]) > 70) || (Convert.ToChar(str1[1]) > 70)) { return false; }
+                    if (strPair.Contains(" ")) { return false; }
+                    if ((Convert.ToChar(strPair[0]) > 70) || (Convert.ToChar(strPair[1]) > 70)) { return false; }
                     // Drops the pair together with its separator, 3 characters in all. The last
                     // pair has nothing after it, so the text is then empty; a text shorter than
                     // six pairs runs out, and the next Substring throws.
@@ -418,7 +418,7 @@ namespace Программатор_DALDARA
                         str = str.Remove(0, 3);
                     else
                         str = "";
-                    Int32 value = int.Parse(str1, System.Globalization.NumberStyles.HexNumber);
+                    Int32 value = int.Parse(strPair, System.Globalization.NumberStyles.HexNumber);
                     if (value > 255) {return false;}
                     byArray[j] = (byte)value;
                 }

@@ -26,9 +26,9 @@ namespace Программатор_DALDARA
                 {
 
                     // Each byte is taken bit by bit, from the lowest bit up.
-                    if (((Int64)(data ^ crc) & 1) == 1)
+                    if (((data ^ crc) & 1) == 1)
                     {
-                        crc = (((Int64)(crc >> 1) ^ 12) | (Int64)128);
+                        crc = (((crc >> 1) ^ 12) | (Int64)128);
                     }
                     else
                     {

@@ -118,7 +118,7 @@ namespace Программатор_DALDARA
         public String GetNameComPort(Int32 nIndex)
         {
             if (!CSettingProgramm.bShowAllPort)
-                return (String)NameSearchPorts[nIndex];
+                return NameSearchPorts[nIndex];
             else
                 return m_NamePorts[nIndex];
         }

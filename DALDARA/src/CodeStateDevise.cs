@@ -87,14 +87,14 @@ namespace Программатор_DALDARA
         {
             if (index >= RGS.Length)
                 return null;
-            return (String)RGS[index];
+            return RGS[index];
         }
 
         public String GetRgsU(Int32 index)
         {
             if (index >= RGSU.Length)
                 return null;
-            return (String)RGSU[index];
+            return RGSU[index];
         }
 
         /// <summary>

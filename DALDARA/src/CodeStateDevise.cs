@@ -65,13 +65,13 @@ namespace Программатор_DALDARA
         /// <summary>
         /// Same rule as SetRGS for indexes past the end; any bool value is stored.
         /// </summary>
-        public void SetRGSChek(bool str, Int32 index)
+        public void SetRGSChek(bool bChecked, Int32 index)
         {
             if (index >= RGSChek.Length)
                 return;
             try
             {
-                RGSChek[index] = str;
+                RGSChek[index] = bChecked;
             }
             catch(Exception Ex)
             {

@@ -57,7 +57,7 @@ namespace Программатор_DALDARA
         {
             if (m_nCounterSh == 0)
             {
-                return 24;
+                return (int)ConstProgram.CountSH;
             }
             return m_nCounterSh;
         }

@@ -39,7 +39,7 @@ namespace Программатор_DALDARA
 
 
                 ///ЗАПИСЬ ШС - НАСТРОЙКИ
-                for (iRow = 0; iRow < 24; iRow++)
+                for (iRow = 0; iRow < (int)ConstProgram.CountSH; iRow++)
                 {
                     strSection = "SH" + iRow.ToString();
 
@@ -114,7 +114,7 @@ namespace Программатор_DALDARA
                 for (iRow = 0; iRow < 4; iRow++)
                 {
                     strSection = "Group" + iRow.ToString();
-                    for (iCol = 0; iCol < 24; iCol++)
+                    for (iCol = 0; iCol < (int)ConstProgram.CountSH; iCol++)
                     {
                         // Group keys are SH0..SH23, zero-based, while the relay section below uses
                         // SH1..SH24 for the same loops.
@@ -186,7 +186,7 @@ namespace Программатор_DALDARA
                 }
 
                 ///ЗАПИСЬ ШС - ТМ
-                for (iRow = 0; iRow < 24; iRow++)
+                for (iRow = 0; iRow < (int)ConstProgram.CountSH; iRow++)
                 {
                     strSection = "KeyTm" + iRow.ToString();
                     for (iCol = 0; iCol < 8; iCol++)
@@ -270,7 +270,7 @@ namespace Программатор_DALDARA
             else
             {
                 ///ЕСЛИ НОВАЯ ВЕРСИЯ 
-                iRowMax = 24;
+                iRowMax = (int)ConstProgram.CountSH;
             }
             try
             {
@@ -485,7 +485,7 @@ namespace Программатор_DALDARA
                 }
 
                 ///ЧТЕНИЕ ШС - ТМ
-                for (iRow = 0; iRow < 24; iRow++)
+                for (iRow = 0; iRow < (int)ConstProgram.CountSH; iRow++)
                 {
                     strSection = "KeyTm" + iRow.ToString(); ;
                     for (iCol = 0; iCol < 8; iCol++)
@@ -610,7 +610,7 @@ namespace Программатор_DALDARA
                     else if (iCol == 3)
                     {
                         HS itemHS = form.dataGridView6.Rows[iRow].Cells[iCol].Value as HS;
-                        for (int i = 0; i < 24; ++i)
+                        for (int i = 0; i < (int)ConstProgram.CountSH; ++i)
                         {
                             // The index is zero-padded to two digits so the keys sort and match
                             // the reader: i=5 gives ItemHSPriz05, and i=12 gives ItemHSPriz12.

@@ -1006,16 +1006,16 @@ namespace Программатор_DALDARA
             }
 
             ///ЧТЕНИЕ ЛИМИТ
-            string str1 = null;
-            string str2 = null;
+            string strLimit = null;
+            string strLimitDefault = null;
             strSection = "Limit";
 
             strName = "Item";
-            str1 = ini.ReadString(strSection, strName, str2);
+            strLimit = ini.ReadString(strSection, strName, strLimitDefault);
 
             // A missing Limit key sets the text box to null, which a ToolStripTextBox shows as
             // empty.
-            form.toolStripTextBox1.Text = str1;
+            form.toolStripTextBox1.Text = strLimit;
 
         }
         public void SaveIniFileVersion(string str)

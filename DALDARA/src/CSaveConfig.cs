@@ -1018,12 +1018,12 @@ namespace Программатор_DALDARA
             form.toolStripTextBox1.Text = strLimit;
 
         }
-        public void SaveIniFileVersion(string str)
+        public void SaveIniFileVersion(string strVersion)
         {
             string strName = "Number";
             string strSection = "Version";
 
-            ini.WriteString(strSection, strName, str);
+            ini.WriteString(strSection, strName, strVersion);
         }
 
         /// <summary>
@@ -1032,17 +1032,17 @@ namespace Программатор_DALDARA
         /// </summary>
         public void ReadIniFileVersion()
         {
-            string str = null;
+            string strVersion = null;
             string strDefault = null;
             string strName = "Number";
             string strSection = "Version";
-            str = ini.ReadString(strSection, strName, strDefault);
-            VersionFile.GetVersion(str);
+            strVersion = ini.ReadString(strSection, strName, strDefault);
+            VersionFile.GetVersion(strVersion);
         }
 
-        public void SetVersionProgram(string str)
+        public void SetVersionProgram(string strVersion)
         {
-            VersionFile.GetVersionProgram(str);
+            VersionFile.GetVersionProgram(strVersion);
         }
 
         /// <summary>
@@ -1052,26 +1052,26 @@ namespace Программатор_DALDARA
         /// </summary>
         public void ReadTypeProgram()
         {
-            string str = null;
+            string strType = null;
             string strDefault = null;
             string strName = "Version";
             string strSection = "Type";
             m_strText = string.Empty;
 
-            str = ini.ReadString(strSection, strName, strDefault);
+            strType = ini.ReadString(strSection, strName, strDefault);
 
-            if (string.IsNullOrEmpty(str))
+            if (string.IsNullOrEmpty(strType))
             {
                 CSettingProgramm.SetTypeProgram(TypeProgramm.m_User);
             }
             else
             {
-                if (str == "Reg")
+                if (strType == "Reg")
                 {
                     m_strText = "Режим для Регулировки";
                     CSettingProgramm.SetTypeProgram(TypeProgramm.m_Reg);
                 }
-                else if (str == "Dev")
+                else if (strType == "Dev")
                 {
                     m_strText = "Режим Разработчика";
                     CSettingProgramm.SetTypeProgram(TypeProgramm.m_Developer);

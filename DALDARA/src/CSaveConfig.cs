@@ -196,15 +196,15 @@ namespace Программатор_DALDARA
 
                         // A cell that does not hold a Passport (null or any other type) is saved
                         // as an empty string.
-                        Passport value = form.dataGridView7.Rows[iCol].Cells[iRow].Value as Passport;
+                        Passport passport = form.dataGridView7.Rows[iCol].Cells[iRow].Value as Passport;
 
-                        if (value == null)
+                        if (passport == null)
                         {
                             strText = string.Empty;
                         }
                         else
                         {
-                            strText = value.Number;
+                            strText = passport.Number;
                         }
 
                         ini.WriteString(strSection, strName, strText);
@@ -591,15 +591,15 @@ namespace Программатор_DALDARA
 
                     if (iCol == 0)
                     {
-                        Telefon item = form.dataGridView6.Rows[iRow].Cells[iCol].Value as Telefon;
+                        Telefon telefon = form.dataGridView6.Rows[iRow].Cells[iCol].Value as Telefon;
 
-                        if (item == null)
+                        if (telefon == null)
                         {
                             strText = "";
                         }
                         else
                         {
-                            strText = item.Number;
+                            strText = telefon.Number;
                         }
                     }
                     else if (iCol > 0 && iCol != 3)

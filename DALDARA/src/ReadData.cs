@@ -395,18 +395,18 @@ namespace Программатор_DALDARA
         /// Expects six two-digit hex pairs, each followed by one separator, for example "01 A2 0F
         /// 3C 4D 5E". byArray must hold at least 6 bytes.
         /// </summary>
-        public bool KeyToInt(string str, ref byte[] byArray)
+        public bool KeyToInt(string strKey, ref byte[] byArray)
         {
             string strPair = null;
             try
             {
                 // Converted to upper case so that letters above 'F' can be rejected by a simple
                 // code comparison. 70 is 'F'.
-                str = str.ToUpper();
+                strKey = strKey.ToUpper();
                
                 for (int j = 0; j < 6; j++)
                 {
-                    strPair = str.Substring(0, 2);
+                    strPair = strKey.Substring(0, 2);
                     // A pair with a space in it marks an unfilled key, and the method returns
                     // false.
                     if (strPair.Contains(" ")) { return false; }
@@ -414,10 +414,10 @@ namespace Программатор_DALDARA
                     // Drops the pair together with its separator, 3 characters in all. The last
                     // pair has nothing after it, so the text is then empty; a text shorter than
                     // six pairs runs out, and the next Substring throws.
-                    if (str.Length > 2)
-                        str = str.Remove(0, 3);
+                    if (strKey.Length > 2)
+                        strKey = strKey.Remove(0, 3);
                     else
-                        str = "";
+                        strKey = "";
                     Int32 value = int.Parse(strPair, System.Globalization.NumberStyles.HexNumber);
                     if (value > 255) {return false;}
                     byArray[j] = (byte)value;

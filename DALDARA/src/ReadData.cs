@@ -21,8 +21,8 @@ namespace Программатор_DALDARA
             {
                 // A call from a worker thread is marshalled onto the UI thread through Invoke. The
                 // method then runs again there and takes the else branch.
-                ProgressBarDelegate LogDelegate = UpdateProgressBar;
-                ProgressBarForChange.Invoke(LogDelegate, new object[] { ProgressBarForChange, value });
+                ProgressBarDelegate progressDelegate = UpdateProgressBar;
+                ProgressBarForChange.Invoke(progressDelegate, new object[] { ProgressBarForChange, value });
             }
             else
             {
@@ -40,8 +40,8 @@ namespace Программатор_DALDARA
             {
                 // Same re-entry pattern as the progress bar: off the UI thread the call is
                 // redirected through Invoke with the same arguments.
-                TextSetDelegate LogDelegate = UpdateText;
-                labelChange.Invoke(LogDelegate, new object[] { labelChange, value, Typ });
+                TextSetDelegate textDelegate = UpdateText;
+                labelChange.Invoke(textDelegate, new object[] { labelChange, value, Typ });
             }
             else
             {

@@ -46,8 +46,8 @@ namespace Программатор_DALDARA
             else
             {
                 Control parent;
-                int parentWidth;     // ширина клиента родителя
-                int itemLabelWidth;  // ширина TextLabel'а
+                int parentHalfWidth;     // ширина клиента родителя
+                int itemLabelHalfWidth;  // ширина TextLabel'а
                 int itemLabelLeft;
 
                 // A bold and underlined Font is built from the current one once; later calls keep it.
@@ -125,9 +125,9 @@ namespace Программатор_DALDARA
                 // position.
                 if (parent != null)
                 {
-                    parentWidth = parent.Width / 2;
-                    itemLabelWidth = labelChange.Width / 2;
-                    itemLabelLeft = parentWidth - itemLabelWidth;
+                    parentHalfWidth = parent.Width / 2;
+                    itemLabelHalfWidth = labelChange.Width / 2;
+                    itemLabelLeft = parentHalfWidth - itemLabelHalfWidth;
                     labelChange.Left = itemLabelLeft;
                 }
             }

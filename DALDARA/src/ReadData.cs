@@ -474,7 +474,7 @@ namespace Программатор_DALDARA
         /// or empty input, leaves all eight fields null. Convert.ToInt32 then turns a null field
         /// into 0 in the getters.
         /// </summary>
-        public CVersionFileDaldara (string str)
+        public CVersionFileDaldara (string strVersion)
         {
             MainNumberVersionProgram = null;
             MoreNumberVersionProgram = null;
@@ -485,7 +485,7 @@ namespace Программатор_DALDARA
             NumberBuid = null;
             Edition = null;
 
-            if (GetVersion(str) == false)
+            if (GetVersion(strVersion) == false)
             {
                 MainNumberVersionProgram = null;
                 MoreNumberVersionProgram = null;
@@ -500,13 +500,13 @@ namespace Программатор_DALDARA
         /// <summary>
         /// анализ строки с версией программы
         /// </summary>
-        public bool GetVersion(string str)
+        public bool GetVersion(string strVersion)
         {
             bool ReterunValue = false;
 
             // Null or empty input sets the parts to "0" but still returns false. The constructor
             // then overwrites them with null.
-            if (string.IsNullOrEmpty(str))
+            if (string.IsNullOrEmpty(strVersion))
             {
                 MainNumberVersion = "0"; 
                 MoreNumberVersion = "0";
@@ -518,19 +518,19 @@ namespace Программатор_DALDARA
                 // Needs at least three dots. With fewer, IndexOf returns -1 and Substring throws
                 // ArgumentOutOfRangeException. An empty part, such as ".2.3.4", makes the method
                 // return false.
-                MainNumberVersion = str.Substring(0, (str.IndexOf(".")));
+                MainNumberVersion = strVersion.Substring(0, (strVersion.IndexOf(".")));
                 if (string.IsNullOrEmpty(MainNumberVersion) == false)
                 {
-                    str = str.Remove(0, str.IndexOf(".") + 1);
-                    MoreNumberVersion = str.Substring(0, (str.IndexOf(".")));
+                    strVersion = strVersion.Remove(0, strVersion.IndexOf(".") + 1);
+                    MoreNumberVersion = strVersion.Substring(0, (strVersion.IndexOf(".")));
                     if (string.IsNullOrEmpty(MoreNumberVersion) == false)
                     {
-                        str = str.Remove(0, str.IndexOf(".") + 1);
-                        NumberBuid = str.Substring(0, (str.IndexOf(".")));
+                        strVersion = strVersion.Remove(0, strVersion.IndexOf(".") + 1);
+                        NumberBuid = strVersion.Substring(0, (strVersion.IndexOf(".")));
                         if (string.IsNullOrEmpty(NumberBuid) == false)
                         {
-                            str = str.Remove(0, str.IndexOf(".") + 1);
-                            Edition = str.Substring(0, (str.Length));
+                            strVersion = strVersion.Remove(0, strVersion.IndexOf(".") + 1);
+                            Edition = strVersion.Substring(0, (strVersion.Length));
                             if (string.IsNullOrEmpty(Edition) == false)
                                 ReterunValue = true;
                         }
@@ -543,17 +543,17 @@ namespace Программатор_DALDARA
         /// <summary>
         /// анализ строки с версией программы
         /// </summary>
-        public void GetVersionProgram(string str)
+        public void GetVersionProgram(string strVersion)
         {
             // Same layout as GetVersion, but with no empty-string checks. Null input or fewer than
             // three dots throws an exception here.
-            MainNumberVersionProgram = str.Substring(0, (str.IndexOf(".")));
-            str = str.Remove(0, str.IndexOf(".") + 1);
-            MoreNumberVersionProgram = str.Substring(0, (str.IndexOf(".")));
-            str = str.Remove(0, str.IndexOf(".") + 1);
-            NumberBuidProgram = str.Substring(0, (str.IndexOf(".")));
-            str = str.Remove(0, str.IndexOf(".") + 1);
-            EditionProgram = str.Substring(0, (str.Length));
+            MainNumberVersionProgram = strVersion.Substring(0, (strVersion.IndexOf(".")));
+            strVersion = strVersion.Remove(0, strVersion.IndexOf(".") + 1);
+            MoreNumberVersionProgram = strVersion.Substring(0, (strVersion.IndexOf(".")));
+            strVersion = strVersion.Remove(0, strVersion.IndexOf(".") + 1);
+            NumberBuidProgram = strVersion.Substring(0, (strVersion.IndexOf(".")));
+            strVersion = strVersion.Remove(0, strVersion.IndexOf(".") + 1);
+            EditionProgram = strVersion.Substring(0, (strVersion.Length));
         }
         /// <summary>
         /// конвертация основного номера версии прошивки

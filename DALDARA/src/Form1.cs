@@ -563,14 +563,14 @@ namespace Программатор_DALDARA
             form.Show();
         }
 
-        private void gggToolStripMenuItem_Click(object sender, EventArgs e)
+        private void сохранятьТаблицуКодовСообщенийToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (gggToolStripMenuItem.Checked)
-                gggToolStripMenuItem.Checked = false;
+            if (сохранятьТаблицуКодовСообщенийToolStripMenuItem.Checked)
+                сохранятьТаблицуКодовСообщенийToolStripMenuItem.Checked = false;
             else
-                gggToolStripMenuItem.Checked = true;
+                сохранятьТаблицуКодовСообщенийToolStripMenuItem.Checked = true;
 
-            bAccessSaveTable = gggToolStripMenuItem.Checked;
+            bAccessSaveTable = сохранятьТаблицуКодовСообщенийToolStripMenuItem.Checked;
         }
 
         private void сохранятьToolStripMenuItem_Click(object sender, EventArgs e)

@@ -55,7 +55,7 @@ namespace DALDARA.Tests
 
             Ui.Handler(form, "сохранятьНастройкиДляТелефоновToolStripMenuItem_Click");
             Ui.Handler(form, "сохранятьToolStripMenuItem_Click");
-            Ui.Handler(form, "gggToolStripMenuItem_Click");
+            Ui.Handler(form, "сохранятьТаблицуКодовСообщенийToolStripMenuItem_Click");
             Write(form);
         }
 

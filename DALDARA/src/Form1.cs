@@ -307,18 +307,18 @@ namespace Программатор_DALDARA
         {
             try
             {
-                DefaultConfig[0] = 170;
+                DefaultConfig[0] = (byte)STRUCTCADR.HEADER;
                 // Bytes 1 and 2 are written only for a default config or an info request. In every
                 // other case they keep their previous contents.
                 if (bDefaultConfig)
                 {
-                    DefaultConfig[1] = 0;
-                    DefaultConfig[2] = 50;
+                    DefaultConfig[1] = (byte)STRUCTCADR.FROM_ADDR;
+                    DefaultConfig[2] = (byte)STRUCTCADR.TO_ADDR;
                 }
                 else if (bGetInfoSystem)
                 {
-                    DefaultConfig[1] = 0;
-                    DefaultConfig[2] = 50;
+                    DefaultConfig[1] = (byte)STRUCTCADR.FROM_ADDR;
+                    DefaultConfig[2] = (byte)STRUCTCADR.TO_ADDR;
                 }
                 // The sequence byte is derived from byte 3 of the last acknowledgement frame, so
                 // the next command follows the counter the device last answered with.
@@ -329,15 +329,15 @@ namespace Программатор_DALDARA
                 // none is set, byte 5 keeps whatever the previous call left in it.
                 if (bDefaultConfig || bDefaultConfigSMS)
                 {
-                    DefaultConfig[5] = 146;
+                    DefaultConfig[5] = (byte)MSG.MSG_CONFIG_DEFAULT;
                 }
                 else if (bSaveConfig || bSaveKeyTM || bResstDevice)
                 {
-                    DefaultConfig[5] = 160;
+                    DefaultConfig[5] = (byte)MSG.MSG_RESET;
                 }
                 else if (bGetInfoSystem)
                 {
-                    DefaultConfig[5] = 159;
+                    DefaultConfig[5] = (byte)MSG.MSG_INFO_GET;
                 }
                 DefaultConfig[6] = 0;
             }

@@ -54,7 +54,7 @@ namespace Программатор_DALDARA
                 m_sNumberImemTM = 1;
                 for (int i = 0; i < 8; i++)
                 {
-                    for (int j = 0; j < 24; j++)
+                    for (int j = 0; j < (int)ConstProgram.CountSH; j++)
                     {
                         dataGridView7.Rows[i].Cells[j].Value = null;
                         Data.SetKeyTM(i, j, null);
@@ -89,7 +89,7 @@ namespace Программатор_DALDARA
 
             Data.ClearFindKeyTm();
             byte[] byKey = new byte[6];
-            for (int i = 0; i < 24; i++)
+            for (int i = 0; i < (int)ConstProgram.CountSH; i++)
             {
                 for (int j = 0; j < 8; j++)
                 {
@@ -244,7 +244,7 @@ namespace Программатор_DALDARA
         internal byte[] GetSaveRecord(int nNumber)
         {
             byte[] byRecord = new byte[13];
-            if (nNumber < 24)
+            if (nNumber < (int)ConstProgram.CountSH)
             {
                 string strType = Convert.ToString(dataGridView1.Rows[0].Cells[nNumber].Value);
                 byRecord[0] = (byte)Data.NameShToInt(strType);
@@ -261,7 +261,7 @@ namespace Программатор_DALDARA
             }
             else if (nNumber == 32)
             {
-                for (int i = 0; i < 24; i++)
+                for (int i = 0; i < (int)ConstProgram.CountSH; i++)
                 {
                     if (IsChecked(dataGridView1.Rows[m_IndexHSDryContact].Cells[i]))
                     {
@@ -444,7 +444,7 @@ namespace Программатор_DALDARA
                         string[] strLoops = { loops.Number, loops.Number1, loops.Number2, loops.Number3, loops.Number4, loops.Number5, loops.Number6, loops.Number7,
                                               loops.Number8, loops.Number9, loops.Number10, loops.Number11, loops.Number12, loops.Number13, loops.Number14, loops.Number15,
                                               loops.Number16, loops.Number17, loops.Number18, loops.Number19, loops.Number20, loops.Number21, loops.Number22, loops.Number23 };
-                        for (int i = 0; i < (bNewFirmware ? 24 : 8); i++)
+                        for (int i = 0; i < (bNewFirmware ? (int)ConstProgram.CountSH : 8); i++)
                         {
                             if (string.Equals(strLoops[i], "true", StringComparison.OrdinalIgnoreCase))
                                 byRecord[1 + i / 8] |= (byte)(1 << (i % 8));
@@ -635,7 +635,7 @@ namespace Программатор_DALDARA
             // disables writing and factory settings (Data.SetTextToolStrip).
             toolStripButton4.Enabled = true;
             toolStripSplitButton1.Enabled = true;
-            for (int i = 0; i < 24; i++)
+            for (int i = 0; i < (int)ConstProgram.CountSH; i++)
             {
                 dataGridView1.Columns[i].Visible = true;
                 dataGridView7.Columns[i].Visible = true;

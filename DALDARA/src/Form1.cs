@@ -89,7 +89,7 @@ namespace Программатор_DALDARA
             tabControl1.SelectedIndex = 2;
             Data.DefaultDevice(this);
             tabControl1.SelectedIndex = 0;
-            for (int i = 0; i < 24; i++)
+            for (int i = 0; i < (int)ConstProgram.CountSH; i++)
                 Data.SetTypeSH(i, dataGridView1.Rows[0].Cells[i].Value.ToString());
 
             string[] strNode = { "Параметры ШС", "Разделы", "Параметры реле ПЦН", "Параметры эл. ключей", "Ключи Touch Memory", "Уровни сработки техн. ШС" };
@@ -112,12 +112,12 @@ namespace Программатор_DALDARA
                                      "Перезапрос пожарного ШС", "Фиксация ШС", "Сухой контакт", "Выход сирены" };
 
             // Параметры ШС: 24 columns (loops) x 16 rows
-            for (int i = 0; i < 24; i++)
+            for (int i = 0; i < (int)ConstProgram.CountSH; i++)
                 dataGridView1.Columns.Add(new DataGridViewTextBoxColumn() { HeaderText = "ШС" + (i + 1), Width = 110, SortMode = DataGridViewColumnSortMode.NotSortable });
             for (int i = 0; i < 16; i++)
             {
                 DataGridViewRow row = new DataGridViewRow();
-                for (int j = 0; j < 24; j++)
+                for (int j = 0; j < (int)ConstProgram.CountSH; j++)
                 {
                     if (i == 0)
                         row.Cells.Add(CreateComboCell(Sh.Name));
@@ -135,7 +135,7 @@ namespace Программатор_DALDARA
             // Разделы: 24 rows (loops) x 4 columns (groups)
             for (int i = 0; i < 4; i++)
                 dataGridView2.Columns.Add(new DataGridViewCheckBoxColumn() { HeaderText = "Раздел " + (i + 1), Width = 90 });
-            dataGridView2.Rows.Add(24);
+            dataGridView2.Rows.Add((int)ConstProgram.CountSH);
 
             // Журнал
             string[] strLog = { "Дата", "Время", "Адрес", "Событие", "Тип события", "Округ" };
@@ -196,7 +196,7 @@ namespace Программатор_DALDARA
             dataGridView6.Rows.Add(8);
 
             // Ключи Touch Memory: 8 rows (key positions) x 24 columns (loops)
-            for (int i = 0; i < 24; i++)
+            for (int i = 0; i < (int)ConstProgram.CountSH; i++)
                 dataGridView7.Columns.Add(new PassportEditControl.DataGridViewPassportColumn() { HeaderText = "ШС" + (i + 1), Width = 140 });
             dataGridView7.Rows.Add(8);
             for (int i = 0; i < 8; i++)
@@ -263,7 +263,7 @@ namespace Программатор_DALDARA
         {
             int[] nCount = new int[4];
             TypShDevice Sh = new TypShDevice();
-            for (int i = 0; i < 24; i++)
+            for (int i = 0; i < (int)ConstProgram.CountSH; i++)
             {
                 object value = dataGridView4.Rows[4 + i].Cells[m_ColumnIndex].Value;
                 if (value == null || !(bool)value)
@@ -1328,7 +1328,7 @@ namespace Программатор_DALDARA
             {
                 Config.ReadIniFileVersion();
                 Config.ReadIniFileConfigDevice(this);
-                for (int i = 0; i < 24; i++)
+                for (int i = 0; i < (int)ConstProgram.CountSH; i++)
                     Data.SetTypeSH(i, Convert.ToString(dataGridView1.Rows[0].Cells[i].Value));
             });
         }

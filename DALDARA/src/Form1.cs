@@ -426,9 +426,9 @@ namespace Программатор_DALDARA
 
             // Only device types 0 and 6 get a name. Any other type leaves the label text
             // unchanged.
-            if (DeviceInfo.nTypyDevice == 0)
+            if (DeviceInfo.nTypyDevice == (int)TypeDevice.DALDARA)
                 form.label7.Text = "M-Daldara";
-            else if (DeviceInfo.nTypyDevice == 6)
+            else if (DeviceInfo.nTypyDevice == (int)TypeDevice.SMS)
                 form.label7.Text = "SMS-Daldara";
 
             form.label8.Text = DeviceInfo.nCounterSh.ToString();
@@ -812,7 +812,7 @@ namespace Программатор_DALDARA
             // device reports type 6. Otherwise nothing changes.
             if (MessageBox.Show("Сбросить конфигурацию SMS модуля на заводские настройки?", "",
                     MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.OK &&
-                serialPort1.IsOpen && Data.GetInfoTypeDevise() == 6)
+                serialPort1.IsOpen && Data.GetInfoTypeDevise() == (int)TypeDevice.SMS)
             {
                 ReadConfig = new DialogMessage();
                 m_lShowRecord = 0;

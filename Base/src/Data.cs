@@ -21,7 +21,7 @@ namespace Base
                 {
                     switch (byArray[5])
                     {
-                        case 0x81: break;
+                        case (byte)MSG.MSG_ERROR: break;
                         case 0x82:
                             //AesSet
                             if (State.bAesSetLoad)
@@ -32,11 +32,11 @@ namespace Base
                                 State.bAesSet = true;
                             }
                             break;
-                        case 0xA0: break;
+                        case (byte)MSG.MSG_RESET: break;
                         case 0xFA: break;
 
                         case 0xFB: break;
-                        case 0x9F:
+                        case (byte)MSG.MSG_INFO_GET:
                             DeviceInfo.nTypyDevice = (byArray[6]);
                             DeviceInfo.nCounterSh = (byArray[7]);
                             DeviceInfo.nNumberRevisionProgramSoft = (byArray[8]);

@@ -79,9 +79,9 @@ namespace Base
         //////// Собрать Crc
         public void CrcOk(ref byte[] byArray)
         {
-            byArray[0] = 0xAA; // Стартовый байт
-            byArray[1] = 0x00; // от клиента на сервер 
-            byArray[2] = 0x32; // код вопроса
+            byArray[0] = (byte)STRUCTCADR.HEADER; // Стартовый байт
+            byArray[1] = (byte)STRUCTCADR.FROM_ADDR; // от клиента на сервер 
+            byArray[2] = (byte)STRUCTCADR.TO_ADDR; // код вопроса
             byArray[4] = 0x00; // данных нет
             byArray[5] = 0x00; // пустота вместо данных
             Int64 CrcDevice = crc.CRC_16(0, byArray, 0);//контрольная сумма
@@ -89,9 +89,9 @@ namespace Base
         }
         public void CrcSMSOk(ref byte[] byArray)
         {
-            byArray[0] = 0xAA; // Стартовый байт
-            byArray[1] = 0x33; // от клиента на сервер 
-            byArray[2] = 0x00; // код вопроса
+            byArray[0] = (byte)STRUCTCADR.HEADER; // Стартовый байт
+            byArray[1] = (byte)STRUCTCADR.TO_ADDRSMS; // от клиента на сервер 
+            byArray[2] = (byte)STRUCTCADR.FROM_ADDR; // код вопроса
             byArray[4] = 0x00; // данных нет
             byArray[5] = 0x00; // пустота вместо данных
             Int64 CrcDevice = crc.CRC_16(0, byArray, 0);//контрольная сумма
@@ -99,9 +99,9 @@ namespace Base
         }
         public void CrcUpdateOk(ref byte[] byArray, ref byte byAddressDevice)
         {
-            byArray[0] = 0xAA; // Стартовый байт
+            byArray[0] = (byte)STRUCTCADR.HEADER; // Стартовый байт
             byArray[1] =  byAddressDevice; // от клиента на сервер 
-            byArray[2] = 0x32; // код вопроса
+            byArray[2] = (byte)STRUCTCADR.TO_ADDR; // код вопроса
             byArray[4] = 0x00; // данных нет
             byArray[5] = 0x00; // пустота вместо данных
             Int64 CrcDevice = crc.CRC_16(0, byArray, 0);//контрольная сумма
@@ -118,11 +118,11 @@ namespace Base
         /// </summary>
         public bool CrcFindDeviceMaster(ref byte[] byArray, ref byte byAddressDevice) 
         {
-            byArray[0] = 0xAA; // Стартовый байт
+            byArray[0] = (byte)STRUCTCADR.HEADER; // Стартовый байт
             // The address is returned through byAddressDevice, so the caller can match the reply
             // to the address it polled.
             byArray[1] = byAddressDevice = nNumberDevice == 253 ? (byte)253 : (byte)(50 + nNumberDevice); // от клиента на сервер 
-            byArray[2] = 0x00; // код вопроса
+            byArray[2] = (byte)STRUCTCADR.FROM_ADDR; // код вопроса
             byArray[4] = 0x00; // данных нет
             byArray[5] = 0x00; // пустота вместо данных
             Int64 CrcDevice = crc.CRC_16(0, byArray, 0);//контрольная сумма
@@ -143,9 +143,9 @@ namespace Base
         }
         public bool RebootDevice(ref byte[] byArray, ref byte byAddressDevice) 
         {
-            byArray[0] = 0xAA; // Стартовый байт
+            byArray[0] = (byte)STRUCTCADR.HEADER; // Стартовый байт
             byArray[1] = byAddressDevice; // от клиента на сервер 
-            byArray[2] = 0x00; // код вопроса
+            byArray[2] = (byte)STRUCTCADR.FROM_ADDR; // код вопроса
             byArray[4] = 0x00; // данных нет
             byArray[5] = 0x00; // пустота вместо данных
             Int64 CrcDevice = crc.CRC_16(0, byArray, 0);//контрольная сумма
@@ -320,22 +320,22 @@ namespace Base
         {
             try
             {
-                DefaultConfig[0] = 0xAA;
+                DefaultConfig[0] = (byte)STRUCTCADR.HEADER;
                 DefaultConfig[4] = 0x01;
                 if (GMUpdate == TypeOperationGMUpdate.eResetDeviceAndNotReinitSoft)
                 {
-                    DefaultConfig[2] = 0x00;
-                    DefaultConfig[5] = 0x9F;
+                    DefaultConfig[2] = (byte)STRUCTCADR.FROM_ADDR;
+                    DefaultConfig[5] = (byte)MSG.MSG_INFO_GET;
                 }
                 else if (GMUpdate == TypeOperationGMUpdate.eClearCrc)
                 {
-                    DefaultConfig[2] = 0x00;
+                    DefaultConfig[2] = (byte)STRUCTCADR.FROM_ADDR;
                     DefaultConfig[5] = 0xFA;
                 }
                 else if (GMUpdate == TypeOperationGMUpdate.eResetDevice)
                 {
-                    DefaultConfig[2] = 0x00;
-                    DefaultConfig[5] = 0xA0;
+                    DefaultConfig[2] = (byte)STRUCTCADR.FROM_ADDR;
+                    DefaultConfig[5] = (byte)MSG.MSG_RESET;
                 }
                 DefaultConfig[6] = 0x00;
             }

@@ -67,11 +67,9 @@ namespace Base
         }
         public Int64 GetCrc(byte[] byArray)
         {
-            Int64 CrcDevice;
             // проверка контрольной суммы
             // входящие данные < Data >
-            CrcDevice = crc.CRC_16(0, byArray, 0); // без последнего успешно определяем контрольную сумму
-            return CrcDevice;
+            return crc.CRC_16(0, byArray, 0); // без последнего успешно определяем контрольную сумму
         }
 
         //////   Crc   //////

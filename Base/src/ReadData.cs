@@ -347,19 +347,19 @@ namespace Base
         // Key => INT
         public Boolean KeyToInt(String str, ref byte[] byArray)
         {
-            String strTmp = null;
+            String strPair = null;
             try
             {
                 str = str.ToUpper();
                 for (int i = 0; i < 6; i++)
                 {
-                    strTmp = str.Substring(0, 2);
+                    strPair = str.Substring(0, 2);
                     // A pair with a space in it is not filled.
-                    if (strTmp.Contains(" "))
+                    if (strPair.Contains(" "))
                     {
                         return false;
                     }
-                    if (Convert.ToChar(strTmp[0]) > 'F' || Convert.ToChar(strTmp[1]) > 'F')
+                    if (Convert.ToChar(strPair[0]) > 'F' || Convert.ToChar(strPair[1]) > 'F')
                     {
                         return false;
                     }
@@ -374,13 +374,13 @@ namespace Base
                     {
                         str = "";
                     }
-                    int x = Int32.Parse(strTmp, NumberStyles.HexNumber);
+                    int nValue = Int32.Parse(strPair, NumberStyles.HexNumber);
 
-                    if (x > 255)
+                    if (nValue > 255)
                     {
                         return false;
                     }
-                    byArray[i] = (byte)x; 
+                    byArray[i] = (byte)nValue; 
                 }
             }
             catch (Exception ex)
@@ -396,19 +396,19 @@ namespace Base
         // Hex => byByte
         public Boolean HexToInt(String str, ref byte[] byArray)
         {
-            String strTmp = null;
+            String strPair = null;
             try
             {
                 str = str.ToUpper();
                 for (int i = 0; i < byArray.Length; i++)
                 {
-                    strTmp = str.Substring(0, 2);
-                    if (strTmp == "  ")
+                    strPair = str.Substring(0, 2);
+                    if (strPair == "  ")
                     {
                         return false;
                     }
 
-                    if (Convert.ToChar(strTmp[0]) > 'F' || Convert.ToChar(strTmp[1]) > 'F')
+                    if (Convert.ToChar(strPair[0]) > 'F' || Convert.ToChar(strPair[1]) > 'F')
                     {
                         return false;
                     }
@@ -416,12 +416,12 @@ namespace Base
                     {
                         str = str.Remove(0, 2);
                     }
-                    int x = Int32.Parse(strTmp, NumberStyles.HexNumber);
-                    if (x > 255)
+                    int nValue = Int32.Parse(strPair, NumberStyles.HexNumber);
+                    if (nValue > 255)
                     {
                         return false;
                     }
-                    byArray[i] = (byte)x;
+                    byArray[i] = (byte)nValue;
                 }
             }
             catch (Exception ex)

@@ -157,9 +157,9 @@ namespace Base
 
         public Int64 IncCounter(byte number) // Увеличить счетчик операций (последовательно)
         {
-            String strHex = null;
-            String strBinary = null;
-            String strByte = null;
+            String strLow = null;
+            String strMiddle = null;
+            String strHigh = null;
             String strConvert = null;
             String strBin = Convert.ToString(number, 2);
 
@@ -171,15 +171,15 @@ namespace Base
                     {
                         if (i < 4)
                         {
-                            strHex += strBin[i].ToString();
+                            strLow += strBin[i].ToString();
                         }
                         else if (i < 6)
                         {
-                            strBinary += "0";
+                            strMiddle += "0";
                         }
                         else
                         {
-                            strByte += "0";
+                            strHigh += "0";
                         }
                     }
                 }
@@ -190,15 +190,15 @@ namespace Base
                     {
                         if (i < strBin.Length - 4)
                         {
-                            strBinary += strBin[i].ToString();
+                            strMiddle += strBin[i].ToString();
                         }
                         else if (i < 6)
                         {
-                            strHex += strBin[i].ToString();
+                            strLow += strBin[i].ToString();
                         }
                         else
                         {
-                            strByte += "0";
+                            strHigh += "0";
                         }
                     }
 
@@ -210,38 +210,38 @@ namespace Base
                     {
                         if (i < strBin.Length - 6)
                         {
-                            strByte += strBin[i].ToString();
+                            strHigh += strBin[i].ToString();
                         }
                         else if (i < strBin.Length - 4)
                         {
-                            strBinary += strBin[i].ToString();
+                            strMiddle += strBin[i].ToString();
                         }
                         else 
                         {
-                            strHex += strBin[i].ToString();
+                            strLow += strBin[i].ToString();
                         }
                     }
                 }
 
-                int Hex = Convert.ToInt32(strHex, 2);
+                int nLow = Convert.ToInt32(strLow, 2);
 
-                Hex++;
-                int Binary = Convert.ToInt32(strBinary, 2);
-                int Byte = Convert.ToInt32(strByte, 2);
+                nLow++;
+                int nMiddle = Convert.ToInt32(strMiddle, 2);
+                int nHigh = Convert.ToInt32(strHigh, 2);
 
-                strHex = Convert.ToString(Hex, 2);
+                strLow = Convert.ToString(nLow, 2);
                 // Drops the carry out of bit 3, so 15 + 1 becomes 0 and the upper bits are
                 // unchanged.
-                if (strHex.Length > 4)
+                if (strLow.Length > 4)
                 {
-                    strHex = strHex.Remove(0, 1);
+                    strLow = strLow.Remove(0, 1);
                 }
                 // The low and middle groups keep their widths when joined again.
-                strHex = strHex.PadLeft(4, '0');
-                strBinary = Convert.ToString(Binary, 2).PadLeft(2, '0');
-                strByte = Convert.ToString(Byte, 2);
+                strLow = strLow.PadLeft(4, '0');
+                strMiddle = Convert.ToString(nMiddle, 2).PadLeft(2, '0');
+                strHigh = Convert.ToString(nHigh, 2);
 
-                strConvert = strByte + strBinary + strHex;
+                strConvert = strHigh + strMiddle + strLow;
             }
 
             catch (Exception ex)

@@ -115,7 +115,7 @@ namespace Base
         }
         public bool GetVersion(string str)
         {
-            bool b = false;
+            bool bParsed = false;
             if (String.IsNullOrEmpty(str))
             {
                 MainNumberVersion = "0";
@@ -142,14 +142,14 @@ namespace Base
                             Edition = str.Substring(0, str.Length);
                             if (!String.IsNullOrEmpty(Edition))
                             {
-                                b = true;
+                                bParsed = true;
                             }
                         }
                     }
 
                 }
             }
-            return b;
+            return bParsed;
         }
         /// <summary>
         /// Assumes exactly the "a.b.c.d" form, with no check on it. Fewer dots make Substring

@@ -579,7 +579,7 @@ namespace Base
         /// </summary>
         public bool SearchNameComPort(int nIndex, ref string Name)
         {
-            string TmpStr;
+            string strSuffix;
             int i;
             try
             {
@@ -590,7 +590,7 @@ namespace Base
                         InfoCom = InfoMassCom[i];
                         // Assumes Name begins with Description. The remainder, such as " (COM3)",
                         // becomes the display suffix.
-                        TmpStr = InfoCom.strName.Substring(InfoCom.strDescription.Length, InfoCom.strName.Length - InfoCom.strDescription.Length).Trim();
+                        strSuffix = InfoCom.strName.Substring(InfoCom.strDescription.Length, InfoCom.strName.Length - InfoCom.strDescription.Length).Trim();
                         // The parentheses keep COM1 from matching COM10.
                         if (InfoCom.strName.Contains("(" + m_NamePorts[nIndex] + ")"))
                         {
@@ -599,7 +599,7 @@ namespace Base
                                 FileNamePort.WriteTextFile("Add Port in the ComboBox --- " + InfoCom.strName + " " + InfoCom.strPNPDeviceID + " " + InfoCom.strDeviceID + " " + InfoCom.strDescription + " " + InfoCom.strCaption + " " + m_NamePorts[nIndex]);
                             }
                             Register.SetNameDevice(InfoCom.strDeviceID, m_NamePorts[nIndex]);
-                            Name = "Адаптер ПК" + TmpStr;
+                            Name = "Адаптер ПК" + strSuffix;
                             NameSearchPorts.Add(m_NamePorts[nIndex]);
                             Register.UpdateTimeDelay();
                             return true;

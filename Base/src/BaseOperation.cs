@@ -322,12 +322,12 @@ namespace Base
         }
         public void ReadIniFileVersion()
         {
-            string Default = null;
-            string strTmp = null;
+            string strValue = null;
+            string strDefault = null;
             string Item = "Number";
             string Section = "Version";
-            Default = ini.ReadString(Section, Item, strTmp);
-            VersionFile.GetVersion(Default);
+            strValue = ini.ReadString(Section, Item, strDefault);
+            VersionFile.GetVersion(strValue);
         }
         public void SetVersionProgram(string str)
         {
@@ -335,27 +335,27 @@ namespace Base
         }
         public void ReadTypeProgram()
         {
-            string Default = null;
-            string strTmp = null;
+            string strValue = null;
+            string strDefault = null;
 
             string Section = "Version";
             string Item = "Type";
             m_strText = String.Empty;
             // Section and item are passed in swapped order here compared with ReadIniFileVersion.
             // So this reads key "Version" under section "Type".
-            Default = ini.ReadString(Item, Section, strTmp);
+            strValue = ini.ReadString(Item, Section, strDefault);
             // A missing value selects the user mode. Any value other than "Reg" or "Dev" leaves
             // the mode as it was, with the text empty.
-            if (String.IsNullOrEmpty(Default))
+            if (String.IsNullOrEmpty(strValue))
             {
                 CSettingProgramm.SetTypeProgram(TypeProgramm.m_User);
             }
-            else if (Default == "Reg")
+            else if (strValue == "Reg")
             {
                 m_strText = "Режим для Регулировки";
                 CSettingProgramm.SetTypeProgram(TypeProgramm.m_Reg);
             }
-            else if (Default == "Dev")
+            else if (strValue == "Dev")
             {
                 m_strText = "Режим Разработчика";
                 CSettingProgramm.SetTypeProgram(TypeProgramm.m_Developer);
@@ -419,93 +419,93 @@ namespace Base
         /// </summary>
         public VisibleMenuSMS GetTypeProgramSMS()
         {
-            string Default;
-            string strTmp = null;
+            string strValue;
+            string strDefault = null;
             string Section = "SMS";
 
             VisibleMenuSMS VisibleProgram;
 
             // отображать данное меню или нет
-            Default = ini.ReadString(Section, "MenuForProgram", strTmp);
+            strValue = ini.ReadString(Section, "MenuForProgram", strDefault);
             VisibleProgram.bMenuForProgram = false;
-            if (!String.IsNullOrEmpty(Default))
+            if (!String.IsNullOrEmpty(strValue))
             {
-                VisibleProgram.bMenuForProgram = Convert.ToBoolean(Default);
+                VisibleProgram.bMenuForProgram = Convert.ToBoolean(strValue);
             }
 
-            Default = ini.ReadString(Section, "CodeMessage", strTmp); // СМС кодом
+            strValue = ini.ReadString(Section, "CodeMessage", strDefault); // СМС кодом
             VisibleProgram.bCodeMessage = false;
-            if (!String.IsNullOrEmpty(Default))
+            if (!String.IsNullOrEmpty(strValue))
             {
-                VisibleProgram.bCodeMessage = Convert.ToBoolean(Default);
+                VisibleProgram.bCodeMessage = Convert.ToBoolean(strValue);
             }
 
-            Default = ini.ReadString(Section, "ResetDefault", strTmp);// Перезагрузка СМС кодом
+            strValue = ini.ReadString(Section, "ResetDefault", strDefault);// Перезагрузка СМС кодом
             VisibleProgram.bResetDefault = false;
-            if (!String.IsNullOrEmpty(Default))
+            if (!String.IsNullOrEmpty(strValue))
             {
-                VisibleProgram.bResetDefault = Convert.ToBoolean(Default);
+                VisibleProgram.bResetDefault = Convert.ToBoolean(strValue);
             }
 
-            Default = ini.ReadString(Section, "Help", strTmp); // Помощь
+            strValue = ini.ReadString(Section, "Help", strDefault); // Помощь
             VisibleProgram.bHelp = false;
-            if (!String.IsNullOrEmpty(Default))
+            if (!String.IsNullOrEmpty(strValue))
             {
-                VisibleProgram.bHelp = Convert.ToBoolean(Default);
+                VisibleProgram.bHelp = Convert.ToBoolean(strValue);
             }
             return VisibleProgram;
         }
         public VisibleMenuLog GetTypeProgramLog()
         {
-            string Default;
-            string strTmp = null;
+            string strValue;
+            string strDefault = null;
             string Section = "LOG";
 
             VisibleMenuLog VisibleProgram;
 
-            Default = ini.ReadString(Section, "ReadingLog", strTmp); // ПРОЧИТАТЬ ЛОГ
+            strValue = ini.ReadString(Section, "ReadingLog", strDefault); // ПРОЧИТАТЬ ЛОГ
             // This is the only menu item that is visible when its key is missing.
             VisibleProgram.bReadingLog = true;
-            if (!String.IsNullOrEmpty(Default))
+            if (!String.IsNullOrEmpty(strValue))
             {
-                VisibleProgram.bReadingLog = Convert.ToBoolean(Default);
+                VisibleProgram.bReadingLog = Convert.ToBoolean(strValue);
             }
 
-            Default = ini.ReadString(Section, "Fund", strTmp); // ИНКАССАЦИЯ
+            strValue = ini.ReadString(Section, "Fund", strDefault); // ИНКАССАЦИЯ
             VisibleProgram.bFund = false;
-            if (!String.IsNullOrEmpty(Default))
+            if (!String.IsNullOrEmpty(strValue))
             {
-                VisibleProgram.bFund = Convert.ToBoolean(Default);
+                VisibleProgram.bFund = Convert.ToBoolean(strValue);
             }
 
-            Default = ini.ReadString(Section, "Export", strTmp); // ЭКСПОРТ
+            strValue = ini.ReadString(Section, "Export", strDefault); // ЭКСПОРТ
             VisibleProgram.bExport = false;
-            if (!String.IsNullOrEmpty(Default))
+            if (!String.IsNullOrEmpty(strValue))
             {
-                VisibleProgram.bExport = Convert.ToBoolean(Default);
+                VisibleProgram.bExport = Convert.ToBoolean(strValue);
             }
 
-            Default = ini.ReadString(Section, "Help", strTmp); // Помощь
+            strValue = ini.ReadString(Section, "Help", strDefault); // Помощь
             VisibleProgram.bHelp = false;
-            if (!String.IsNullOrEmpty(Default))
+            if (!String.IsNullOrEmpty(strValue))
             {
-                VisibleProgram.bHelp = Convert.ToBoolean(Default);
+                VisibleProgram.bHelp = Convert.ToBoolean(strValue);
             }
             return VisibleProgram;
         }
         public VisibleMenuProg GetTypeProgramProg()
         {
-            string Default;
-            string strTmp = null;
+            string strValue;
+            string strDefault = null;
             string Section = "PROG";
 
             VisibleMenuProg VisibleProgram;
 
-            Default = ini.ReadString(Section, "Help", strTmp); // Помощь
+            strValue = ini.ReadString(Section, "Help", strDefault); // Помощь
             VisibleProgram.bHelp = false; 
-            if (!String.IsNullOrEmpty(Default))
+            if (!String.IsNullOrEmpty(strValue))
             {
-                VisibleProgram.bHelp = Convert.ToBoolean(Default);
+                VisibleProgram.bHelp = Convert.ToBoolean(strValue);
             }
             return VisibleProgram;
         }

@@ -263,9 +263,9 @@ namespace Base
         /// </summary>
         private static int GetMaskTypeDevice(int number)
         {
-            string strHex = null;
-            string strBinary = null;
-            int nBinary = 0;
+            string strTopBit = null;
+            string strLowBits = null;
+            int nLowBits = 0;
             string strBin = Convert.ToString(number, 2);
             // Left-pads to 8 digits so that index 0 is always bit 7. Without the padding, 0x07
             // would yield 1 as its top bit.
@@ -284,22 +284,22 @@ namespace Base
                 {
                     if (i < 1)
                     {
-                        strHex += strBin[i].ToString();
+                        strTopBit += strBin[i].ToString();
                     }
                     else if (i > 0)
                     {
-                        strBinary += strBin[i].ToString();
+                        strLowBits += strBin[i].ToString();
                     }
                 }
-                m_nTypeHex = Convert.ToInt32(strHex, 2);
-                nBinary = Convert.ToInt32(strBinary, 2);
+                m_nTypeHex = Convert.ToInt32(strTopBit, 2);
+                nLowBits = Convert.ToInt32(strLowBits, 2);
             }
             catch (Exception ex)
             {
                 CError.WriteErrorFile(ex);
                 MessageBox.Show(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            return nBinary;
+            return nLowBits;
         }
     }
 

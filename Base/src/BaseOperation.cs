@@ -569,8 +569,7 @@ namespace Base
         public string GetSystemInfoPort(int i = 0)
         {
             InfoCom = InfoMassCom[i];
-            string strInfo = InfoCom.strCaption + "---" + InfoCom.strDescription + "---" + InfoCom.strDeviceID + "---" + InfoCom.strName + "---" + InfoCom.strPNPDeviceID;
-            return strInfo;
+            return InfoCom.strCaption + "---" + InfoCom.strDescription + "---" + InfoCom.strDeviceID + "---" + InfoCom.strName + "---" + InfoCom.strPNPDeviceID;
         }
         /// <summary>
         /// In filtered mode, this returns true only when an FTDI entry found by GetSystemNameCom

@@ -18,8 +18,8 @@ namespace HSEditControl {
 		/// </summary>
 		public override object ConvertTo( ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType ) {
 			if ( destinationType == typeof(String) ) {
-				HS val = value as HS;
-				if ( val.IsChanged )
+				HS hs = value as HS;
+				if ( hs.IsChanged )
 					return String.Format( DEFAULT_STRING );
 				return String.Format(DEFAULT_NO_STRING);
 			}

@@ -80,7 +80,7 @@ namespace BaseExample
             Print("CrcOk", Hex(byFrame));
             Data.CrcSMSOk(ref byFrame);
             Print("CrcSMSOk", Hex(byFrame));
-            byte byAddress = 50;
+            byte byAddress = (byte)ConstProg.AdressDaldara;
             Data.CrcUpdateOk(ref byFrame, ref byAddress);
             Print("CrcUpdateOk(50)", Hex(byFrame));
 
@@ -98,7 +98,7 @@ namespace BaseExample
             foreach (TypeOperationGMUpdate Operation in Enum.GetValues(typeof(TypeOperationGMUpdate)))
             {
                 byte[] byCommand = new byte[8];
-                byCommand[1] = 50;
+                byCommand[1] = (byte)ConstProg.AdressDaldara;
                 Data.SetDefaultReset(ref byCommand, Operation);
                 byCommand[7] = (byte)Data.GetCrc(byCommand); // контрольную сумму ставит вызывающий
                 Print("SetDefaultReset " + Operation, Hex(byCommand));
@@ -116,7 +116,7 @@ namespace BaseExample
             Print("HexToInt(\"0a1BfF\")", Data.HexToInt("0a1BfF", ref byHex) + " " + Hex(byHex));
 
             // Ответ 0x9F: тип 0x87 (старший бит и тип 7), 24 ШС, ревизия 7, прошивка 2
-            byte[] byReply = { 0xAA, 0x32, 0x00, 0x01, 0x06, 0x9F, 0x87, 24, 7, 2, 1, 1, 0x00 };
+            byte[] byReply = { (byte)STRUCTCADR.HEADER, (byte)STRUCTCADR.TO_ADDR, (byte)STRUCTCADR.FROM_ADDR, 0x01, 0x06, (byte)MSG.MSG_INFO_GET, 0x87, (byte)ConstProgram.CountSH, 7, 2, 1, 1, 0x00 };
             byReply[byReply.Length - 1] = (byte)Data.GetCrc(byReply);
             byte[] byBroken = (byte[])byReply.Clone();
             byBroken[7] = 12;

@@ -32,12 +32,12 @@ namespace BaseWinForm
             {
                 // Re-enters this same method on the form's UI thread; Invoke blocks the calling
                 // thread until the UI thread has run it.
-                CloseForm d = new CloseForm(DialogForm);
-                object[] o = new object[6];
+                CloseForm MyDelegate = new CloseForm(DialogForm);
+                object[] Args = new object[6];
                 // The array order must match the CloseForm delegate's parameter order exactly, or
                 // Invoke fails with an argument mismatch.
-                o[0] = FormForChange; o[1] = staty; o[2] = str; o[3] = Button1; o[4] = ProgressBar1; o[5] = Text1;
-                FormForChange.Invoke(d, o);
+                Args[0] = FormForChange; Args[1] = staty; Args[2] = str; Args[3] = Button1; Args[4] = ProgressBar1; Args[5] = Text1;
+                FormForChange.Invoke(MyDelegate, Args);
             }
             else
             {
@@ -117,12 +117,12 @@ namespace BaseWinForm
             }
             else if (ToolBarForChange.InvokeRequired)
             {
-                SetActionControl d = new SetActionControl(SetActionControlButton);
-                object[] o = new object[7];
+                SetActionControl MyDelegate = new SetActionControl(SetActionControlButton);
+                object[] Args = new object[7];
                 // Order must match the SetActionControl delegate, including the optional
                 // parameters, since Invoke passes all seven positionally.
-                o[0] = ToolBarForChange; o[1] = State; o[2] = bSetValue; o[3] = str; o[4] = action; o[5] = Combo; o[6] = Btn;
-                ToolBarForChange.Invoke(d, o);
+                Args[0] = ToolBarForChange; Args[1] = State; Args[2] = bSetValue; Args[3] = str; Args[4] = action; Args[5] = Combo; Args[6] = Btn;
+                ToolBarForChange.Invoke(MyDelegate, Args);
             }
             else
             {
@@ -190,10 +190,10 @@ namespace BaseWinForm
             }
             else if (FormForChange.InvokeRequired)
             {
-                ShowListAdapter d = new ShowListAdapter(ShowListComPort);
-                object[] o = new object[2];
-                o[0] = FormForChange; o[1] = Combo;
-                FormForChange.Invoke(d, o);
+                ShowListAdapter MyDelegate = new ShowListAdapter(ShowListComPort);
+                object[] Args = new object[2];
+                Args[0] = FormForChange; Args[1] = Combo;
+                FormForChange.Invoke(MyDelegate, Args);
                 return;
             }
             else
@@ -224,10 +224,10 @@ namespace BaseWinForm
             // disposed form is not guarded.
             if (FormForChange.InvokeRequired)
             {
-                LightListAdapter d = new LightListAdapter(LightListComPort);
-                object[] o = new object[3];
-                o[0] = FormForChange; o[1] = Combo; o[2] = Light;
-                FormForChange.Invoke(d, o);
+                LightListAdapter MyDelegate = new LightListAdapter(LightListComPort);
+                object[] Args = new object[3];
+                Args[0] = FormForChange; Args[1] = Combo; Args[2] = Light;
+                FormForChange.Invoke(MyDelegate, Args);
                 return;
             }
             if (Light == LightComPort.SEARCH) // Поиск

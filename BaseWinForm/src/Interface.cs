@@ -75,8 +75,7 @@ namespace BaseWinForm
                     // keep it.
                     if (Text1.Font.Size != 11F)
                     {
-                        Font f = new System.Drawing.Font("Microsoft Sans Serif", 11F);
-                        Text1.Font = f;
+                        Text1.Font = new System.Drawing.Font("Microsoft Sans Serif", 11F);
                     }
                     Text1.Text = str;
                     Text1.Top = 40;

@@ -76,17 +76,17 @@ namespace Программатор_DALDARA {
         /// Loop type name per loop (24), kept in step with row 0 of dataGridView1 so callers can
         /// read it without the grid.
         /// </summary>
-        private string[] byArrayTypeSh;
+        private string[] ArrayTypeSh;
 
         /// <summary>
         /// Keys of log events already shown in this read. An event whose key is already present is
         /// not added to the grid a second time.
         /// </summary>
-        private List<string> Time;
+        private List<string> EventKeys;
 
         /// <summary>
-        /// Set for the current 0x86 packet when its event key was already in Time. The row is then
-        /// skipped, but the address countdown still runs.
+        /// Set for the current 0x86 packet when its event key was already in EventKeys. The row is
+        /// then skipped, but the address countdown still runs.
         /// </summary>
         private bool bNotWrite;
 
@@ -115,10 +115,10 @@ namespace Программатор_DALDARA {
             ArrayRepitionKeyTm = new string[192];
 
             // Тип шлейфа
-            byArrayTypeSh = new string[(int)ConstProgram.CountSH];
+            ArrayTypeSh = new string[(int)ConstProgram.CountSH];
             // Starts empty. It is cleared again at the start of each log read, when both the
             // address and the shown counter are 0.
-            Time = new List<string>();
+            EventKeys = new List<string>();
             bNotWrite = false;
         }
 
@@ -132,10 +132,10 @@ namespace Программатор_DALDARA {
             ArrayKeyTm = null;
             ArrayRepitionKeyTm = null;
             ArrayKeyTmIndex = null;
-            byArrayTypeSh = null;
-            // Time is the only field cleared rather than dropped. It is never null here, because
-            // the constructor always creates it.
-            Time.Clear();
+            ArrayTypeSh = null;
+            // EventKeys is the only field cleared rather than dropped. It is never null here,
+            // because the constructor always creates it.
+            EventKeys.Clear();
             bNotWrite = false;
         }
 
@@ -179,7 +179,7 @@ namespace Программатор_DALDARA {
                             bNotWrite = false;
                             // Сброс показателей, при чтении журнала
                             if ((form.m_lAdrressRecord == 0) && (form.m_lShowRecord == 0)) {
-                                Time.Clear();
+                                EventKeys.Clear();
                             }
                             // Пришел пакет
                             if (byArray.Length < 16) {
@@ -189,8 +189,8 @@ namespace Программатор_DALDARA {
                             // Проверка на повторения события
                             strEventKey = byArray[7].ToString() + " " + byArray[8].ToString() + " " + byArray[10].ToString() + " " + byArray[11].ToString() + " " + byArray[12].ToString() + " " + byArray[13].ToString();
 
-                            if (!Time.Contains(strEventKey)) {
-                                Time.Add(strEventKey);
+                            if (!EventKeys.Contains(strEventKey)) {
+                                EventKeys.Add(strEventKey);
                             }
                             else {
                                 bNotWrite = true;
@@ -895,7 +895,7 @@ namespace Программатор_DALDARA {
                 // become 2, and 255 becomes 3.
                 form.dataGridView1.Rows[0].Cells[byArray[6]].Value = Sh.Name[CorectIndex(byArray[7])];
                 // Keeps the loop type table in step with the grid.
-                byArrayTypeSh[byArray[6]] = form.dataGridView1.Rows[0].Cells[byArray[6]].Value.ToString();
+                ArrayTypeSh[byArray[6]] = form.dataGridView1.Rows[0].Cells[byArray[6]].Value.ToString();
 
                 string strFlags;
                 int nRow, nByte;
@@ -1740,7 +1740,7 @@ namespace Программатор_DALDARA {
         // Получение типа ШС
         //**************************************************************************************
         public string GetTypeSH(int index) {
-            return byArrayTypeSh[index];
+            return ArrayTypeSh[index];
         }
 
         //
@@ -1748,7 +1748,7 @@ namespace Программатор_DALDARA {
         // Запись типа ШС
         //**************************************************************************************
         public void SetTypeSH(int index, string str) {
-            byArrayTypeSh[index] = str;
+            ArrayTypeSh[index] = str;
         }
 
         //

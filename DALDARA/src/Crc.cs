@@ -28,7 +28,7 @@ namespace Программатор_DALDARA
                     // Each byte is taken bit by bit, from the lowest bit up.
                     if (((data ^ crc) & 1) == 1)
                     {
-                        crc = (((crc >> 1) ^ 12) | (Int64)128);
+                        crc = (((crc >> 1) ^ 12) | 128);
                     }
                     else
                     {

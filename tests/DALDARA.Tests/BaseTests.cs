@@ -20,8 +20,8 @@ using Setting = Base.CSettingProgramm;
 namespace DALDARA.Tests
 {
     /// <summary>
-    /// The libraries Base and BaseWinForm: each job through their own
-    /// code, then the rules they rest on.
+    /// The libraries Base and BaseWinForm: what each call does, through their own code, then the
+    /// rules those calls rest on.
     /// </summary>
     public class BaseTests
     {
